@@ -1,0 +1,12 @@
+namespace AssemblyCSharp
+{
+	public class GUIAlignedLabelAndButton
+	{
+		/// <summary>
+		/// Empty class with no members.
+		/// </summary>
+		public GUIAlignedLabelAndButton ()
+		{
+		}
+	}
+}

@@ -1,0 +1,24 @@
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// One gender choice: a label with a radio button whose Id is the option index.
+	/// </summary>
+	public class GUIGenderRadioItem : GUILayoutPanel
+	{
+		public GUIRadioButton Radio{private set;get;}
+		public GUILabel Label{private set;get;}
+		
+		public GUIGenderRadioItem(PrivotiaApplicationBase app, string name, string labelText, int id)
+			: base(app,name, AppLayoutNames.Unity_Radio_BTN)
+		{
+			AddChild(Label = new GUILabel(app, AppLayoutNames.Unity_Label_Gender, labelText, app.Resources.CreateAccountDialogTextFieldFont));
+			AddChild(Radio = new GUIRadioButton(app, AppLayoutNames.Unity_Open_account_Radio_Full, app.Resources.SpriteSheetCommon.Unity_Open_account_Radio_Empty.Name, app.Resources.SpriteSheetCommon.Unity_Open_account_Radio_Full.Name, false, id));
+		}
+		
+		public void SetCheck(bool check)
+		{
+			Radio.SetCheck(check);
+		}
+		
+	}
+}

@@ -1,0 +1,106 @@
+using System;
+
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// Checks that all three phone parts are non-empty and marks each empty part with the error
+	/// background.
+	/// </summary>
+	public class GUIPhoneInputValidator : IInputValidator
+	{
+		private GUIField mCountryPrefix;
+		private GUIField mPrefix;
+		private GUIField mNumber;
+		private string mFieldDrawableNameNormal;
+		private string mFieldDrawableNameError;
+		private string mTextToValid;
+		private GUILabel mError;
+		private PrivotiaApplicationBase mApp;
+
+		public GUIPhoneInputValidator (PrivotiaApplicationBase app, GUIField fieldCountryPrefix, GUIField fieldPrefix, GUIField fieldNumber, GUILabel error, int inputType)
+		{
+			mApp = app;
+			mError = error;
+			mCountryPrefix = fieldCountryPrefix;
+			mCountryPrefix.TextChanged += InputChanged;
+			mPrefix = fieldPrefix;
+			mPrefix.TextChanged += InputChanged;
+			mNumber = fieldNumber;
+			mNumber.TextChanged += InputChanged;
+			mFieldDrawableNameNormal = app.Resources.SpriteSheetCommon.Unity_Image_OpenAccount_Field.Name;
+			mFieldDrawableNameError = app.Resources.SpriteSheetCommon.Unity_Image_OpenAccount_Field_error.Name;
+		}
+		
+		public void SetDrawableNames(string normal, string error)
+		{
+		}
+
+		/// <summary>
+		/// The error label keeps the message of the last empty part; it is cleared only when all
+		/// three parts have text.
+		/// </summary>
+		public void InputChanged(object sender, EventArgs e)
+		{
+			string error1 = mApp.NativeTerms.mobileApps.missingFields;
+			if(mCountryPrefix.Text.Length > 0)
+				error1 = null;
+			string error2 = mApp.NativeTerms.mobileApps.missingFields;
+			if(mPrefix.Text.Length > 0)
+				error2 = null;
+			string error3 = mApp.NativeTerms.mobileApps.missingFields;
+			if(mNumber.Text.Length > 0)
+				error3 = null;
+
+			if(error1 == null && error2 == null && error3 == null)
+			{
+				mError.Text = string.Empty;
+			}
+
+			if(error1 == null)
+			{
+				mCountryPrefix.BackgroundDrawableName = mFieldDrawableNameNormal;
+			}
+			else
+			{
+				mError.SetResourceText(error1);
+				mCountryPrefix.BackgroundDrawableName = mFieldDrawableNameError;
+			}
+			if(error2 == null)
+			{
+				mPrefix.BackgroundDrawableName = mFieldDrawableNameNormal;
+			}
+			else
+			{
+				mError.SetResourceText(error2);
+				mPrefix.BackgroundDrawableName = mFieldDrawableNameError;
+			}
+			if(error3 == null)
+			{
+				mNumber.BackgroundDrawableName = mFieldDrawableNameNormal;
+			}
+			else
+			{
+				mError.SetResourceText(error3);
+				mNumber.BackgroundDrawableName = mFieldDrawableNameError;
+			}
+		}
+		
+		public void Apply()
+		{
+			InputChanged(this, EventArgs.Empty);
+		}
+		
+		/// <summary>
+		/// Valid only after InputChanged has cleared the error label.
+		/// </summary>
+		public bool IsValid()
+		{
+			return mError.Text.Length == 0;
+		}
+		
+		public void SetValids(object valids)
+		{
+		}
+	}
+}

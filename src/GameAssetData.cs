@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+
+namespace AssemblyCSharp
+{
+    /// <summary>
+    /// Base for any asset that can be charted. Subscribers get rate points through AssetUpdated.
+    /// </summary>
+    public abstract class GameAssetData
+    {
+        public event EventHandler<AssetChangeEventArgs> AssetUpdated ;
+
+        public bool Taken { get; set; }
+        
+        public abstract decimal? CurrentRate { get; }
+         
+		public abstract void ApplyHistory(List<GraphPoint> history);
+
+        public virtual void OnStart()
+        {
+        }
+
+        public virtual void OnEnd()
+        {
+        }
+
+        public abstract bool IsActive(DateTime utcdate);
+
+        protected void RaiseUpdate(AssetChangeEventArgs eventArgs)
+        {
+            if (AssetUpdated != null)
+                AssetUpdated(this, eventArgs);
+        }
+
+        /// <summary>
+        /// Drops every subscriber at once, so nothing from a torn-down asset reaches the UI.
+        /// </summary>
+        protected void clearRaiseUpdate()
+        {
+            AssetUpdated = null;
+        }
+         
+		public abstract void Update();
+
+		public abstract string AssetId { get; }
+
+        public abstract string OptionId { get; }
+
+        public abstract int AssetIntId { get; }
+
+        public abstract string AssetName { get; }
+        
+        public abstract string DrawableName { get; }
+
+        public abstract float MinValue { get; }
+
+        public abstract bool IsReady { get; }
+        
+        public abstract float MaxValue { get; }
+
+        public abstract bool IsRangeSet { get; }
+
+        /// <summary>
+        /// Immutable pair of a point's time and rate, handed to AssetUpdated handlers.
+        /// </summary>
+        public class AssetChangeEventArgs : EventArgs
+        {
+            private DateTime mUpdateTime;
+            private decimal mRate;
+            public AssetChangeEventArgs(DateTime time, decimal rate)
+            {
+                mRate = rate;
+                mUpdateTime = time;
+            }
+             
+			public DateTime UpdateTime
+            {
+                get
+                {
+                    return mUpdateTime;
+                }
+            }
+             
+			public decimal Rate
+            {
+                get
+                {
+                    return mRate;
+                }
+            }
+        }
+    }
+}
