@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using IQ.Platform.Framework.Common;
 
 
 namespace AssemblyCSharp

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using UnityEngine;
-using IQ.Platform.Framework.Common;
-using IQ.Platform.Framework.Common.DataCalendarPeriod;
-using IQ.Platform.Framework.Common.Calendar;
 
 namespace AssemblyCSharp
 {

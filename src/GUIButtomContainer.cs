@@ -1,4 +1,3 @@
-using AppGameEngine;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using AppGameEngine;
-using AppModel;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using AppGameEngine;
-using AppModel;
 using UnityEngine;
 
 namespace AssemblyCSharp

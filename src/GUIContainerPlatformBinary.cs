@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using AppGameEngine;
-using AppModel;
 
 namespace AssemblyCSharp
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cache3;
 
 namespace AssemblyCSharp
 {

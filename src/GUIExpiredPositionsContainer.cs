@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Cache3;
 
 namespace AssemblyCSharp
 {

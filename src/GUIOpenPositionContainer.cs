@@ -1,7 +1,5 @@
 namespace AssemblyCSharp
 {
-    using AppLogic.Commands;
-    using Cache3;
     using System;
     using System.Collections.Generic;
     using UnityEngine;

@@ -1,5 +1,3 @@
-using AppGameEngine;
-using AppModel;
 
 namespace AssemblyCSharp
 {

@@ -1,4 +1,3 @@
-using Cache3;
 using UnityEngine;
 
 namespace AssemblyCSharp

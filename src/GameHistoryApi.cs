@@ -101,7 +101,7 @@ namespace AssemblyCSharp
             // the reply.
             form.AddField("FILTER[lastUpdated]",time.ToString("yyyy-MM-dd HH:mm:ss"));
             GameLogger.DebugLog("historical asset",time.ToString("yyyy-MM-dd HH:mm:ss"));
-            WWW www = new WWW("https://api.history.example/Api", form);
+            WWW www = new WWW(ServerSettings.PriceHistoryUrl, form);
 
             yield return www;
             if(www.error == null)

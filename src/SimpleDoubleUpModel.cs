@@ -1,4 +1,3 @@
-using SmartLib.Common;
 
 namespace AssemblyCSharp
 {

@@ -1,0 +1,58 @@
+using System;
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// An open one-touch position as the customer reply lists it under oneTouchPositions.
+	/// </summary>
+	public class AppOneTouchPlatformPosition : AppPlatformPositionBase
+	{
+		public AppOneTouchPlatformPosition()
+		{
+		}
+
+		public long? id
+		{
+			get; private set;
+		}
+
+		public long? optionId
+		{
+			get; private set;
+		}
+
+		public long? dateTimestamp
+		{
+			get; private set;
+		}
+
+		public decimal? rate
+		{
+			get; private set;
+		}
+
+		public override string GetId()
+		{
+			if (!id.HasValue)
+			{
+				return string.Empty;
+			}
+			return id.Value.ToString();
+		}
+
+		public override bool IsValid()
+		{
+			return id.HasValue && optionId.HasValue && dateTimestamp.HasValue && rate.HasValue;
+		}
+
+		public override decimal GetRate()
+		{
+			return rate.GetValueOrDefault();
+		}
+
+		public override DateTime GetTakenTime()
+		{
+			return FromUnixSeconds(dateTimestamp.GetValueOrDefault());
+		}
+	}
+}

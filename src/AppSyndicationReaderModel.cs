@@ -1,0 +1,98 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Xml;
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// The news feeds the platform offers and the download of one feed's document.
+	/// </summary>
+	public class AppSyndicationReaderModel : AppInnerModelBase
+	{
+		public AppSyndicationReaderModel(AppMainModel mainModel) : base(mainModel)
+		{
+		}
+
+		/// <summary>
+		/// Raised when the list of feeds may have changed (after each initialization and language
+		/// change).
+		/// </summary>
+		public event Action RefreshSyndicationFeed;
+
+		public override void InnerInitialize()
+		{
+			MainModel.Connection.OnInitialized += (sender, e) => RaiseRefresh();
+			MainModel.Connection.OnLanguageChanged += (sender, e) => RaiseRefresh();
+		}
+
+		private void RaiseRefresh()
+		{
+			if (RefreshSyndicationFeed != null)
+			{
+				RefreshSyndicationFeed();
+			}
+		}
+
+		/// <summary>
+		/// The feeds of the platform's init reply that have an address.
+		/// </summary>
+		public IEnumerable<AppSyndicationDataObject> GetAvailableSyndications()
+		{
+			IEnumerable<AppSyndicationDataObject> all = AvailableSyndications();
+			if (all == null)
+			{
+				yield break;
+			}
+			foreach (AppSyndicationDataObject feed in all)
+			{
+				if (feed != null && !string.IsNullOrEmpty(feed.Url))
+				{
+					yield return feed;
+				}
+			}
+		}
+
+		private IEnumerable<AppSyndicationDataObject> AvailableSyndications()
+		{
+			return new AppSyndicationDataObject[0];
+		}
+
+		/// <summary>
+		/// Downloads the request's feed; the callback gets the request with Result (the XML
+		/// document) or Errors.
+		/// </summary>
+		public void RequestSyndication(AppSyndicationRequest request, Action<AppSyndicationRequest> callback)
+		{
+			MainModel.App.StartCoroutine(Download(request, callback));
+		}
+
+		private IEnumerator Download(AppSyndicationRequest request, Action<AppSyndicationRequest> callback)
+		{
+			WWW www = new WWW(request.Url);
+			yield return www;
+			if (www.error != null)
+			{
+				request.Errors = www.error;
+			}
+			else
+			{
+				try
+				{
+					XmlDocument document = new XmlDocument();
+					document.LoadXml(www.text);
+					request.Result = document;
+				}
+				catch (XmlException ex)
+				{
+					request.Errors = ex.Message;
+				}
+			}
+			if (callback != null)
+			{
+				callback(request);
+			}
+		}
+	}
+}

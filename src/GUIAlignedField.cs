@@ -1,0 +1,66 @@
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// A caption on the left and a text field on the right (a details form row); SetError shows an
+	/// error term under the field, an empty term removes it.
+	/// </summary>
+	public class GUIAlignedField : GUILayoutPanel
+	{
+		private const float LabelShare = 0.4f;
+		private const float ErrorShare = 0.35f;
+
+		public GUILabel mLabel;
+
+		private GUILabel mError;
+
+		public GUIAlignedField(PrivotiaApplicationBase app, string name, string captionTerm) : base(app, name, null)
+		{
+			AddChild(mLabel = new GUILabel(app, string.Empty, string.Empty, app.Resources.PersonalDetailsLabelFont));
+			mLabel.SetResourceText(captionTerm);
+			mLabel.Alignment = TextAnchor.MiddleLeft;
+			AddChild(InnerComponent = new GUIField(app, string.Empty, app.Resources.PersonalDetailsLabelFont));
+			InnerComponent.BackgroundDrawableName = app.Resources.SpriteSheetCommon.Unity_Image_FieldBG.Name;
+			AddChild(mError = new GUILabel(app, string.Empty, string.Empty, app.Resources.DefaultLoginErrorFont));
+			mError.Alignment = TextAnchor.MiddleLeft;
+			mError.TextClip = true;
+			mError.Visible = false;
+		}
+
+		public GUIField InnerComponent { get; private set; }
+
+		public void SetError(string term)
+		{
+			if (string.IsNullOrEmpty(term))
+			{
+				mError.Text = string.Empty;
+				mError.Visible = false;
+			}
+			else
+			{
+				mError.SetResourceText(term);
+				mError.Visible = true;
+			}
+			InnerComponent.HasError = mError.Visible;
+			LayoutChildren();
+		}
+
+		protected override void LayoutChildren()
+		{
+			Rect label = Position;
+			label.width = Position.width * LabelShare;
+			mLabel.OnLayout(label);
+			Rect input = Position;
+			input.xMin = label.xMax;
+			if (mError.Visible)
+			{
+				Rect error = input;
+				error.yMin = input.yMax - input.height * ErrorShare;
+				input.yMax = error.yMin;
+				mError.OnLayout(error);
+			}
+			InnerComponent.OnLayout(input);
+		}
+	}
+}

@@ -1,0 +1,93 @@
+using System.Globalization;
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// An expired binary position: its columns laid out like the expired captions
+	/// ("Unity_Caption_1" ... of the expired caption layout), with the trade's result.
+	/// </summary>
+	public class GUIExpiredPositionListItem : GUIFractionLayoutPanel, IScrollListItem
+	{
+		public const int ColumnCount = 11;
+
+		private GUIImage mBackground;
+		private GUILabel[] mLabels = new GUILabel[ColumnCount];
+
+		public GUIExpiredPositionListItem(PrivotiaApplicationBase app, AppExpiredBinaryPosition position, GUIScrollList parentList)
+			: base(app, FillName, AppLayoutNames.Unity_Layout_Captions_Expired_Position)
+		{
+			ExpiredPosition = position;
+			Tag = position;
+			AddChildAt(mBackground = new GUIImage(app, FillName, app.Resources.SpriteSheetCommon.Unity_List_Item_Position.Name), 0f, 0f, 1f, 1f);
+			mBackground.HorizontalStretch = true;
+			mBackground.VerticalStretch = true;
+			mBackground.Visible = false;
+			for (int i = 0; i < ColumnCount; i++)
+			{
+				GUILabel label = new GUILabel(app, "Unity_Caption_" + (i + 1), string.Empty, app.Resources.BottomPositionContainerFont);
+				label.Alignment = TextAnchor.MiddleCenter;
+				label.TextClip = true;
+				AddChildAt(label, (float)i / ColumnCount, 0f, 1f / ColumnCount, 1f);
+				mLabels[i] = label;
+			}
+			Fill(position);
+		}
+
+		public AppExpiredBinaryPosition ExpiredPosition { get; private set; }
+
+		/// <summary>
+		/// Rows of the desk's list are drawn on the list's row background.
+		/// </summary>
+		public void DeclareAsMainView()
+		{
+			mBackground.Visible = true;
+		}
+
+		/// <summary>
+		/// The position is won when the expiry rate lies on its side of the strike; the payout
+		/// column shows what it paid.
+		/// </summary>
+		private void Fill(AppExpiredBinaryPosition position)
+		{
+			AppPlatformAssetData asset = position.assetId.HasValue ? Game.Model.GetAssetById(position.assetId.Value) : null;
+			int digits = asset != null && asset.tailDigits.HasValue ? asset.tailDigits.Value : 5;
+			string rateFormat = "F" + digits;
+			AppPlatformMobileTerms terms = Game.NativeTerms.mobileApps;
+			mLabels[0].Text = position.id.HasValue ? position.id.Value.ToString() : string.Empty;
+			mLabels[1].Text = asset != null ? asset.name : string.Empty;
+			mLabels[2].SetResourceText(position.position == "put" ? terms.put : terms.call);
+			mLabels[3].Text = position.rate.HasValue ? position.rate.Value.ToString(rateFormat, CultureInfo.InvariantCulture) : string.Empty;
+			mLabels[4].Text = position.expiryRate.HasValue ? position.expiryRate.Value.ToString(rateFormat, CultureInfo.InvariantCulture) : string.Empty;
+			if (position.dateTimestamp.HasValue)
+			{
+				mLabels[5].Text = Game.Model.Time.FormatDateTime(GameCommon.UnixTimeStampToDateTime(position.dateTimestamp.Value), "dd/MM HH:mm:ss");
+			}
+			if (position.ExpiredOption != null && position.ExpiredOption.endDateTimestamp.HasValue)
+			{
+				mLabels[6].Text = Game.Model.Time.FormatDateTime(GameCommon.UnixTimeStampToDateTime(position.ExpiredOption.endDateTimestamp.Value), "dd/MM HH:mm:ss");
+			}
+			mLabels[7].Text = position.amount.HasValue ? Game.Model.FormatCurrency(position.amount.Value) : string.Empty;
+			mLabels[8].Text = position.payout.HasValue ? Game.Model.FormatCurrency(position.payout.Value) : string.Empty;
+			mLabels[9].Text = Result(position);
+			mLabels[10].Text = string.Empty;
+		}
+
+		/// <summary>
+		/// "won", "lost" or "tie" from the strike and expiry rates.
+		/// </summary>
+		public static string Result(AppExpiredBinaryPosition position)
+		{
+			if (!position.rate.HasValue || !position.expiryRate.HasValue)
+			{
+				return string.Empty;
+			}
+			if (position.expiryRate.Value == position.rate.Value)
+			{
+				return "tie";
+			}
+			bool up = position.expiryRate.Value > position.rate.Value;
+			return up == (position.position != "put") ? "won" : "lost";
+		}
+	}
+}

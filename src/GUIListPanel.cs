@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// Stacks its showing children in add order, top to bottom (left to right when Horizontal),
+	/// each across the panel's whole width (height). A row keeps its design proportions: its
+	/// height follows the panel's width. Proportional rows share the panel's height instead, in
+	/// the ratio of their design heights. Hidden rows take no space. Children need no layout
+	/// element.
+	/// </summary>
+	public class GUIListPanel : GUILayoutPanel
+	{
+		private string mShownRows = string.Empty;
+
+		public GUIListPanel(PrivotiaApplicationBase app, string name)
+			: base(app, name, null)
+		{
+		}
+
+		public bool Horizontal { get; set; }
+
+		public bool Proportional { get; set; }
+
+		protected override void CheckChildName(GUIComponent child)
+		{
+		}
+
+		internal override void PlaceChild(GUIComponent child)
+		{
+			LayoutChildren();
+		}
+
+		protected override void LayoutChildren()
+		{
+			List<GUIComponent> rows = ShownRows();
+			mShownRows = Signature(rows);
+			float[] lengths = new float[rows.Count];
+			float total = 0f;
+			for (int i = 0; i < rows.Count; i++)
+			{
+				lengths[i] = RowLength(rows[i]);
+				total += lengths[i];
+			}
+			float available = Horizontal ? Position.width : Position.height;
+			if (Proportional && total > 0f)
+			{
+				for (int i = 0; i < lengths.Length; i++)
+				{
+					lengths[i] = lengths[i] * available / total;
+				}
+			}
+			float offset = 0f;
+			for (int i = 0; i < rows.Count; i++)
+			{
+				Rect r = Horizontal
+					? new Rect(Position.x + offset, Position.y, lengths[i], Position.height)
+					: new Rect(Position.x, Position.y + offset, Position.width, lengths[i]);
+				offset += lengths[i];
+				rows[i].OnLayout(r);
+			}
+		}
+
+		protected override void Update()
+		{
+			// A row shown or hidden since the last layout moves the rows after it.
+			if (Signature(ShownRows()) != mShownRows)
+			{
+				LayoutChildren();
+			}
+			base.Update();
+		}
+
+		/// <summary>
+		/// The row's extent along the stacking direction: its design proportions applied to the
+		/// panel's extent across it (the design extent itself when Proportional).
+		/// </summary>
+		private float RowLength(GUIComponent row)
+		{
+			float along = Horizontal ? row.DefaultSizeX : row.DefaultSizeY;
+			float across = Horizontal ? row.DefaultSizeY : row.DefaultSizeX;
+			if (along <= 0f)
+			{
+				GUILabel label = row as GUILabel;
+				if (label == null)
+				{
+					return 0f;
+				}
+				Vector2 size = label.MessureText(label.Text);
+				return Horizontal ? size.x : size.y;
+			}
+			if (Proportional)
+			{
+				return along;
+			}
+			if (across > 0f)
+			{
+				return along * (Horizontal ? Position.height : Position.width) / across;
+			}
+			return Game.ResourceManager.AdjustDimention(along);
+		}
+
+		private List<GUIComponent> ShownRows()
+		{
+			List<GUIComponent> rows = new List<GUIComponent>();
+			foreach (GUIComponent child in Children)
+			{
+				if (child.Visible && child.PopupInfo == null)
+				{
+					rows.Add(child);
+				}
+			}
+			return rows;
+		}
+
+		private static string Signature(List<GUIComponent> rows)
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			foreach (GUIComponent row in rows)
+			{
+				sb.Append(row.GetHashCode()).Append(',');
+			}
+			return sb.ToString();
+		}
+	}
+}

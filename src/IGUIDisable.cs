@@ -1,0 +1,10 @@
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// A control that can be disabled: it then raises no click.
+	/// </summary>
+	public interface IGUIDisable
+	{
+		void SetEnabled(bool enabled);
+	}
+}

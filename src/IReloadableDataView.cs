@@ -1,0 +1,6 @@
+namespace AssemblyCSharp
+{
+	public interface IReloadableDataView<T> : IDataView<T>
+	{
+	}
+}

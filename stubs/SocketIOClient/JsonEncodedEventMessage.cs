@@ -1,0 +1,10 @@
+// Stand-in for the socket.io client library: the JSON body of an event, its arguments as LitJson JsonData.
+namespace SocketIOClient
+{
+	public class JsonEncodedEventMessage
+	{
+		public string name { get; set; }
+
+		public object[] args { get; set; }
+	}
+}

@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using AssemblyCSharp;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+	/// <summary>
+	/// The rules the trading jobs rest on: which options a game offers and when, which assets can
+	/// be traded, the stake limits, the long-term early close and which positions are open. The
+	/// platform and customer replies are filled through the program's own JSON parser; the
+	/// connection is a recording double of IPlatformConnection that only holds that data and a
+	/// settable clock.
+	/// </summary>
+	public class TradingRulesTests
+	{
+		// 2027-01-15 08:00:00 UTC
+		private const long Now = 1799913600;
+
+		private static string Option(long id, int assetId, string type, long start, long end, string extra = "")
+		{
+			return "{'id':" + id + ",'assetId':" + assetId + ",'optionType':'" + type + "','startDateTimestamp':" + start
+				+ ",'endDateTimestamp':" + end + ",'endDate':" + end + ",'noPositionTime':5,'maxBuyOutTime':30"
+				+ ",'profit':75,'loss':10,'minAmount':10,'maxAmount':500" + extra + "}";
+		}
+
+		/// <summary>
+		/// EUR/USD (1) and Gold (2) trade now; Oil (3) is closed. Binary options on EUR/USD end in
+		/// 10 and 5 minutes and in half a second; one long-term option on EUR/USD; a Gold option
+		/// that has not started; an Oil option.
+		/// </summary>
+		private static string PlatformJson(string extraOptions = "")
+		{
+			return ("{'isValid':true,'data':{"
+				+ "'assets':[{'id':1,'name':'EUR/USD','type':'Forex','tailDigits':5,'bmoEnabled':true},{'id':2,'name':'Gold','type':'Commodities'},{'id':3,'name':'Oil','type':'Commodities'}],"
+				+ "'assetsTradingTimes':[{'assetId':1,'startDate':" + (Now - 3600) + ",'endDate':" + (Now + 36000) + "},"
+				+ "{'assetId':2,'startDate':" + (Now - 3600) + ",'endDate':" + (Now + 36000) + "},"
+				+ "{'assetId':3,'startDate':" + (Now - 7200) + ",'endDate':" + (Now - 3600) + "}],"
+				+ "'binaryOptions':["
+				+ Option(10, 1, "binary", Now - 600, Now + 600) + ","
+				+ Option(11, 1, "binary", -1, Now + 300) + ","
+				+ Option(12, 1, "longTerm", -1, Now + 86400) + ","
+				+ Option(13, 2, "binary", Now + 600, Now + 1200) + ","
+				+ Option(14, 3, "binary", -1, Now + 600) + ","
+				+ Option(15, 1, "binary", -1, Now) + extraOptions
+				+ "]}}").Replace('\'', '"');
+		}
+
+		private static FakeConnection Connection(string platformJson, double secondsAfterNow = 0.5)
+		{
+			FakeConnection connection = new FakeConnection();
+			AppPlatformData platform = new AppPlatformData();
+			PlatformJsonParser.Parse(platformJson, platform);
+			connection.Platform = platform;
+			connection.UtcNow = GameCommon.UnixTimeStampToDateTime(Now).AddSeconds(secondsAfterNow - 1);
+			return connection;
+		}
+
+		private static T Game<T>(FakeConnection connection, Func<AppMainModel, T> create) where T : GameLogicBase
+		{
+			T game = create(new AppMainModel(null, connection.Proxy, null, null));
+			game.SetConnection(connection.Proxy);
+			connection.Games[game.GameName] = game;
+			return game;
+		}
+
+		private static List<string> Ids(IEnumerable<AppPlatformOptionBase> options)
+		{
+			return options.Select(o => o.GetId()).ToList();
+		}
+
+		[Fact]
+		public void OptionFilter_OffersOnlyTheGamesOpenOptions_SoonestFirst_AndOnlyAssetsWhoseMarketIsOpen()
+		{
+			FakeConnection connection = Connection(PlatformJson());
+			AppBinaryGame binary = Game(connection, m => new AppBinaryGame(m));
+			AppLongTermGame longTerm = Game(connection, m => new AppLongTermGame(m));
+
+			// Option 15 ends within the last second, 12 belongs to long term.
+			Assert.Equal(new[] { "11", "10" }, Ids(binary.OptionFilter.AssetAvailableOptions(1)));
+			Assert.Equal(new[] { "12" }, Ids(longTerm.OptionFilter.AssetAvailableOptions(1)));
+			Assert.All(binary.OptionFilter.AssetAvailableOptions(1), o => Assert.Equal("binary", o.GameId));
+
+			// Gold's only option has not started and Oil's market is closed.
+			Assert.Equal(new[] { "EUR/USD" }, binary.OptionFilter.TradableAssets().Select(a => a.name).ToArray());
+			Assert.Empty(binary.OptionFilter.AssetAvailableOptions(2));
+			Assert.Empty(binary.OptionFilter.AssetAvailableOptions(3));
+
+			// By id every option of the game is found, ended or not; another game's is not.
+			Assert.NotNull(binary.OptionFilter.OptionById("15"));
+			Assert.Null(binary.OptionFilter.OptionById("12"));
+			Assert.Null(connection.Proxy.GetOptionByOptionId("longTerm", "10"));
+		}
+
+		[Fact]
+		public void OptionFilter_DropsTheSoonestOptionOneSecondBeforeItEnds_SoTheRefreshedListMovesOn()
+		{
+			FakeConnection connection = Connection(PlatformJson());
+			AppBinaryGame binary = Game(connection, m => new AppBinaryGame(m));
+
+			connection.UtcNow = GameCommon.UnixTimeStampToDateTime(Now + 300).AddSeconds(-1.5);
+			Assert.Equal(new[] { "11", "10" }, Ids(binary.OptionFilter.AssetAvailableOptions(1)));
+
+			connection.UtcNow = GameCommon.UnixTimeStampToDateTime(Now + 300).AddSeconds(-0.5);
+			Assert.Equal(new[] { "10" }, Ids(binary.OptionFilter.AssetAvailableOptions(1)));
+
+			// Once the last option of EUR/USD is gone, so is the asset; Gold's option has started.
+			connection.UtcNow = GameCommon.UnixTimeStampToDateTime(Now + 600);
+			Assert.Equal(new[] { "Gold" }, binary.OptionFilter.TradableAssets().Select(a => a.name).ToArray());
+		}
+
+		[Fact]
+		public void MoneyPolicies_AcceptOnlyStakesInsideTheLimits_AndKeepTypedAmountsInside()
+		{
+			FakeConnection connection = Connection(PlatformJson());
+			AppBinaryGame binary = Game(connection, m => new AppBinaryGame(m));
+
+			Assert.False(binary.ValidatePrice(0M));
+			Assert.False(binary.ValidatePrice(9.99M));
+			Assert.True(binary.ValidatePrice(10M));
+			Assert.True(binary.ValidatePrice(500M));
+			Assert.False(binary.ValidatePrice(500.01M));
+			// Before any amount is set the stake is the smallest allowed.
+			Assert.Equal(10M, binary.MoneyPolicy.GetValue());
+			Assert.Equal(500M, binary.MoneyPolicy.SetValue(1000M));
+
+			AppPlatfrom60SecRule rule = new AppPlatfrom60SecRule();
+			PlatformJsonParser.Parse("{\"id\":1,\"assetId\":1,\"minAmount\":5,\"maxAmount\":100,\"profit\":80}", rule);
+			SixtySecMoneyPolicy policy = new SixtySecMoneyPolicy(null, rule, null, 0M);
+			Assert.Equal(5M, policy.GetValue());
+			Assert.Equal(100M, policy.SetValue(150M));
+			Assert.False(policy.IsValid(4.99M));
+			// A new rule's policy carries the amount over.
+			Assert.Equal(40M, new SixtySecMoneyPolicy(null, rule, null, 40M).GetValue());
+		}
+
+		[Fact]
+		public void LongTermEarlyClose_IsOfferedOnlyBetweenMaxBuyOutTimeAndNoPositionTimeBeforeExpiry()
+		{
+			long end = Now + 3600;
+			string options = "," + Option(20, 1, "longTerm", -1, end)
+				+ "," + Option(21, 1, "longTerm", -1, end, ",'bmoSuspended':true")
+				+ "," + Option(22, 2, "longTerm", -1, end);
+			FakeConnection connection = Connection(PlatformJson(options.Replace('\'', '"')));
+			AppLongTermGame game = Game(connection, m => new AppLongTermGame(m));
+			Func<long, AppBinaryPlatformPosition> position = optionId =>
+			{
+				AppBinaryPlatformPosition p = new AppBinaryPlatformPosition();
+				PlatformJsonParser.Parse("{\"id\":1,\"optionId\":" + optionId + ",\"assetId\":1,\"dateTimestamp\":" + Now + ",\"rate\":1.1,\"amount\":50,\"position\":\"call\"}", p);
+				return p;
+			};
+			Func<int, DateTime> minutesBeforeEnd = minutes => GameCommon.UnixTimeStampToDateTime(end).AddMinutes(-minutes);
+
+			connection.UtcNow = minutesBeforeEnd(31);
+			Assert.False(game.CanSell(position(20), 1.2M));
+			connection.UtcNow = minutesBeforeEnd(20);
+			Assert.True(game.CanSell(position(20), 1.2M));
+			connection.UtcNow = minutesBeforeEnd(4);
+			Assert.False(game.CanSell(position(20), 1.2M));
+
+			connection.UtcNow = minutesBeforeEnd(20);
+			// Suspended early close, an unknown option, and an asset without bmoEnabled (null is no
+			// block, so asset 2 is allowed).
+			Assert.False(game.CanSell(position(21), 1.2M));
+			Assert.False(game.CanSell(position(99), 1.2M));
+			Assert.True(game.CanSell(position(22), 1.2M));
+			Assert.False(game.CanRollover(position(20), 1.2M));
+		}
+
+		[Fact]
+		public void BinaryPositionFilter_ListsTheOpenPositionsOfKnownOptionsNewestFirst_WithJustTakenOnesOnce()
+		{
+			FakeConnection connection = Connection(PlatformJson());
+			AppBinaryGame game = Game(connection, m => new AppBinaryGame(m));
+			string Position(long id, long optionId, long taken)
+			{
+				return "{'id':" + id + ",'optionId':" + optionId + ",'assetId':1,'dateTimestamp':" + taken + ",'rate':1.1,'amount':50,'position':'call'}";
+			}
+			AppPlatformCustomerData customer = new AppPlatformCustomerData();
+			PlatformJsonParser.Parse(("{'isValid':true,'data':{'customers':[{'id':5}],'binaryPositions':["
+				+ Position(1, 10, Now - 100) + "," + Position(2, 11, Now - 50) + ","
+				// Option 15 has ended: expired. Option 12 is long term: not this game's. 77: unknown.
+				+ Position(3, 15, Now - 10) + "," + Position(4, 12, Now - 20) + "," + Position(5, 77, Now - 30) + ","
+				+ "{'id':6,'assetId':1,'dateTimestamp':" + Now + "}"
+				+ "]}}").Replace('\'', '"'), customer);
+			connection.Customer = customer;
+			connection.UtcNow = GameCommon.UnixTimeStampToDateTime(Now).AddSeconds(1);
+			game.Update();
+
+			Assert.Equal(new long?[] { 2, 1 }, game.PositionFilter.OpenPositions.Cast<AppBinaryPlatformPosition>().Select(p => p.id).ToArray());
+			Assert.All(game.PositionFilter.OpenPositions, p => Assert.Equal("binary", p.GameId));
+			Assert.True(game.PositionFilter.IsPositionExpired(game.PositionFilter.InternalPositions.Cast<AppBinaryPlatformPosition>().Single(p => p.id == 3)));
+
+			// A taken position shows at once, and only once when the customer data lists it too.
+			AppBinaryPlatformPosition taken = new AppBinaryPlatformPosition();
+			PlatformJsonParser.Parse(Position(7, 10, Now).Replace('\'', '"'), taken);
+			AppBinaryPlatformPosition again = new AppBinaryPlatformPosition();
+			PlatformJsonParser.Parse(Position(2, 11, Now - 50).Replace('\'', '"'), again);
+			game.PositionFilter.AddCachePosition(taken);
+			game.PositionFilter.AddCachePosition(again);
+			Assert.Equal(new long?[] { 7, 2, 1 }, game.PositionFilter.OpenPositions.Cast<AppBinaryPlatformPosition>().Select(p => p.id).ToArray());
+
+			// Logging out clears them.
+			connection.RaiseLoggedOut();
+			connection.Customer = null;
+			game.Update();
+			Assert.Empty(game.PositionFilter.OpenPositions);
+		}
+
+		/// <summary>
+		/// IPlatformConnection holding given platform and customer data, a settable clock and the
+		/// registered games; events can be subscribed and OnLoggedOut raised. Other members give
+		/// their type's default.
+		/// </summary>
+		public class FakeConnection
+		{
+			public AppPlatformData Platform;
+			public AppPlatformCustomerData Customer;
+			public DateTime UtcNow;
+			public Dictionary<string, GameLogicBase> Games = new Dictionary<string, GameLogicBase>();
+			private List<EventHandler<EventArgs>> mLoggedOut = new List<EventHandler<EventArgs>>();
+
+			public FakeConnection()
+			{
+				Proxy = DispatchProxy.Create<IPlatformConnection, Handler>();
+				((Handler)(object)Proxy).Owner = this;
+				Time = DispatchProxy.Create<IPlatformTime, Handler>();
+				((Handler)(object)Time).Owner = this;
+			}
+
+			public IPlatformConnection Proxy { get; private set; }
+
+			public IPlatformTime Time { get; private set; }
+
+			public void RaiseLoggedOut()
+			{
+				foreach (EventHandler<EventArgs> handler in mLoggedOut.ToArray())
+				{
+					handler(Proxy, EventArgs.Empty);
+				}
+			}
+
+			private object Call(string name, object[] args)
+			{
+				switch (name)
+				{
+					case "get_PlatformData": return Platform;
+					case "get_CustomerData": return Customer;
+					case "get_Time": return Time;
+					case "get_UtcNow": return UtcNow;
+					case "get_IsPlatformReady": return Platform != null;
+					case "add_OnLoggedOut": mLoggedOut.Add((EventHandler<EventArgs>)args[0]); return null;
+					case "GetAssetDataById":
+						int id = (int)args[0];
+						AppPlatformAssetData asset = Platform.data.assets.FirstOrDefault(a => a.id == id);
+						return asset == null ? null : new AppPlatformAssetEntry(asset, Platform.data.assetsTradingTimes.Where(t => t.assetId == id).ToArray());
+					case "GetOptionByOptionId":
+						GameLogicBase game;
+						return Games.TryGetValue((string)args[0], out game) ? game.OptionFilter.OptionById((string)args[1]) : null;
+					case "FormatCurrency": return ((decimal)args[0]).ToString("0.00", CultureInfo.InvariantCulture);
+				}
+				return null;
+			}
+
+			public class Handler : DispatchProxy
+			{
+				public FakeConnection Owner;
+
+				protected override object Invoke(MethodInfo targetMethod, object[] args)
+				{
+					object result = Owner.Call(targetMethod.Name, args);
+					if (result == null && targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void))
+					{
+						return Activator.CreateInstance(targetMethod.ReturnType);
+					}
+					return result;
+				}
+			}
+		}
+	}
+}
