@@ -177,6 +177,7 @@ namespace AssemblyCSharp
                 }
                 else {
                     mView.MessageAndClose(MainModel.NativeTerms.errorNetworkError, 2f);
+                    return;
                 }
                 
                 // Seconds since Confirm stamped TakeTime, i.e. how long the server took to answer.

@@ -104,7 +104,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// The phone as one value: the three parts joined with "-", e.g. "44-20-7946000".
 		/// </summary>
-		public string Phone
+		private string Phone
 		{
 			get
 			{
@@ -115,7 +115,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// The birthday as "yyyy-MM-dd", or null when any part is missing or not a number.
 		/// </summary>
-		public string Birthday
+		private string Birthday
 		{
 			get
 			{

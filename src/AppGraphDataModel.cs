@@ -11,7 +11,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// How far back the history of a new stream reaches.
 		/// </summary>
-		public static readonly TimeSpan HistorySpan = TimeSpan.FromMinutes(30);
+		public static readonly TimeSpan HistorySpan = TimeSpan.FromMinutes(10);
 
 		private GameHistoryApi mHistory;
 
@@ -22,7 +22,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// The streamer's feed of an asset.
 		/// </summary>
-		public static string FeedId(int assetId)
+		private static string FeedId(int assetId)
 		{
 			return "feed_asset_" + assetId;
 		}

@@ -1,101 +1,43 @@
+using System.Reflection;
+
 namespace AssemblyCSharp
 {
 	/// <summary>
-	/// The common sprite sheet: one entry per sprite, named as the sheet names it.
+	/// The common sprite sheet: one entry per sprite, each named as its field (as the scene sets them).
 	/// </summary>
 	public class AppSpriteSheetCommon
 	{
-		public GameSpriteInfo Layout = new GameSpriteInfo { Name = "Layout" };
-		public GameSpriteInfo Unity_Black_bg = new GameSpriteInfo { Name = "Unity_Black_bg" };
-		public GameSpriteInfo Unity_Btm_BTN_Deposit = new GameSpriteInfo { Name = "Unity_Btm_BTN_Deposit" };
-		public GameSpriteInfo Unity_Btm_Off = new GameSpriteInfo { Name = "Unity_Btm_Off" };
-		public GameSpriteInfo Unity_Btm_On = new GameSpriteInfo { Name = "Unity_Btm_On" };
-		public GameSpriteInfo Unity_Btm_UserPic = new GameSpriteInfo { Name = "Unity_Btm_UserPic" };
-		public GameSpriteInfo Unity_Btn_Call_arrow_big = new GameSpriteInfo { Name = "Unity_Btn_Call_arrow_big" };
-		public GameSpriteInfo Unity_Btn_Put = new GameSpriteInfo { Name = "Unity_Btn_Put" };
-		public GameSpriteInfo Unity_Btn_Put_arrow_big = new GameSpriteInfo { Name = "Unity_Btn_Put_arrow_big" };
-		public GameSpriteInfo Unity_Button_60sec = new GameSpriteInfo { Name = "Unity_Button_60sec" };
-		public GameSpriteInfo Unity_Button_60sec_Active = new GameSpriteInfo { Name = "Unity_Button_60sec_Active" };
-		public GameSpriteInfo Unity_Button_60sec_Selected = new GameSpriteInfo { Name = "Unity_Button_60sec_Selected" };
-		public GameSpriteInfo Unity_Button_Assets = new GameSpriteInfo { Name = "Unity_Button_Assets" };
-		public GameSpriteInfo Unity_Button_Assets_Active = new GameSpriteInfo { Name = "Unity_Button_Assets_Active" };
-		public GameSpriteInfo Unity_Button_Banking = new GameSpriteInfo { Name = "Unity_Button_Banking" };
-		public GameSpriteInfo Unity_Button_Banking_Active = new GameSpriteInfo { Name = "Unity_Button_Banking_Active" };
-		public GameSpriteInfo Unity_Button_Binary = new GameSpriteInfo { Name = "Unity_Button_Binary" };
-		public GameSpriteInfo Unity_Button_Binary_Active = new GameSpriteInfo { Name = "Unity_Button_Binary_Active" };
-		public GameSpriteInfo Unity_Button_Cancel = new GameSpriteInfo { Name = "Unity_Button_Cancel" };
-		public GameSpriteInfo Unity_Button_Dropdown = new GameSpriteInfo { Name = "Unity_Button_Dropdown" };
-		public GameSpriteInfo Unity_Button_Exit = new GameSpriteInfo { Name = "Unity_Button_Exit" };
-		public GameSpriteInfo Unity_Button_Exit_Active = new GameSpriteInfo { Name = "Unity_Button_Exit_Active" };
-		public GameSpriteInfo Unity_Button_Help = new GameSpriteInfo { Name = "Unity_Button_Help" };
-		public GameSpriteInfo Unity_Button_LongT = new GameSpriteInfo { Name = "Unity_Button_LongT" };
-		public GameSpriteInfo Unity_Button_LongT_Active = new GameSpriteInfo { Name = "Unity_Button_LongT_Active" };
-		public GameSpriteInfo Unity_Button_MyAccount = new GameSpriteInfo { Name = "Unity_Button_MyAccount" };
-		public GameSpriteInfo Unity_Button_MyAccount_Active = new GameSpriteInfo { Name = "Unity_Button_MyAccount_Active" };
-		public GameSpriteInfo Unity_Button_Nextoption = new GameSpriteInfo { Name = "Unity_Button_Nextoption" };
-		public GameSpriteInfo Unity_Button_Pairs = new GameSpriteInfo { Name = "Unity_Button_Pairs" };
-		public GameSpriteInfo Unity_Button_Pairs_Active = new GameSpriteInfo { Name = "Unity_Button_Pairs_Active" };
-		public GameSpriteInfo Unity_Button_Positions = new GameSpriteInfo { Name = "Unity_Button_Positions" };
-		public GameSpriteInfo Unity_Button_Positions_Active = new GameSpriteInfo { Name = "Unity_Button_Positions_Active" };
-		public GameSpriteInfo Unity_Button_TAB_middle = new GameSpriteInfo { Name = "Unity_Button_TAB_middle" };
-		public GameSpriteInfo Unity_Button_TAB_middle_Active = new GameSpriteInfo { Name = "Unity_Button_TAB_middle_Active" };
-		public GameSpriteInfo Unity_Button_TAB_top_bottom = new GameSpriteInfo { Name = "Unity_Button_TAB_top_bottom" };
-		public GameSpriteInfo Unity_Button_TAB_top_bottom_Active = new GameSpriteInfo { Name = "Unity_Button_TAB_top_bottom_Active" };
-		public GameSpriteInfo Unity_Button_Trade = new GameSpriteInfo { Name = "Unity_Button_Trade" };
-		public GameSpriteInfo Unity_Button_Trade_Active = new GameSpriteInfo { Name = "Unity_Button_Trade_Active" };
-		public GameSpriteInfo Unity_FAQ_Search = new GameSpriteInfo { Name = "Unity_FAQ_Search" };
-		public GameSpriteInfo Unity_Field_Highlighted = new GameSpriteInfo { Name = "Unity_Field_Highlighted" };
-		public GameSpriteInfo Unity_Field_Regular = new GameSpriteInfo { Name = "Unity_Field_Regular" };
-		public GameSpriteInfo Unity_Green_AssetArrow = new GameSpriteInfo { Name = "Unity_Green_AssetArrow" };
-		public GameSpriteInfo Unity_Grey_AssetArrow = new GameSpriteInfo { Name = "Unity_Grey_AssetArrow" };
-		public GameSpriteInfo Unity_Image_CVV = new GameSpriteInfo { Name = "Unity_Image_CVV" };
-		public GameSpriteInfo Unity_Image_CreditCard = new GameSpriteInfo { Name = "Unity_Image_CreditCard" };
-		public GameSpriteInfo Unity_Image_FieldBG = new GameSpriteInfo { Name = "Unity_Image_FieldBG" };
-		public GameSpriteInfo Unity_Image_IconPlus = new GameSpriteInfo { Name = "Unity_Image_IconPlus" };
-		public GameSpriteInfo Unity_Image_IconX = new GameSpriteInfo { Name = "Unity_Image_IconX" };
-		public GameSpriteInfo Unity_Image_IconX_Blue = new GameSpriteInfo { Name = "Unity_Image_IconX_Blue" };
-		public GameSpriteInfo Unity_Image_OpenAccount_Field = new GameSpriteInfo { Name = "Unity_Image_OpenAccount_Field" };
-		public GameSpriteInfo Unity_Image_OpenAccount_Field_error = new GameSpriteInfo { Name = "Unity_Image_OpenAccount_Field_error" };
-		public GameSpriteInfo Unity_Image_Popup_Hor_Sep = new GameSpriteInfo { Name = "Unity_Image_Popup_Hor_Sep" };
-		public GameSpriteInfo Unity_Image_Popup_Ver_Sep = new GameSpriteInfo { Name = "Unity_Image_Popup_Ver_Sep" };
-		public GameSpriteInfo Unity_Image_Refresh = new GameSpriteInfo { Name = "Unity_Image_Refresh" };
-		public GameSpriteInfo Unity_Image_Transaction = new GameSpriteInfo { Name = "Unity_Image_Transaction" };
-		public GameSpriteInfo Unity_Image_V = new GameSpriteInfo { Name = "Unity_Image_V" };
-		public GameSpriteInfo Unity_Image_X = new GameSpriteInfo { Name = "Unity_Image_X" };
-		public GameSpriteInfo Unity_Label_Call = new GameSpriteInfo { Name = "Unity_Label_Call" };
-		public GameSpriteInfo Unity_Layout_Binary_Positon_Arrow_Down = new GameSpriteInfo { Name = "Unity_Layout_Binary_Positon_Arrow_Down" };
-		public GameSpriteInfo Unity_Layout_Binary_Positon_Arrow_UP = new GameSpriteInfo { Name = "Unity_Layout_Binary_Positon_Arrow_UP" };
-		public GameSpriteInfo Unity_List_Item_Position = new GameSpriteInfo { Name = "Unity_List_Item_Position" };
-		public GameSpriteInfo Unity_Loader_Empty = new GameSpriteInfo { Name = "Unity_Loader_Empty" };
-		public GameSpriteInfo Unity_Loader_Full = new GameSpriteInfo { Name = "Unity_Loader_Full" };
-		public GameSpriteInfo Unity_Loader_Gradient = new GameSpriteInfo { Name = "Unity_Loader_Gradient" };
-		public GameSpriteInfo Unity_Loader_Round = new GameSpriteInfo { Name = "Unity_Loader_Round" };
-		public GameSpriteInfo Unity_Loading_Round_small = new GameSpriteInfo { Name = "Unity_Loading_Round_small" };
-		public GameSpriteInfo Unity_Multiselect_Side_Bg = new GameSpriteInfo { Name = "Unity_Multiselect_Side_Bg" };
-		public GameSpriteInfo Unity_Multiselect_Top_Bg = new GameSpriteInfo { Name = "Unity_Multiselect_Top_Bg" };
-		public GameSpriteInfo Unity_News_Caption = new GameSpriteInfo { Name = "Unity_News_Caption" };
-		public GameSpriteInfo Unity_Notification_icon = new GameSpriteInfo { Name = "Unity_Notification_icon" };
-		public GameSpriteInfo Unity_Open_account_Radio_Empty = new GameSpriteInfo { Name = "Unity_Open_account_Radio_Empty" };
-		public GameSpriteInfo Unity_Open_account_Radio_Full = new GameSpriteInfo { Name = "Unity_Open_account_Radio_Full" };
-		public GameSpriteInfo Unity_Open_account_check_Full = new GameSpriteInfo { Name = "Unity_Open_account_check_Full" };
-		public GameSpriteInfo Unity_Open_account_check_empty = new GameSpriteInfo { Name = "Unity_Open_account_check_empty" };
-		public GameSpriteInfo Unity_PopupBIG_Top = new GameSpriteInfo { Name = "Unity_PopupBIG_Top" };
-		public GameSpriteInfo Unity_PopupBIG_bottom = new GameSpriteInfo { Name = "Unity_PopupBIG_bottom" };
-		public GameSpriteInfo Unity_PopupBIG_middle = new GameSpriteInfo { Name = "Unity_PopupBIG_middle" };
-		public GameSpriteInfo Unity_Popup_Shade = new GameSpriteInfo { Name = "Unity_Popup_Shade" };
-		public GameSpriteInfo Unity_Popup_Top = new GameSpriteInfo { Name = "Unity_Popup_Top" };
-		public GameSpriteInfo Unity_Popup_bottom = new GameSpriteInfo { Name = "Unity_Popup_bottom" };
-		public GameSpriteInfo Unity_Position_Tab = new GameSpriteInfo { Name = "Unity_Position_Tab" };
-		public GameSpriteInfo Unity_Position_Tab_Active = new GameSpriteInfo { Name = "Unity_Position_Tab_Active" };
-		public GameSpriteInfo Unity_Position_Tab_Active_Middle = new GameSpriteInfo { Name = "Unity_Position_Tab_Active_Middle" };
-		public GameSpriteInfo Unity_Position_Tab_Middle = new GameSpriteInfo { Name = "Unity_Position_Tab_Middle" };
-		public GameSpriteInfo Unity_Red_AssetArrow = new GameSpriteInfo { Name = "Unity_Red_AssetArrow" };
-		public GameSpriteInfo Unity_Timer_Grey = new GameSpriteInfo { Name = "Unity_Timer_Grey" };
-		public GameSpriteInfo Unity_Timer_Red = new GameSpriteInfo { Name = "Unity_Timer_Red" };
-		public GameSpriteInfo Unity_Traders_Choice_CALL = new GameSpriteInfo { Name = "Unity_Traders_Choice_CALL" };
-		public GameSpriteInfo Unity_Traders_Choice_PUT = new GameSpriteInfo { Name = "Unity_Traders_Choice_PUT" };
-		public GameSpriteInfo Unity_Traders_Choise_Graph = new GameSpriteInfo { Name = "Unity_Traders_Choise_Graph" };
-		public GameSpriteInfo Unity_Traders_Choise_Graph_Green = new GameSpriteInfo { Name = "Unity_Traders_Choise_Graph_Green" };
-		public GameSpriteInfo Unity_Traders_Choise_Pointer = new GameSpriteInfo { Name = "Unity_Traders_Choise_Pointer" };
+		public GameSpriteInfo Layout, Unity_Black_bg, Unity_Btm_BTN_Deposit, Unity_Btm_Off, Unity_Btm_On, Unity_Btm_UserPic;
+		public GameSpriteInfo Unity_Btn_Call_arrow_big, Unity_Btn_Put, Unity_Btn_Put_arrow_big, Unity_Button_60sec;
+		public GameSpriteInfo Unity_Button_60sec_Active, Unity_Button_60sec_Selected, Unity_Button_Assets, Unity_Button_Assets_Active;
+		public GameSpriteInfo Unity_Button_Banking, Unity_Button_Banking_Active, Unity_Button_Binary, Unity_Button_Binary_Active;
+		public GameSpriteInfo Unity_Button_Cancel, Unity_Button_Dropdown, Unity_Button_Exit, Unity_Button_Exit_Active;
+		public GameSpriteInfo Unity_Button_Help, Unity_Button_LongT, Unity_Button_LongT_Active, Unity_Button_MyAccount;
+		public GameSpriteInfo Unity_Button_MyAccount_Active, Unity_Button_Nextoption, Unity_Button_Pairs, Unity_Button_Pairs_Active;
+		public GameSpriteInfo Unity_Button_Positions, Unity_Button_Positions_Active, Unity_Button_TAB_middle, Unity_Button_TAB_middle_Active;
+		public GameSpriteInfo Unity_Button_TAB_top_bottom, Unity_Button_TAB_top_bottom_Active, Unity_Button_Trade;
+		public GameSpriteInfo Unity_Button_Trade_Active, Unity_FAQ_Search, Unity_Field_Highlighted, Unity_Field_Regular;
+		public GameSpriteInfo Unity_Green_AssetArrow, Unity_Grey_AssetArrow, Unity_Image_CVV, Unity_Image_CreditCard;
+		public GameSpriteInfo Unity_Image_FieldBG, Unity_Image_IconPlus, Unity_Image_IconX, Unity_Image_IconX_Blue;
+		public GameSpriteInfo Unity_Image_OpenAccount_Field, Unity_Image_OpenAccount_Field_error, Unity_Image_Popup_Hor_Sep;
+		public GameSpriteInfo Unity_Image_Popup_Ver_Sep, Unity_Image_Refresh, Unity_Image_Transaction, Unity_Image_V;
+		public GameSpriteInfo Unity_Image_X, Unity_Label_Call, Unity_Layout_Binary_Positon_Arrow_Down, Unity_Layout_Binary_Positon_Arrow_UP;
+		public GameSpriteInfo Unity_List_Item_Position, Unity_Loader_Empty, Unity_Loader_Full, Unity_Loader_Gradient;
+		public GameSpriteInfo Unity_Loader_Round, Unity_Loading_Round_small, Unity_Multiselect_Side_Bg, Unity_Multiselect_Top_Bg;
+		public GameSpriteInfo Unity_News_Caption, Unity_Notification_icon, Unity_Open_account_Radio_Empty, Unity_Open_account_Radio_Full;
+		public GameSpriteInfo Unity_Open_account_check_Full, Unity_Open_account_check_empty, Unity_PopupBIG_Top;
+		public GameSpriteInfo Unity_PopupBIG_bottom, Unity_PopupBIG_middle, Unity_Popup_Shade, Unity_Popup_Top, Unity_Popup_bottom;
+		public GameSpriteInfo Unity_Position_Tab, Unity_Position_Tab_Active, Unity_Position_Tab_Active_Middle, Unity_Position_Tab_Middle;
+		public GameSpriteInfo Unity_Red_AssetArrow, Unity_Timer_Grey, Unity_Timer_Red, Unity_Traders_Choice_CALL;
+		public GameSpriteInfo Unity_Traders_Choice_PUT, Unity_Traders_Choise_Graph, Unity_Traders_Choise_Graph_Green;
+		public GameSpriteInfo Unity_Traders_Choise_Pointer;
+
+		public AppSpriteSheetCommon()
+		{
+			foreach (FieldInfo field in GetType().GetFields())
+			{
+				field.SetValue(this, new GameSpriteInfo { Name = field.Name });
+			}
+		}
 	}
 }

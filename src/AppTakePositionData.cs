@@ -89,7 +89,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// The game's side as the confirmation's side: Put stays put, anything else is a call.
 		/// </summary>
-		public static AppTakePositionDirection ToTakePositionDirection(GamePositionDirection direction)
+		private static AppTakePositionDirection ToTakePositionDirection(GamePositionDirection direction)
 		{
 			if (direction == GamePositionDirection.Put)
 			{

@@ -54,7 +54,7 @@ namespace AssemblyCSharp
 			{
 				if (current == null)
 				{
-					return;
+					continue;
 				}
 				// A position is kept only with a timestamp, id and option id; otherwise it is just
 				// logged.

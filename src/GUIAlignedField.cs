@@ -30,6 +30,18 @@ namespace AssemblyCSharp
 
 		public GUIField InnerComponent { get; private set; }
 
+		/// <summary>
+		/// The design size of a details row, unless its place in a layout gives one.
+		/// </summary>
+		protected override Vector2 DefaultSize
+		{
+			get
+			{
+				Vector2 size = base.DefaultSize;
+				return size.x > 0f && size.y > 0f ? size : new Vector2(675f, 60f);
+			}
+		}
+
 		public void SetError(string term)
 		{
 			if (string.IsNullOrEmpty(term))

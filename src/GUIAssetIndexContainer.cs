@@ -13,6 +13,11 @@ namespace AssemblyCSharp
 	{
 		private const float RefreshSeconds = 60f;
 
+		/// <summary>
+		/// The layout document of a row: the asset's view (icon and name) and its state.
+		/// </summary>
+		public const string RowLayoutName = "Unity_Layout_Asset_Index_Row";
+
 		private GUILabel mCaption;
 		private GUIScrollList mAssets;
 		private bool mActive;
@@ -61,7 +66,8 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// One row per asset with an id and a name, in the platform's order.
+		/// One row per asset with an id and a name, in the platform's order: its view, category and
+		/// state.
 		/// </summary>
 		private void FillAssets()
 		{
@@ -77,8 +83,13 @@ namespace AssemblyCSharp
 					{
 						continue;
 					}
-					GUILabel row = new GUILabel(Game, asset.name, RowText(connection, asset, now), Game.Resources.AssetRowFont);
-					row.Alignment = TextAnchor.MiddleLeft;
+					GUILayoutPanel row = new GUILayoutPanel(Game, asset.name, RowLayoutName);
+					GUIAssetView view = new GUIAssetView(Game, AppLayoutNames.Unity_AssetView_Binary);
+					row.AddChild(view);
+					view.FillFromAssetData(asset);
+					GUILabel state = new GUILabel(Game, AppLayoutNames.Unity_Label_Text, RowText(connection, asset, now), Game.Resources.AssetRowFont);
+					state.Alignment = TextAnchor.MiddleLeft;
+					row.AddChild(state);
 					row.Tag = asset;
 					rows.Add(row);
 				}
@@ -87,8 +98,8 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// "name | category | state": the category is the term of the asset's type; a closed asset
-		/// shows the no-trading caption, an open one the trade term.
+		/// "category | state": the category is the term of the asset's type; a closed asset shows
+		/// the no-trading caption, an open one the trade term.
 		/// </summary>
 		private string RowText(IPlatformConnection connection, AppPlatformAssetData asset, DateTime utcNow)
 		{
@@ -97,7 +108,7 @@ namespace AssemblyCSharp
 			string state = IsTrading(connection.GetAssetDataById(asset.id.Value), utcNow)
 				? resources.InternalGetStringResource(Game.NativeTerms.downloadApp.MainScreenTrade)
 				: resources.InternalGetStringResource(Game.NativeTerms.downloadApp.NoTradingCaption);
-			return asset.name + " | " + category + " | " + state;
+			return category + " | " + state;
 		}
 
 		/// <summary>

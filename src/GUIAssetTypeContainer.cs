@@ -86,12 +86,12 @@ namespace AssemblyCSharp
             if (mTypeFilter != null)
             {
                 // The "all assets" category hides nothing.
-                if (mTypeFilter == Game.NativeTerms.downloadApp.tradeAllAssetsCategory)
+                if (mTypeFilter == Game.NativeTerms.downloadApp.tradeAllAssetsCategory.ToLower())
                 {
                     return;
                 }
                 // The "my assets" category shows only favourites.
-                if (mTypeFilter == Game.NativeTerms.downloadApp.MainScreenMyAssets)
+                if (mTypeFilter == Game.NativeTerms.downloadApp.MainScreenMyAssets.ToLower())
                 {
                     if (!item.IsFavorite())
                     {

@@ -84,7 +84,7 @@ namespace AssemblyCSharp
 		/// True while the selected option takes positions (a binary option stops noPositionTime
 		/// minutes before its end).
 		/// </summary>
-		public bool IsOptionOpen
+		private bool IsOptionOpen
 		{
 			get
 			{

@@ -49,6 +49,18 @@ namespace AssemblyCSharp
 
 		public IInputValidator InputValidator { get; private set; }
 
+		/// <summary>
+		/// The design size of a form field row, unless its place in a layout gives one.
+		/// </summary>
+		protected override Vector2 DefaultSize
+		{
+			get
+			{
+				Vector2 size = base.DefaultSize;
+				return size.x > 0f && size.y > 0f ? size : new Vector2(500f, 70f);
+			}
+		}
+
 		public void SetInputValidator(IInputValidator validator)
 		{
 			InputValidator = validator;

@@ -21,7 +21,7 @@ namespace AssemblyCSharp
 		private bool mToggled;
 		private IGameDrawable mPressedDrawable;
 		private bool mPressedDrawableLoaded;
-		private static Texture2D sUnderlineTexture;
+		private static Texture2D mUnderlineTexture;
 
 		#endregion
 
@@ -246,15 +246,15 @@ namespace AssemblyCSharp
 				break;
 			}
 			float y = text.center.y + size.y / 2f;
-			if (sUnderlineTexture == null)
+			if (mUnderlineTexture == null)
 			{
-				sUnderlineTexture = new Texture2D(1, 1);
-				sUnderlineTexture.name = "Underline";
+				mUnderlineTexture = new Texture2D(1, 1);
+				mUnderlineTexture.name = "Underline";
 			}
 			Color color = GUI.color;
 			Color textColor = mCaption.Font.color;
 			GUI.color = new Color(textColor.r, textColor.g, textColor.b, textColor.a * color.a);
-			GUI.DrawTexture(new Rect(x, y, width, 1f), sUnderlineTexture);
+			GUI.DrawTexture(new Rect(x, y, width, 1f), mUnderlineTexture);
 			GUI.color = color;
 		}
 

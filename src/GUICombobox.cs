@@ -355,16 +355,7 @@ namespace AssemblyCSharp
 
 		private int IndexOf(GUIComponent item)
 		{
-			int index = 0;
-			foreach (GUIComponent c in Items)
-			{
-				if (c == item)
-				{
-					return index;
-				}
-				index++;
-			}
-			return -1;
+			return Items.IndexOf(item);
 		}
 
 		/// <summary>

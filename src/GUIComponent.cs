@@ -15,8 +15,8 @@ namespace AssemblyCSharp
 	{
 		#region Members
 
-		private static Vector2 sMousePosition;
-		private static GUIComponent sFocused;
+		private static Vector2 mMousePosition;
+		private static GUIComponent mFocused;
 
 		private bool mVisible = true;
 		private bool mEnabled = true;
@@ -101,7 +101,7 @@ namespace AssemblyCSharp
 		/// </summary>
 		public static Vector2 MousePosition
 		{
-			get { return sMousePosition; }
+			get { return mMousePosition; }
 		}
 
 		/// <summary>
@@ -109,8 +109,8 @@ namespace AssemblyCSharp
 		/// </summary>
 		internal static GUIComponent Focused
 		{
-			get { return sFocused; }
-			set { sFocused = value; }
+			get { return mFocused; }
+			set { mFocused = value; }
 		}
 
 		public bool Visible
@@ -124,9 +124,9 @@ namespace AssemblyCSharp
 				}
 				bool wasInherited = InheritedVisible;
 				mVisible = value;
-				if (!value && sFocused != null && sFocused.IsInside(this))
+				if (!value && mFocused != null && mFocused.IsInside(this))
 				{
-					sFocused = null;
+					mFocused = null;
 				}
 				if (OnVisibleChanged != null)
 				{
@@ -411,7 +411,7 @@ namespace AssemblyCSharp
 			}
 			if (e.isMouse)
 			{
-				sMousePosition = GUIUtility.GUIToScreenPoint(e.mousePosition);
+				mMousePosition = GUIUtility.GUIToScreenPoint(e.mousePosition);
 			}
 			Matrix4x4 matrix = GUI.matrix;
 			Color color = GUI.color;

@@ -17,7 +17,6 @@ namespace AssemblyCSharp
 		public GUIExpiredPositionListItem(PrivotiaApplicationBase app, AppExpiredBinaryPosition position, GUIScrollList parentList)
 			: base(app, FillName, AppLayoutNames.Unity_Layout_Captions_Expired_Position)
 		{
-			ExpiredPosition = position;
 			Tag = position;
 			AddChildAt(mBackground = new GUIImage(app, FillName, app.Resources.SpriteSheetCommon.Unity_List_Item_Position.Name), 0f, 0f, 1f, 1f);
 			mBackground.HorizontalStretch = true;
@@ -33,8 +32,6 @@ namespace AssemblyCSharp
 			}
 			Fill(position);
 		}
-
-		public AppExpiredBinaryPosition ExpiredPosition { get; private set; }
 
 		/// <summary>
 		/// Rows of the desk's list are drawn on the list's row background.
@@ -76,7 +73,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// "won", "lost" or "tie" from the strike and expiry rates.
 		/// </summary>
-		public static string Result(AppExpiredBinaryPosition position)
+		private static string Result(AppExpiredBinaryPosition position)
 		{
 			if (!position.rate.HasValue || !position.expiryRate.HasValue)
 			{

@@ -17,7 +17,6 @@ namespace AssemblyCSharp
 		public GUIExpiredRateListItem(PrivotiaApplicationBase app, AppExpiredRatesInnerObject rate, GUIScrollList parentList)
 			: base(app, FillName, AppLayoutNames.Unity_Expired_Captions)
 		{
-			Rate = rate;
 			Tag = rate;
 			AddChildAt(mBackground = new GUIImage(app, FillName, app.Resources.SpriteSheetCommon.Unity_List_Item_Position.Name), 0f, 0f, 1f, 1f);
 			mBackground.HorizontalStretch = true;
@@ -40,8 +39,6 @@ namespace AssemblyCSharp
 			}
 			mLabels[3].Text = string.Empty;
 		}
-
-		public AppExpiredRatesInnerObject Rate { get; private set; }
 
 		/// <summary>
 		/// Rows of the desk's list are drawn on the list's row background.

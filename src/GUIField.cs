@@ -16,7 +16,7 @@ namespace AssemblyCSharp
 
 		private const char PasswordChar = '*';
 
-		private static Texture2D sCaretTexture;
+		private static Texture2D mCaretTexture;
 
 		private string mEmptyText;
 		private Color mCaretColor = Color.black;
@@ -102,7 +102,7 @@ namespace AssemblyCSharp
 
 		public bool Password { get; set; }
 
-		public bool IsFocused
+		private bool IsFocused
 		{
 			get { return Focused == this; }
 		}
@@ -287,14 +287,14 @@ namespace AssemblyCSharp
 				x = Position.x + size.x;
 				break;
 			}
-			if (sCaretTexture == null)
+			if (mCaretTexture == null)
 			{
-				sCaretTexture = new Texture2D(1, 1);
-				sCaretTexture.name = "Caret";
+				mCaretTexture = new Texture2D(1, 1);
+				mCaretTexture.name = "Caret";
 			}
 			Color color = GUI.color;
 			GUI.color = new Color(mCaretColor.r, mCaretColor.g, mCaretColor.b, mCaretColor.a * color.a);
-			GUI.DrawTexture(new Rect(Mathf.Min(x, Position.xMax - 1f), Position.center.y - height / 2f, 1f, height), sCaretTexture);
+			GUI.DrawTexture(new Rect(Mathf.Min(x, Position.xMax - 1f), Position.center.y - height / 2f, 1f, height), mCaretTexture);
 			GUI.color = color;
 		}
 

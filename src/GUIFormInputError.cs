@@ -36,6 +36,18 @@ namespace AssemblyCSharp
 			get { return mIsError; }
 		}
 
+		/// <summary>
+		/// The design size of a form row (half a form's width), unless its place in a layout gives one.
+		/// </summary>
+		protected override Vector2 DefaultSize
+		{
+			get
+			{
+				Vector2 size = base.DefaultSize;
+				return size.x > 0f && size.y > 0f ? size : new Vector2(300f, 90f);
+			}
+		}
+
 		public void EnterErrorMode(string term)
 		{
 			mIsError = true;

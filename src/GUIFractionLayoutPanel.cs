@@ -20,7 +20,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// Adds the child, placed by its layout element or else by the fractions given.
 		/// </summary>
-		public void AddChildAt(GUIComponent child, float x, float y, float width, float height)
+		protected void AddChildAt(GUIComponent child, float x, float y, float width, float height)
 		{
 			mFractions[child] = new Rect(x, y, width, height);
 			AddChild(child);

@@ -99,7 +99,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// The lowest and highest rate among the points and the marks; false with no point.
 		/// </summary>
-		public bool GetRange(out decimal min, out decimal max)
+		private bool GetRange(out decimal min, out decimal max)
 		{
 			min = 0M;
 			max = 0M;
@@ -129,7 +129,7 @@ namespace AssemblyCSharp
 		/// The y of a rate in the chart's rect (the highest rate at the top); a flat range sits in
 		/// the middle.
 		/// </summary>
-		public float RateToY(decimal rate, decimal min, decimal max, Rect area)
+		private float RateToY(decimal rate, decimal min, decimal max, Rect area)
 		{
 			if (max <= min)
 			{

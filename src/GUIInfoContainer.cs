@@ -8,9 +8,9 @@ namespace AssemblyCSharp
 {
 	/// <summary>
 	/// The information column beside the desk: the calendar widget (today's date on the platform's
-	/// clock, shown only while the platforms are on and the configuration enables it), the traders'
-	/// choice gauge, the news reader, and the FAQ (pick a question to read its answer; the questions
-	/// are loaded in the current language whenever the language changes).
+	/// clock, shown only while the platforms are on and the configuration enables it), the news
+	/// reader, and the FAQ (typing filters the questions, picking one shows its answer; the FAQ
+	/// of each language is loaded once).
 	/// </summary>
 	public class GUIInfoContainer : GUILayoutPanel, IMVCItem
 	{
@@ -27,6 +27,7 @@ namespace AssemblyCSharp
 		private GUIFaqSearch mFaqSearch;
 		private GUILabel mFaqAnswer;
 		private FaqData mFaq;
+		private Dictionary<string, FaqData> mFaqs = new Dictionary<string, FaqData>();
 		private string mShownDate;
 
 		/// <summary>
@@ -37,7 +38,6 @@ namespace AssemblyCSharp
 		{
 			AddChild(mCalendar = new GUILabel(app, AppLayoutNames.Unity_Container_Time, string.Empty, app.Resources.TimeContainerDateFont));
 			mCalendar.Alignment = TextAnchor.MiddleCenter;
-			AddChild(TradersChoice = new GUITradersChoice(app, AppLayoutNames.Unity_Container_Traders_Choice));
 			AddChild(mNews = new GUISyndicationReader(app, AppLayoutNames.Unity_Container_News));
 			AddChild(mFaqCaption = new GUIInfoContainerCaption(app, AppLayoutNames.Unity_Faq_Caption, app.Resources.NewsContainerCaptionFont));
 			mFaqCaption.Label.Text = FaqCaption;
@@ -46,6 +46,8 @@ namespace AssemblyCSharp
 			mFaqAnswer.Alignment = TextAnchor.UpperLeft;
 			mFaqAnswer.WordWrap = true;
 			mFaqSearch.InputCombo.ItemSelected += QuestionSelected;
+			mFaqSearch.InputCombo.Items.Filter += FaqFilter;
+			mFaqSearch.InputCombo.InnerItem.Selected.TextChanged += FaqTyped;
 		}
 
 		/// <summary>
@@ -59,18 +61,20 @@ namespace AssemblyCSharp
 			}
 		}
 
-		/// <summary>
-		/// The gauge of the share of calls among today's positions (fed by the put/call model).
-		/// </summary>
-		public GUITradersChoice TradersChoice
-		{
-			get; private set;
-		}
-
 		public void Initialize()
 		{
-			mCalendar.Visible = Game.Model.Config.ShowCandle;
+			mCalendar.Visible = false;
+			Game.Model.Connection.OnInitialized += ConnectionInitialized;
 			Game.Model.Connection.OnLanguageChanged += LanguageChanged;
+		}
+
+		/// <summary>
+		/// The server's configuration is in place now: the widget shows if it enables candles and
+		/// the desk (with the platforms) is the page shown.
+		/// </summary>
+		private void ConnectionInitialized(object sender, EventArgs e)
+		{
+			mCalendar.Visible = Game.Model.Config.ShowCandle && ((PrivotiaApplication)Game).MainScreen.Desk.Visible;
 		}
 
 		/// <summary>
@@ -92,17 +96,41 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Asks for the FAQ of the new language, unless a request is still running.
+		/// Shows the FAQ of the new language: the kept one, else it is asked for (once while the
+		/// request runs).
 		/// </summary>
 		private void LanguageChanged(object sender, EventArgs e)
 		{
-			if (mFaq != null && mFaq.IsRequestInProgress())
-			{
-				return;
-			}
-			mFaq = new FaqData();
 			IPlatformConnection connection = Game.Model.Connection;
-			connection.TakeAction(new GetFaqAction(mFaq, FaqLoaded, connection));
+			string language = connection.CurrentLanguage ?? string.Empty;
+			if (!mFaqs.TryGetValue(language, out mFaq))
+			{
+				mFaq = mFaqs[language] = new FaqData();
+			}
+			if (mFaq.InnerData != null)
+			{
+				FaqLoaded(mFaq);
+			}
+			else if (!mFaq.IsRequestInProgress())
+			{
+				connection.TakeAction(new GetFaqAction(mFaq, FaqLoaded, connection));
+			}
+		}
+
+		private void FaqTyped(object sender, EventArgs e)
+		{
+			mFaqSearch.InputCombo.Items.InvokeFilter();
+		}
+
+		/// <summary>
+		/// The typed text hides the questions that do not contain it (ignoring case).
+		/// </summary>
+		private void FaqFilter(GUIScrollList.FilterItemResult result)
+		{
+			string text = mFaqSearch.InputCombo.InnerItem.Selected.Text;
+			GUILabel question = result.Component as GUILabel;
+			result.Value = !string.IsNullOrEmpty(text) && question != null
+				&& question.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) < 0;
 		}
 
 		/// <summary>

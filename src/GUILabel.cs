@@ -15,8 +15,8 @@ namespace AssemblyCSharp
 
 		public const string LiteralTermPrefix = "(t)";
 
-		private static Dictionary<string, Font> sFonts = new Dictionary<string, Font>();
-		private static Texture2D sBackgroundTexture;
+		private static Dictionary<string, Font> mFonts = new Dictionary<string, Font>();
+		private static Texture2D mBackgroundTexture;
 
 		private string mText;
 		private string mTerm;
@@ -167,14 +167,14 @@ namespace AssemblyCSharp
 		{
 			if (mBackgroundColor.a > 0f)
 			{
-				if (sBackgroundTexture == null)
+				if (mBackgroundTexture == null)
 				{
-					sBackgroundTexture = new Texture2D(1, 1);
-					sBackgroundTexture.name = "BackgroundColor";
+					mBackgroundTexture = new Texture2D(1, 1);
+					mBackgroundTexture.name = "BackgroundColor";
 				}
 				Color color = GUI.color;
 				GUI.color = new Color(mBackgroundColor.r, mBackgroundColor.g, mBackgroundColor.b, mBackgroundColor.a * color.a);
-				GUI.DrawTexture(Position, sBackgroundTexture);
+				GUI.DrawTexture(Position, mBackgroundTexture);
 				GUI.color = color;
 			}
 			if (mBackground != null)
@@ -259,10 +259,10 @@ namespace AssemblyCSharp
 				return null;
 			}
 			Font font;
-			if (!sFonts.TryGetValue(fontName, out font))
+			if (!mFonts.TryGetValue(fontName, out font))
 			{
 				font = UnityEngine.Resources.Load<Font>(fontName);
-				sFonts[fontName] = font;
+				mFonts[fontName] = font;
 			}
 			return font;
 		}

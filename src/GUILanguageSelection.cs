@@ -49,8 +49,10 @@ namespace AssemblyCSharp
 			List<GUIComponent> rows = new List<GUIComponent>();
 			foreach (AppLanguageInfo language in Game.Model.LangaugeModel.AvailableLanguages())
 			{
-				GUIButton row = new GUIButton(Game, language.Key, language.DrawableName);
-				row.SetText(Game.Resources.DefaultFont, TextAnchor.MiddleRight, language.Key.ToUpperInvariant());
+				// A label leaves the click to the list, which raises the selection.
+				GUILabel row = new GUILabel(Game, language.Key, language.Key.ToUpperInvariant(), Game.Resources.DefaultFont);
+				row.BackgroundDrawableName = language.DrawableName;
+				row.Alignment = TextAnchor.MiddleRight;
 				row.Tag = language.Key;
 				rows.Add(row);
 				if (language.Key == Game.Model.LangaugeModel.CurrentLanguage)

@@ -74,11 +74,6 @@ namespace AssemblyCSharp
 		/// </summary>
 		public bool IsTabEndPoint { get; set; }
 
-		public string LayoutName
-		{
-			get { return mLayoutName; }
-		}
-
 		/// <summary>
 		/// The layout document, or null when there is none of the name.
 		/// </summary>

@@ -7,8 +7,8 @@ namespace AssemblyCSharp
 	/// Stacks its showing children in add order, top to bottom (left to right when Horizontal),
 	/// each across the panel's whole width (height). A row keeps its design proportions: its
 	/// height follows the panel's width. Proportional rows share the panel's height instead, in
-	/// the ratio of their design heights. Hidden rows take no space. Children need no layout
-	/// element.
+	/// the ratio of their design heights. Rows without a design size share the space the others
+	/// leave. Hidden rows take no space. Children need no layout element.
 	/// </summary>
 	public class GUIListPanel : GUILayoutPanel
 	{
@@ -36,28 +36,44 @@ namespace AssemblyCSharp
 		{
 			List<GUIComponent> rows = ShownRows();
 			mShownRows = Signature(rows);
+			float available = Horizontal ? Position.width : Position.height;
 			float[] lengths = new float[rows.Count];
 			float total = 0f;
+			int unsized = 0;
 			for (int i = 0; i < rows.Count; i++)
 			{
 				lengths[i] = RowLength(rows[i]);
-				total += lengths[i];
-			}
-			float available = Horizontal ? Position.width : Position.height;
-			if (Proportional && total > 0f)
-			{
-				for (int i = 0; i < lengths.Length; i++)
+				if (lengths[i] < 0f)
 				{
-					lengths[i] = lengths[i] * available / total;
+					unsized++;
+				}
+				else
+				{
+					total += lengths[i];
 				}
 			}
+			if (Proportional && total > 0f)
+			{
+				float scale = unsized == 0 ? available / total : Mathf.Min(1f, available / total);
+				for (int i = 0; i < lengths.Length; i++)
+				{
+					if (lengths[i] >= 0f)
+					{
+						lengths[i] = lengths[i] * scale;
+					}
+				}
+				total *= scale;
+			}
+			// Rows without a design size share what the others leave.
+			float share = unsized > 0 ? Mathf.Max(0f, available - total) / unsized : 0f;
 			float offset = 0f;
 			for (int i = 0; i < rows.Count; i++)
 			{
+				float length = lengths[i] < 0f ? share : lengths[i];
 				Rect r = Horizontal
-					? new Rect(Position.x + offset, Position.y, lengths[i], Position.height)
-					: new Rect(Position.x, Position.y + offset, Position.width, lengths[i]);
-				offset += lengths[i];
+					? new Rect(Position.x + offset, Position.y, length, Position.height)
+					: new Rect(Position.x, Position.y + offset, Position.width, length);
+				offset += length;
 				rows[i].OnLayout(r);
 			}
 		}
@@ -74,7 +90,8 @@ namespace AssemblyCSharp
 
 		/// <summary>
 		/// The row's extent along the stacking direction: its design proportions applied to the
-		/// panel's extent across it (the design extent itself when Proportional).
+		/// panel's extent across it (the design extent itself when Proportional); a label's text
+		/// extent; -1 for a row without a design size.
 		/// </summary>
 		private float RowLength(GUIComponent row)
 		{
@@ -85,7 +102,7 @@ namespace AssemblyCSharp
 				GUILabel label = row as GUILabel;
 				if (label == null)
 				{
-					return 0f;
+					return -1f;
 				}
 				Vector2 size = label.MessureText(label.Text);
 				return Horizontal ? size.x : size.y;

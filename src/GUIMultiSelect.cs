@@ -264,8 +264,9 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Buttons side by side at their measured widths; with Wrap a button that would pass the
-		/// right edge starts a new row below.
+		/// Buttons side by side at their measured widths. When they are too wide for the bar, with
+		/// Wrap a button that would pass the right edge starts a new row below, else all are
+		/// narrowed alike.
 		/// </summary>
 		private void LayoutMeasured(List<GUIComponent> shown)
 		{
@@ -286,14 +287,26 @@ namespace AssemblyCSharp
 				lengths[i] = matcher.Result[i].width;
 				total += lengths[i];
 			}
-			if (Wrap && total > Position.width)
+			if (total <= Position.width)
+			{
+				for (int i = 0; i < shown.Count; i++)
+				{
+					shown[i].OnLayout(matcher.Result[i]);
+				}
+				return;
+			}
+			if (Wrap)
 			{
 				PlaceRows(shown, lengths, Position.height);
 				return;
 			}
+			// Too wide for the bar: every button is narrowed alike.
+			float x = Position.x;
 			for (int i = 0; i < shown.Count; i++)
 			{
-				shown[i].OnLayout(matcher.Result[i]);
+				float width = lengths[i] * Position.width / total;
+				shown[i].OnLayout(new Rect(x, Position.y, width, Position.height));
+				x += width;
 			}
 		}
 

@@ -11,9 +11,9 @@ namespace AssemblyCSharp
 	/// uses 50), and inside a group by the order they were popped. The owner of the screen calls
 	/// DoUpdate() once a frame (animations, delayed pop-backs, the popups' own Update) and DoGUI()
 	/// once per GUI event: on Repaint after its own tree (the popups are drawn over it), on input
-	/// events BEFORE its own tree, which then sees the event as Used: while a popup shows, the
-	/// screen below gets no input. The popped components are not drawn by their parent panel (they
-	/// carry a PopupInfo); the controller draws them.
+	/// events BEFORE its own tree, which then sees the event as Used: while a window shows, the
+	/// screen below gets no mouse input. The popped components are not drawn by their parent panel
+	/// (they carry a PopupInfo); the controller draws them.
 	/// </summary>
 	public class GUIPopupController : GUIComponent
 	{
@@ -70,6 +70,12 @@ namespace AssemblyCSharp
 			{
 				if (entry.State == PopupState.Popping || entry.State == PopupState.Popped)
 				{
+					return;
+				}
+				if (entry.State == PopupState.WaitingPopBack)
+				{
+					// Still fully shown: it just stays.
+					entry.State = PopupState.Popped;
 					return;
 				}
 			}
@@ -178,9 +184,12 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Repaint draws the popups, lowest group first. Any other event goes to the topmost popup
-		/// that is not closing and is then used up, so the screen below gets no input while a popup
-		/// shows; a mouse press outside that popup closes it when it closes on outside clicks.
+		/// Repaint draws the popups, lowest group first. Input goes to the popups from the top
+		/// down: a mouse event to the topmost popup under the mouse, a key to each until one uses
+		/// it. Windows and drop-down lists are modal: a mouse press outside the topmost of them
+		/// closes it when it closes on outside clicks, and while one shows the mouse never reaches
+		/// the popups below it or the screen (the event is used up). Other popups (the loading
+		/// overlay) take no input and let it through.
 		/// </summary>
 		protected override void OnGUI()
 		{
@@ -195,36 +204,58 @@ namespace AssemblyCSharp
 				}
 				return;
 			}
-			if (entries.Length == 0 || e.type == EventType.Used)
+			if (!e.isMouse && !e.isScrollWheel)
 			{
-				return;
-			}
-			PopupEntry top = null;
-			for (int i = entries.Length - 1; i >= 0 && top == null; i--)
-			{
-				if (entries[i].State != PopupState.PoppingBack)
+				for (int i = entries.Length - 1; i >= 0 && e.type != EventType.Used; i--)
 				{
-					top = entries[i];
-				}
-			}
-			if (top != null)
-			{
-				if (e.isMouse && !top.Component.ScreenPosition.Contains(e.mousePosition))
-				{
-					if (e.type == EventType.MouseDown && top.State != PopupState.Popping && ClosesOnOutsideClick(top.Component))
+					if (entries[i].State != PopupState.PoppingBack)
 					{
-						top.Component.PopBack();
+						entries[i].Component.DoGUI();
 					}
 				}
-				else
+				return;
+			}
+			bool modal = false;
+			for (int i = entries.Length - 1; i >= 0 && e.type != EventType.Used; i--)
+			{
+				PopupEntry entry = entries[i];
+				if (entry.State == PopupState.PoppingBack)
 				{
-					top.Component.DoGUI();
+					continue;
+				}
+				GUIComponent component = entry.Component;
+				bool blocks = IsModal(component);
+				if (component.ScreenPosition.Contains(e.mousePosition))
+				{
+					component.DoGUI();
+					modal |= blocks;
+					if (blocks)
+					{
+						break;
+					}
+				}
+				else if (blocks)
+				{
+					modal = true;
+					if (e.type == EventType.MouseDown && entry.State != PopupState.Popping && ClosesOnOutsideClick(component))
+					{
+						component.PopBack();
+					}
+					break;
 				}
 			}
-			if (e.type != EventType.Used)
+			if (modal && e.type != EventType.Used)
 			{
 				e.Use();
 			}
+		}
+
+		/// <summary>
+		/// Windows and drop-down lists keep the mouse from what is below them.
+		/// </summary>
+		private static bool IsModal(GUIComponent component)
+		{
+			return component is GUIWindow || component is GUIScrollList;
 		}
 
 		/// <summary>

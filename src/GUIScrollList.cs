@@ -158,6 +158,14 @@ namespace AssemblyCSharp
 			}
 		}
 
+		/// <summary>
+		/// The row's index, -1 when it is not in the list.
+		/// </summary>
+		internal int IndexOf(GUIComponent item)
+		{
+			return mItems.IndexOf(item);
+		}
+
 		public GUIComponent GetItem(int index)
 		{
 			return mItems[index];
@@ -441,12 +449,12 @@ namespace AssemblyCSharp
 				}
 				items[i].DoGUI();
 			}
-			if (e.type == EventType.MouseUp && hit != -1 && e.type != EventType.Used)
+			if (e.type == EventType.MouseUp && hit != -1)
 			{
 				e.Use();
 				SelectRow(hit, items[hit]);
 			}
-			else if (e.type == EventType.MouseDown && e.type != EventType.Used)
+			else if (e.type == EventType.MouseDown)
 			{
 				// A press inside the list is the list's (a drag may follow), not the panels' below.
 				e.Use();

@@ -87,7 +87,7 @@ namespace AssemblyCSharp
 		/// The seconds the price is still valid for; at 0 the counting stops and the dialog's model
 		/// offers a reload.
 		/// </summary>
-		public int SecondsLeft
+		private int SecondsLeft
 		{
 			get { return mPriceData == null ? 0 : mPriceData.SecondsLeft(DateTime.UtcNow); }
 		}

@@ -94,7 +94,7 @@ namespace AssemblyCSharp
 			return button;
 		}
 
-		public GameLogicBase Logic { get; private set; }
+		protected GameLogicBase Logic { get; private set; }
 
 		/// <summary>
 		/// Rows have no detail row to fold away, so they are never collapsed.

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Globalization;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -37,8 +35,7 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// The object's type and its public fields and readable properties, one "name=value" each,
-		/// for reports about a bad object.
+		/// The object's type and its public fields and properties as "name=value", for reports.
 		/// </summary>
 		public static string DumpObject(object obj)
 		{
@@ -46,67 +43,28 @@ namespace AssemblyCSharp
 			{
 				return "null";
 			}
-			Type type = obj.GetType();
-			StringBuilder sb = new StringBuilder();
-			sb.Append(type.Name).Append(" {");
-			bool first = true;
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+			StringBuilder sb = new StringBuilder(obj.GetType().Name).Append(" {");
+			foreach (FieldInfo field in obj.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				AppendMember(sb, ref first, field.Name, field.GetValue(obj));
+				sb.Append(' ').Append(field.Name).Append('=').Append(field.GetValue(obj) ?? "null").Append(';');
 			}
-			foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+			foreach (PropertyInfo property in obj.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if (!property.CanRead || property.GetIndexParameters().Length > 0)
+				if (property.CanRead && property.GetIndexParameters().Length == 0)
 				{
-					continue;
+					object value;
+					try
+					{
+						value = property.GetValue(obj, null) ?? "null";
+					}
+					catch (TargetInvocationException e)
+					{
+						value = e.InnerException.GetType().Name;
+					}
+					sb.Append(' ').Append(property.Name).Append('=').Append(value).Append(';');
 				}
-				object value;
-				try
-				{
-					value = property.GetValue(obj, null);
-				}
-				catch (TargetInvocationException e)
-				{
-					value = "<" + e.InnerException.GetType().Name + ">";
-				}
-				AppendMember(sb, ref first, property.Name, value);
 			}
-			sb.Append(" }");
-			return sb.ToString();
-		}
-
-		private static void AppendMember(StringBuilder sb, ref bool first, string name, object value)
-		{
-			sb.Append(first ? " " : ", ").Append(name).Append('=').Append(FormatValue(value));
-			first = false;
-		}
-
-		private static string FormatValue(object value)
-		{
-			if (value == null)
-			{
-				return "null";
-			}
-			if (value is string)
-			{
-				return "\"" + value + "\"";
-			}
-			if (value is IFormattable)
-			{
-				return ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture);
-			}
-			if (value is IEnumerable)
-			{
-				StringBuilder sb = new StringBuilder("[");
-				bool first = true;
-				foreach (object item in (IEnumerable)value)
-				{
-					sb.Append(first ? "" : ", ").Append(item == null ? "null" : item.ToString());
-					first = false;
-				}
-				return sb.Append(']').ToString();
-			}
-			return value.ToString();
+			return sb.Append(" }").ToString();
 		}
 
 		/// <summary>

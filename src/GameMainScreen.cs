@@ -285,7 +285,7 @@ namespace AssemblyCSharp
 
 		    // Profit estimates are computed only in whichever open-positions list is on screen:
 		    // the positions page or the desk's panel.
-		    if (e.Id == "openpositions")
+		    if (e.Id == Game.NativeTerms.downloadApp.MainScreenOpenPositions)
 		    {
 		        PositionsContainer.mInnerScreen.mOpenContainer.SetProfitEstimates = true;
 		        Desk.PositionInfoContainer.mOpen.SetProfitEstimates = false;

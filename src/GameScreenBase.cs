@@ -93,6 +93,14 @@ namespace AssemblyCSharp
 				return;
 			}
 			LayoutToScreen();
+			Event e = Event.current;
+			if (e != null && e.type != EventType.Repaint && e.type != EventType.Layout)
+			{
+				// Input reaches the popups, which are on top, before the panel tree.
+				this.Controller.DoGUI();
+				this.Layout.DoGUI();
+				return;
+			}
 			this.Layout.DoGUI();
 			this.Controller.DoGUI();
 		}

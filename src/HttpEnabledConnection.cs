@@ -394,9 +394,10 @@ namespace AssemblyCSharp
 					return;
 				}
 				ApplyInitReply(reply.Data, queryTime, reply.RoundTrip);
-				string language = mLanguage;
-				if (language == null || !mLanguages.Contains(language))
-					language = ReadString(reply.Data, "defaultLanguage") ?? language ?? lang;
+				// The asked language when the label offers it, else the label's default.
+				string language = lang;
+				if (!mLanguages.Contains(language))
+					language = ReadString(reply.Data, "defaultLanguage") ?? language;
 				mLanguage = language;
 				LoadTerms(language, generation, () => {
 					mInitializing = false;

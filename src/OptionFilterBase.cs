@@ -14,7 +14,7 @@ namespace AssemblyCSharp
 		/// An option this close to its end is no longer offered; the top views reload their lists
 		/// one second before the soonest end, and must not get that option back.
 		/// </summary>
-		public static readonly TimeSpan EndMargin = TimeSpan.FromSeconds(1);
+		protected static readonly TimeSpan EndMargin = TimeSpan.FromSeconds(1);
 
 		protected OptionFilterBase(IPlatformConnection connection)
 		{
@@ -174,7 +174,7 @@ namespace AssemblyCSharp
 		/// The asset trades when one of its trading sessions covers the time; an asset without
 		/// sessions does not trade.
 		/// </summary>
-		public bool IsMarketOpen(int assetId, DateTime utcNow)
+		private bool IsMarketOpen(int assetId, DateTime utcNow)
 		{
 			AppPlatformAssetEntry entry = mConnection.GetAssetDataById(assetId);
 			if (entry == null || entry.TradingTime == null)

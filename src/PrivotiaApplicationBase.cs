@@ -14,9 +14,7 @@ namespace AssemblyCSharp
 	{
 		private GUIAnimationFactory mAnimationFactory;
 		private List<IMVCItem> mMVCItems = new List<IMVCItem>();
-		private HashSet<IMVCItem> mKnownMVCItems = new HashSet<IMVCItem>();
 		private int mInitializedCount;
-		private bool mInitializePassStarted;
 
 		public AppMainModel Model { get; protected set; }
 
@@ -154,11 +152,10 @@ namespace AssemblyCSharp
 		public void RegisterMVCItem(object item)
 		{
 			IMVCItem mvcItem = item as IMVCItem;
-			if (mvcItem == null || !mKnownMVCItems.Add(mvcItem))
+			if (mvcItem != null)
 			{
-				return;
+				mMVCItems.Add(mvcItem);
 			}
-			mMVCItems.Add(mvcItem);
 		}
 
 		/// <summary>
@@ -168,11 +165,6 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected void InitializeMVCItems()
 		{
-			if (!mInitializePassStarted && this.Model == null)
-			{
-				return;
-			}
-			mInitializePassStarted = true;
 			while (mInitializedCount < mMVCItems.Count)
 			{
 				IMVCItem item = mMVCItems[mInitializedCount];

@@ -12,7 +12,6 @@ namespace AssemblyCSharp.Tests
 	/// layout names, hidden parents, disabled buttons, keyboard navigation and texts that follow
 	/// the terms.
 	/// </summary>
-	[Collection("platform")]
 	public class GuiLayoutTests
 	{
 		private const string DeskLayout = "Unity_Container_Desk";
@@ -275,13 +274,15 @@ namespace AssemblyCSharp.Tests
 
 			first.Focus();
 			Key(form, "Tab");
-			Assert.True(second.IsFocused);
 			Type(form, "ab1");
 			Assert.Equal("ab1", second.Text);
-			Assert.Equal(3, changes);
-			Key(form, "Tab");
-			Assert.True(first.IsFocused);
 			Assert.Equal(string.Empty, first.Text);
+			Assert.Equal(3, changes);
+			// From the last field, Tab cycles back to the first.
+			Key(form, "Tab");
+			Type(form, "x");
+			Assert.Equal("x", first.Text);
+			Assert.Equal("ab1", second.Text);
 
 			submit.Enabled = false;
 			Key(form, "Return");

@@ -211,6 +211,100 @@ namespace AssemblyCSharp.Tests
 		}
 
 		/// <summary>
+		/// The confirmation of a taken long-term position: the cancel window is offered only when
+		/// the customer may cancel and the server answered within PositionNoCancelTime; a reply
+		/// without a position is an error.
+		/// </summary>
+		[Fact]
+		public void CancelWindow_IsOfferedOnlyToCustomersAllowedToCancel_WhenTheAnswerCameQuickly()
+		{
+			PrivotiaApplication app = new UnityEngine.GameObject("trading-rules").AddComponent<PrivotiaApplication>();
+			app.Awake();
+			FakeConnection connection = Connection(PlatformJson());
+			AppMainModel model = new AppMainModel(app, connection.Proxy, null, null);
+			AppTakePositionConfirmation confirmation = new AppTakePositionConfirmation(model);
+			model.AddGameLogics();
+			GameLogicBase game = model.GetGameLogic("longTerm");
+			game.SetConnection(connection.Proxy);
+			connection.Games[game.GameName] = game;
+			AppPlatformMobileTerms terms = model.NativeTerms;
+
+			Func<bool, string, RecordingView> trade = (abusive, reply) =>
+			{
+				AppPlatformCustomerData customer = new AppPlatformCustomerData();
+				PlatformJsonParser.Parse("{\"data\":{\"customers\":[{\"id\":5,\"abuseCancel\":{\"longTerm\":" + (abusive ? "true" : "false") + "}}]}}", customer);
+				connection.Customer = customer;
+				RecordingView view = new RecordingView();
+				AppTakePositionData data = new AppTakePositionData("longTerm", game.OptionFilter.OptionById("12"),
+					model.GetAssetById(1), 50M, GamePositionDirection.Call);
+				// Without pre-confirmation the trade is sent at once.
+				confirmation.StartTakePosition(data, view.View, view.Input, null);
+				Assert.Equal(1, connection.TakenActions);
+				connection.TakenActions = 0;
+				if (reply == "late")
+				{
+					data.TakeTime = DateTime.UtcNow.AddSeconds(-(model.Config.PositionNoCancelTime + 1));
+				}
+				if (reply != "none")
+				{
+					AppBinaryPlatformPosition position = new AppBinaryPlatformPosition();
+					PlatformJsonParser.Parse("{\"id\":9,\"optionId\":12,\"assetId\":1,\"dateTimestamp\":" + Now + ",\"rate\":1.1,\"amount\":50,\"position\":\"call\"}", position);
+					data.Position = position;
+				}
+				confirmation.OnPositionResult(data);
+				view.Data = data;
+				return view;
+			};
+
+			RecordingView window = trade(false, "quick");
+			Assert.Equal(new[] { "EnterDataMode", "EnterProcessingMode", "EnterCancelMode" }, window.Calls);
+			Assert.Equal(model.Config.ConfirmationCountDownTime * 1000, window.Data.CancelTime);
+
+			Assert.Equal("MessageAndClose " + terms.successfulOperation, trade(true, "quick").Calls.Last());
+			Assert.Equal("MessageAndClose " + terms.successfulOperation, trade(false, "late").Calls.Last());
+			RecordingView failed = trade(false, "none");
+			Assert.Equal("MessageAndClose " + terms.errorNetworkError, failed.Calls.Last());
+			Assert.DoesNotContain("EnterCancelMode", failed.Calls);
+		}
+
+		/// <summary>
+		/// The confirmation dialog's view and input, recording the calls the model makes.
+		/// </summary>
+		public class RecordingView
+		{
+			public List<string> Calls = new List<string>();
+			public AppTakePositionData Data;
+
+			public RecordingView()
+			{
+				View = DispatchProxy.Create<ICancelConfirmationView, Recorder>();
+				((Recorder)(object)View).Owner = this;
+				Input = DispatchProxy.Create<ICancelConfirmationViewInput, Recorder>();
+				((Recorder)(object)Input).Owner = this;
+			}
+
+			public ICancelConfirmationView View { get; private set; }
+
+			public ICancelConfirmationViewInput Input { get; private set; }
+
+			public class Recorder : DispatchProxy
+			{
+				public RecordingView Owner;
+
+				protected override object Invoke(MethodInfo targetMethod, object[] args)
+				{
+					string name = targetMethod.Name;
+					if (name.StartsWith("add_") || name.StartsWith("remove_") || name == "Open" || name == "Close")
+					{
+						return null;
+					}
+					Owner.Calls.Add(name == "MessageAndClose" ? name + " " + args[0] : name);
+					return null;
+				}
+			}
+		}
+
+		/// <summary>
 		/// IPlatformConnection holding given platform and customer data, a settable clock and the
 		/// registered games; events can be subscribed and OnLoggedOut raised. Other members give
 		/// their type's default.
@@ -221,6 +315,7 @@ namespace AssemblyCSharp.Tests
 			public AppPlatformCustomerData Customer;
 			public DateTime UtcNow;
 			public Dictionary<string, GameLogicBase> Games = new Dictionary<string, GameLogicBase>();
+			public int TakenActions;
 			private List<EventHandler<EventArgs>> mLoggedOut = new List<EventHandler<EventArgs>>();
 
 			public FakeConnection()
@@ -260,6 +355,7 @@ namespace AssemblyCSharp.Tests
 					case "GetOptionByOptionId":
 						GameLogicBase game;
 						return Games.TryGetValue((string)args[0], out game) ? game.OptionFilter.OptionById((string)args[1]) : null;
+					case "TakeAction": TakenActions++; return null;
 					case "FormatCurrency": return ((decimal)args[0]).ToString("0.00", CultureInfo.InvariantCulture);
 				}
 				return null;
@@ -278,6 +374,108 @@ namespace AssemblyCSharp.Tests
 					}
 					return result;
 				}
+			}
+		}
+	}
+}
+
+namespace AssemblyCSharp.Tests
+{
+	/// <summary>
+	/// The desk's asset list against the platform stand-in: categories from the assets' types,
+	/// the name filter, "my assets", and the caption reason when a category lists nothing.
+	/// </summary>
+	[Collection("platform")]
+	public class TradingDeskTests
+	{
+		public TradingDeskTests(PlatformServerFixture server)
+		{
+		}
+
+		private static bool Run(PrivotiaApplication app, Func<bool> condition)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(15);
+			while (!condition() && DateTime.UtcNow < end)
+			{
+				UnityEngine.EngineHost.AdvanceTime(1f / 30f);
+				app.Update();
+				UnityEngine.EngineHost.StepCoroutines();
+				System.Threading.Thread.Sleep(15);
+			}
+			return condition();
+		}
+
+		private static PrivotiaApplication StartApp()
+		{
+			UnityEngine.EngineHost.SetScreenSize(1024, 768);
+			PrivotiaApplication app = new UnityEngine.GameObject("desk-test").AddComponent<PrivotiaApplication>();
+			app.Awake();
+			app.Start();
+			return app;
+		}
+
+		/// <summary>
+		/// A binary Call through the game and the confirmation model: sent to the server, listed as
+		/// open with the cancel window offered, and gone again once cancelled in the window.
+		/// </summary>
+		[Fact]
+		public void BinaryTrade_IsTakenAndListedAsOpen_AndCanceledInsideTheWindow()
+		{
+			PrivotiaApplication app = StartApp();
+			IPlatformConnection connection = app.Model.Connection;
+			Assert.True(Run(app, () => connection.IsPlatformReady));
+			connection.Login(new Dictionary<string, string> { { "email", "demo@example.com" }, { "password", "demo1234" } });
+			Assert.True(Run(app, () => connection.IsLoggedIn));
+
+			AppBinaryGame game = app.Model.BinaryGameModel;
+			AppPlatformAssetData asset = game.OptionFilter.TradableAssets().First();
+			AppPlatformOptionBase option = game.OptionFilter.AssetAvailableOptions(asset.id.Value).Last();
+			AppTakePositionData data = new AppTakePositionData(game.GameName, option, asset, 10M, GamePositionDirection.Call);
+			game.StartTakePositionLogic(data);
+			if (app.Config.PreConfirmation(game.GameName))
+			{
+				app.Model.TakePositionModel.Confirm();
+			}
+			Assert.True(Run(app, () => data.Position != null || data.Errors != null));
+			Assert.Null(data.Errors);
+			long id = ((AppBinaryPlatformPosition)data.Position).id.Value;
+			Func<bool> listed = () => app.Model.GetPositionsByGameId(game.GameName).Cast<AppBinaryPlatformPosition>().Any(p => p.id == id);
+			Assert.True(listed());
+			Assert.Equal(app.Config.ConfirmationCountDownTime * 1000, data.CancelTime);
+
+			app.Model.TakePositionModel.OperationCancelled();
+			Assert.True(Run(app, () => !listed()));
+		}
+
+		[Fact]
+		public void AssetList_FiltersByCategoryNameAndFavourites_AndSaysWhenACategoryIsEmpty()
+		{
+			PrivotiaApplication app = StartApp();
+			GUIAssetTypeContainer desk = app.MainScreen.Desk.AssetTypeContainer;
+			GUIScrollList list = desk.Children.OfType<GUIScrollList>().First();
+			Func<string[]> shown = () => list.Cast<GUIAssetListItem>().Where(i => !i.FilterData).Select(i => i.AssetData.name).ToArray();
+			Assert.True(Run(app, () => list.Count > 0));
+			GUIField text = desk.Combobox.InnerItem.Selected;
+
+			text.Text = app.ResourceManager.InternalGetStringResource("commodities");
+			Assert.Equal(new[] { "Gold", "Oil" }, shown());
+			text.Text = "USD";
+			Assert.Equal(new[] { "EUR/USD", "GBP/USD", "USD/JPY" }, shown());
+
+			int gold = list.Cast<GUIAssetListItem>().Single(i => i.AssetData.name == "Gold").AssetData.id.Value;
+			app.Model.MainFavoriteAssetModel.SetFavorite(gold, true);
+			try
+			{
+				text.Text = app.ResourceManager.InternalGetStringResource(app.NativeTerms.downloadApp.MainScreenMyAssets);
+				Assert.Equal(new[] { "Gold" }, shown());
+				app.Model.MainFavoriteAssetModel.SetFavorite(gold, false);
+				desk.Combobox.SelectAndInvoke(1);
+				Assert.Empty(shown());
+				Assert.Equal("CategoryEmpty", app.Model.AssetSelectionModel.CurrentSelection.NoTradingType);
+			}
+			finally
+			{
+				app.Model.MainFavoriteAssetModel.SetFavorite(gold, false);
 			}
 		}
 	}

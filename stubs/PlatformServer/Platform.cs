@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json.Nodes;
 
 namespace PlatformServer
@@ -41,7 +40,7 @@ namespace PlatformServer
 		{
 			mSeed = (JsonObject)JsonNode.Parse(ReadResource("PlatformServer.seed.json"));
 			int seed = (int)mSeed["randomSeed"];
-			mRandom = new Random(seed);
+			mRandom = new Random();
 			mLabel = (string)mSeed["label"];
 			foreach (JsonNode asset in mSeed["assets"].AsArray())
 				mAssets[(int)asset["id"]] = (JsonObject)asset;
@@ -124,11 +123,6 @@ namespace PlatformServer
 		public static string Money(decimal amount)
 		{
 			return amount.ToString("0.00", CultureInfo.InvariantCulture);
-		}
-
-		public string Label
-		{
-			get { return mLabel; }
 		}
 
 		/// <summary>

@@ -11,39 +11,13 @@ namespace PlatformServer
 {
 	public partial class Platform
 	{
-		/// <summary>
-		/// The request names of the init reply's urls and the paths they are served under
-		/// (relative to the API base).
-		/// </summary>
-		public static readonly Dictionary<string, string> ActionPaths = new Dictionary<string, string>
+		/// <summary>The request names of the init reply's urls; each is served at /api/&lt;name&gt;.</summary>
+		public static readonly HashSet<string> Actions = new HashSet<string>
 		{
-			{ "Terms", "/api/terms" },
-			{ "Platform", "/api/platform" },
-			{ "Login", "/api/login" },
-			{ "Logout", "/api/logout" },
-			{ "Customer", "/api/customer" },
-			{ "Click", "/api/click" },
-			{ "60SecTakePosition", "/api/sixtySeconds/take" },
-			{ "TakePosition", "/api/position/take" },
-			{ "CancelPosition", "/api/position/cancel" },
-			{ "GetSellPrice", "/api/position/sellPrice" },
-			{ "SellPosition", "/api/position/sell" },
-			{ "RolloverPosition", "/api/position/rollover" },
-			{ "DoubleUpPosition", "/api/position/doubleUp" },
-			{ "ExpiredPositions", "/api/position/expired" },
-			{ "ExpiredRates", "/api/rates/expired" },
-			{ "ValidateCaptcha", "/api/captcha/validate" },
-			{ "CreateAccount", "/api/account/create" },
-			{ "ForgotPassword", "/api/account/forgotPassword" },
-			{ "ChangePassword", "/api/account/changePassword" },
-			{ "UpdateCustomerDetails", "/api/account/details" },
-			{ "Deposit", "/api/banking/deposit" },
-			{ "AddCreditCard", "/api/banking/addCard" },
-			{ "DeleteCreditCard", "/api/banking/deleteCard" },
-			{ "Withdrawal", "/api/banking/withdrawal" },
-			{ "TransactionHistory", "/api/banking/history" },
-			{ "TransactionRecipt", "/api/banking/receipt" },
-			{ "Faq", "/api/faq" },
+			"Terms", "Platform", "Login", "Logout", "Customer", "Click", "60SecTakePosition", "TakePosition", "CancelPosition",
+			"GetSellPrice", "SellPosition", "RolloverPosition", "DoubleUpPosition", "ExpiredPositions", "ExpiredRates",
+			"ValidateCaptcha", "CreateAccount", "ForgotPassword", "ChangePassword", "UpdateCustomerDetails", "Deposit",
+			"AddCreditCard", "DeleteCreditCard", "Withdrawal", "TransactionHistory", "TransactionRecipt", "Faq"
 		};
 
 		/// <summary>Requests answered without a signed-in customer.</summary>
@@ -260,8 +234,8 @@ namespace PlatformServer
 					symbols[(string)currency["Key"]] = (string)currency["symbol"];
 				reply["currencySymbols"] = symbols;
 				JsonObject urls = new JsonObject();
-				foreach (KeyValuePair<string, string> path in ActionPaths)
-					urls[path.Key] = "{0}" + path.Value;
+				foreach (string action in Actions)
+					urls[action] = "{0}/api/" + action;
 				urls["Captcha"] = "{0}/captcha?sessionId={1}&t={2}";
 				urls["Skin"] = "{0}/skin/{1}/{2}";
 				reply["urls"] = urls;

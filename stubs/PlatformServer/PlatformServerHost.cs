@@ -26,21 +26,15 @@ namespace PlatformServer
 		CancellationTokenSource mStop = new CancellationTokenSource();
 		Thread mClock;
 		Streamer mStreamer;
-		Dictionary<string, string> mActionsByPath = new Dictionary<string, string>();
 
 		public PlatformServerHost(int port)
 		{
-			Port = port;
 			BaseUrl = "http://127.0.0.1:" + port.ToString(CultureInfo.InvariantCulture);
 			Platform = new Platform();
 			mStreamer = new Streamer(Platform);
-			foreach (KeyValuePair<string, string> action in Platform.ActionPaths)
-				mActionsByPath[action.Value] = action.Key;
 			mListener = new HttpListener();
 			mListener.Prefixes.Add(BaseUrl + "/");
 		}
-
-		public int Port { get; private set; }
 
 		/// <summary>http://127.0.0.1:&lt;port&gt;, the API base of the init reply.</summary>
 		public string BaseUrl { get; private set; }
@@ -133,11 +127,10 @@ namespace PlatformServer
 					return;
 				}
 				Dictionary<string, string> form = ReadForm(context.Request);
-				string action;
 				if (path == "/api/init")
 					Json(context, Platform.Init(form, BaseUrl));
-				else if (mActionsByPath.TryGetValue(path, out action))
-					Json(context, Platform.Handle(action, form));
+				else if (path.StartsWith("/api/", StringComparison.Ordinal) && Platform.Actions.Contains(path.Substring(5)))
+					Json(context, Platform.Handle(path.Substring(5), form));
 				else if (path == "/captcha")
 					Captcha(context, form);
 				else if (path.StartsWith("/skin/", StringComparison.Ordinal))

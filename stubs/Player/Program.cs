@@ -17,8 +17,12 @@ namespace Player
 			if (!PlayerOptions.TryParse(args, out options, out error))
 			{
 				Console.Error.WriteLine(error);
-				Console.Error.WriteLine("usage: Player [--width W] [--height H] [--script FILE] [--resources DIR] [--data DIR]");
+				Console.Error.WriteLine("usage: Player [--width W] [--height H] [--script FILE] [--resources DIR] [--data DIR] [--verbose]");
 				return 2;
+			}
+			if (!options.Verbose)
+			{
+				Console.SetOut(new QuietWriter(Console.Out));
 			}
 			TextReader commands;
 			if (options.ScriptFile != null)
@@ -46,6 +50,7 @@ namespace Player
 		public string ScriptFile;
 		public string ResourcesFolder;
 		public string DataFolder;
+		public bool Verbose;
 
 		public static bool TryParse(string[] args, out PlayerOptions options, out string error)
 		{
@@ -54,6 +59,11 @@ namespace Player
 			for (int i = 0; i < args.Length; i++)
 			{
 				string name = args[i];
+				if (name == "--verbose")
+				{
+					options.Verbose = true;
+					continue;
+				}
 				if (i + 1 >= args.Length)
 				{
 					error = "missing value for " + name;
@@ -91,6 +101,37 @@ namespace Player
 				}
 			}
 			return true;
+		}
+	}
+
+	// Leaves out the program's debug log lines (each written whole by one WriteLine) unless --verbose.
+	public class QuietWriter : TextWriter
+	{
+		private readonly TextWriter mInner;
+
+		public QuietWriter(TextWriter inner)
+		{
+			mInner = inner;
+		}
+
+		public override System.Text.Encoding Encoding { get { return mInner.Encoding; } }
+
+		public override void Write(char value)
+		{
+			mInner.Write(value);
+		}
+
+		public override void WriteLine(string value)
+		{
+			if (value == null || !value.StartsWith("log debug:", StringComparison.Ordinal))
+			{
+				mInner.WriteLine(value);
+			}
+		}
+
+		public override void Flush()
+		{
+			mInner.Flush();
 		}
 	}
 

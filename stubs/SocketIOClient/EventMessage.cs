@@ -27,7 +27,6 @@ namespace SocketIOClient
 				if (data.IsObject && data.ContainsKey("name") && data["name"].IsString)
 				{
 					message.Event = (string)data["name"];
-					message.Json.name = message.Event;
 					if (data.ContainsKey("args") && data["args"].IsArray)
 					{
 						object[] args = new object[data["args"].Count];

@@ -3,8 +3,6 @@ namespace SocketIOClient
 {
 	public class JsonEncodedEventMessage
 	{
-		public string name { get; set; }
-
 		public object[] args { get; set; }
 	}
 }

@@ -5,12 +5,11 @@ namespace UnityEngine
 	{
 		private static string mPersistentDataPath;
 
-		// The host sets this to end its frame loop; without a host Quit only records the request.
+		// Set by the host to end its frame loop.
 		public static System.Action QuitHandler;
 
-		public static bool IsQuitRequested { get; private set; }
-
-		// The player's data folder: PLAYER_DATA_DIR if set, else a folder under the user's local data.
+		// The player's data folder: PLAYER_DATA_DIR if set, else a folder under the user's local data. The host
+		// (or a test) may point it elsewhere; PlayerPrefs then reads that folder's file.
 		public static string persistentDataPath
 		{
 			get
@@ -18,11 +17,9 @@ namespace UnityEngine
 				if (mPersistentDataPath == null)
 				{
 					string dir = System.Environment.GetEnvironmentVariable("PLAYER_DATA_DIR");
-					if (string.IsNullOrEmpty(dir))
-					{
-						dir = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "AssemblyCSharpPlayer");
-					}
-					mPersistentDataPath = dir;
+					mPersistentDataPath = string.IsNullOrEmpty(dir)
+						? System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "AssemblyCSharpPlayer")
+						: dir;
 				}
 				return mPersistentDataPath;
 			}
@@ -41,7 +38,6 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			IsQuitRequested = true;
 			if (QuitHandler != null)
 			{
 				QuitHandler();

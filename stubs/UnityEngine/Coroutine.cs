@@ -1,116 +1,25 @@
-// Stand-in for UnityEngine.YieldInstruction, Coroutine, WaitForSeconds and the engine's coroutine scheduler.
+// Stand-in for UnityEngine.Coroutine and the engine's coroutine scheduler: a coroutine runs at once to its
+// first yield, then resumes on each step (once a frame); a yielded WWW is waited for, a yielded IEnumerator
+// runs as a nested coroutine.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float Seconds;
-
-		public WaitForSeconds(float seconds)
-		{
-			Seconds = seconds;
-		}
-	}
-
-	public sealed class Coroutine : YieldInstruction
-	{
-		internal readonly MonoBehaviour Owner;
-		internal readonly Stack<IEnumerator> Routines = new Stack<IEnumerator>();
-		internal object Waiting;
-		internal float WaitUntil;
-		internal bool Finished;
-
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			Owner = owner;
-			Routines.Push(routine);
-		}
-
-		// Runs the routine until it yields something not yet ready; returns false once it has ended.
-		internal bool Step()
-		{
-			while (!Finished)
-			{
-				if (!Ready())
-				{
-					return true;
-				}
-				Waiting = null;
-				IEnumerator top = Routines.Peek();
-				bool more;
-				try
-				{
-					more = top.MoveNext();
-				}
-				catch (System.Exception e)
-				{
-					Debug.LogException(e);
-					Finished = true;
-					return false;
-				}
-				if (!more)
-				{
-					Routines.Pop();
-					if (Routines.Count == 0)
-					{
-						Finished = true;
-						return false;
-					}
-					continue;
-				}
-				object yielded = top.Current;
-				if (yielded is IEnumerator)
-				{
-					Routines.Push((IEnumerator)yielded);
-					continue;
-				}
-				Waiting = yielded;
-				if (yielded is WaitForSeconds)
-				{
-					WaitUntil = Time.time + ((WaitForSeconds)yielded).Seconds;
-				}
-				// A plain yield (null or any other value) resumes on the next frame.
-				return true;
-			}
-			return false;
-		}
-
-		private bool Ready()
-		{
-			if (Waiting == null)
-			{
-				return true;
-			}
-			if (Waiting is WWW)
-			{
-				return ((WWW)Waiting).isDone;
-			}
-			if (Waiting is Coroutine)
-			{
-				return ((Coroutine)Waiting).Finished;
-			}
-			if (Waiting is WaitForSeconds)
-			{
-				return Time.time >= WaitUntil;
-			}
-			return true;
-		}
-	}
-
-	internal static class CoroutineScheduler
+	public sealed class Coroutine
 	{
 		private static readonly List<Coroutine> mRunning = new List<Coroutine>();
+		private readonly Stack<IEnumerator> mRoutines = new Stack<IEnumerator>();
+		private WWW mWaiting;
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
+		private Coroutine(IEnumerator routine)
 		{
-			Coroutine c = new Coroutine(owner, routine);
-			// As in Unity, the routine runs at once up to its first yield.
+			mRoutines.Push(routine);
+		}
+
+		internal static Coroutine Start(IEnumerator routine)
+		{
+			Coroutine c = new Coroutine(routine);
 			if (c.Step())
 			{
 				mRunning.Add(c);
@@ -118,36 +27,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void Stop(Coroutine c)
-		{
-			c.Finished = true;
-			mRunning.Remove(c);
-		}
-
-		internal static void StopAll(MonoBehaviour owner)
+		// Steps the coroutines running before this call; those started during it wait for the next one.
+		internal static void StepAll()
 		{
 			foreach (Coroutine c in mRunning.ToArray())
 			{
-				if (c.Owner == owner)
-				{
-					Stop(c);
-				}
-			}
-		}
-
-		// Resumes every coroutine whose wait is over; a plain yield resumes once per frame.
-		internal static void StepAll()
-		{
-			// Coroutines started during this step wait for the next frame.
-			Coroutine[] current = mRunning.ToArray();
-			foreach (Coroutine c in current)
-			{
-				if (c.Finished)
-				{
-					mRunning.Remove(c);
-					continue;
-				}
-				c.Waiting = WaitAgain(c.Waiting);
 				if (!c.Step())
 				{
 					mRunning.Remove(c);
@@ -155,19 +39,39 @@ namespace UnityEngine
 			}
 		}
 
-		internal static int Count
+		// Runs until the routine yields; false once it has ended (or thrown, which is logged).
+		private bool Step()
 		{
-			get { return mRunning.Count; }
-		}
-
-		// A null (or other plain) yield has now waited its one frame.
-		private static object WaitAgain(object waiting)
-		{
-			if (waiting is WWW || waiting is Coroutine || waiting is WaitForSeconds)
+			if (mWaiting != null && !mWaiting.isDone)
 			{
-				return waiting;
+				return true;
 			}
-			return null;
+			mWaiting = null;
+			while (mRoutines.Count > 0)
+			{
+				IEnumerator top = mRoutines.Peek();
+				try
+				{
+					if (!top.MoveNext())
+					{
+						mRoutines.Pop();
+						continue;
+					}
+				}
+				catch (System.Exception e)
+				{
+					Debug.LogException(e);
+					return false;
+				}
+				if (top.Current is IEnumerator)
+				{
+					mRoutines.Push((IEnumerator)top.Current);
+					continue;
+				}
+				mWaiting = top.Current as WWW;
+				return true;
+			}
+			return false;
 		}
 	}
 }

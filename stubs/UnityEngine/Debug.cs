@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug: log lines go to the player's console (standard output).
+// Stand-in for UnityEngine.Debug: log lines go to the player's console (standard output), one "log ..." line each.
 namespace UnityEngine
 {
 	public static class Debug
@@ -8,11 +8,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Write("", message);
-		}
-
-		public static void LogWarning(object message)
-		{
-			Write("warning: ", message);
 		}
 
 		public static void LogError(object message)

@@ -6,7 +6,8 @@ namespace UnityEngine
 	{
 		public static void SetScreenSize(int width, int height)
 		{
-			Screen.SetSize(width, height);
+			Screen.width = width;
+			Screen.height = height;
 		}
 
 		// Starts a frame: Time.time, Time.deltaTime and Time.realtimeSinceStartup move on by deltaTime.
@@ -18,12 +19,7 @@ namespace UnityEngine
 		// Resumes the coroutines whose wait is over (Unity does this after Update).
 		public static void StepCoroutines()
 		{
-			CoroutineScheduler.StepAll();
-		}
-
-		public static int RunningCoroutines
-		{
-			get { return CoroutineScheduler.Count; }
+			Coroutine.StepAll();
 		}
 
 		// Around each OnGUI call: sets Event.current and resets GUI state; a Repaint pass starts a new GUI.Draws.

@@ -11,7 +11,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in GameObject.All)
 			{
-				foreach (Component c in go.Components)
+				foreach (Component c in go.Components.ToArray())
 				{
 					if (c is T)
 					{
@@ -20,11 +20,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public override string ToString()
-		{
-			return (name ?? "") + " (" + GetType().FullName + ")";
 		}
 	}
 }

@@ -1,58 +1,19 @@
-// Stand-in for UnityEngine's GUI enums (TextAnchor, EventType, FontStyle, TextClipping, ScaleMode, ImagePosition).
+// Stand-in for UnityEngine's GUI enums TextAnchor, EventType and TextClipping.
 namespace UnityEngine
 {
 	public enum TextAnchor
 	{
-		UpperLeft = 0,
-		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
-		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8
+		UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
 	}
 
 	public enum EventType
 	{
-		MouseDown = 0,
-		MouseUp = 1,
-		MouseMove = 2,
-		MouseDrag = 3,
-		KeyDown = 4,
-		KeyUp = 5,
-		ScrollWheel = 6,
-		Repaint = 7,
-		Layout = 8,
-		DragUpdated = 9,
-		DragPerform = 10,
-		DragExited = 15,
-		Ignore = 11,
-		Used = 12,
-		ValidateCommand = 13,
-		ExecuteCommand = 14,
-		ContextClick = 16
-	}
-
-	public enum FontStyle
-	{
-		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldAndItalic = 3
+		MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6,
+		Repaint = 7, Layout = 8, Used = 12
 	}
 
 	public enum TextClipping
 	{
-		Overflow = 0,
-		Clip = 1
-	}
-
-	public enum ScaleMode
-	{
-		StretchToFill = 0,
-		ScaleAndCrop = 1,
-		ScaleToFit = 2
+		Overflow, Clip
 	}
 }

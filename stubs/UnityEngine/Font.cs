@@ -3,17 +3,5 @@ namespace UnityEngine
 {
 	public class Font : EngineObject
 	{
-		public Font()
-		{
-			name = "";
-		}
-
-		public Font(string name)
-		{
-			this.name = name;
-		}
-
-		// The size used when a style gives none.
-		public int fontSize { get { return 14; } }
 	}
 }

@@ -3,25 +3,19 @@ namespace UnityEngine
 {
 	public class GUIDraw
 	{
-		// "label", "texture", "box", "button", "field".
+		// "label" or "texture".
 		public string Kind { get; internal set; }
 		// On the screen: after GUI.matrix and the open groups' offsets, clipped to the groups.
 		public Rect Rect { get; internal set; }
 		public string Text { get; internal set; }
 		public string TextureName { get; internal set; }
 		public float Alpha { get; internal set; }
-		public int Depth { get; internal set; }
-		public Color TextColor { get; internal set; }
 
 		public override string ToString()
 		{
 			System.Globalization.CultureInfo c = System.Globalization.CultureInfo.InvariantCulture;
-			string what = "";
-			if (!string.IsNullOrEmpty(TextureName))
-			{
-				what += " name=\"" + TextureName + "\"";
-			}
-			if (!string.IsNullOrEmpty(Text))
+			string what = TextureName != null ? " name=\"" + TextureName + "\"" : "";
+			if (Text != null)
 			{
 				what += " text=\"" + Text.Replace("\n", "\\n") + "\"";
 			}

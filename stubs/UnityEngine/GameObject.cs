@@ -6,7 +6,16 @@ namespace UnityEngine
 	public class GameObject : EngineObject
 	{
 		private static readonly List<GameObject> mAll = new List<GameObject>();
-		private readonly List<Component> mComponents = new List<Component>();
+		internal readonly List<Component> Components = new List<Component>();
+
+		public GameObject(string name)
+		{
+			this.name = name;
+			lock (mAll)
+			{
+				mAll.Add(this);
+			}
+		}
 
 		internal static GameObject[] All
 		{
@@ -19,51 +28,18 @@ namespace UnityEngine
 			}
 		}
 
-		public GameObject()
-			: this("GameObject")
-		{
-		}
-
-		public GameObject(string name)
-		{
-			this.name = name;
-			lock (mAll)
-			{
-				mAll.Add(this);
-			}
-		}
-
 		public T AddComponent<T>() where T : Component, new()
 		{
-			T component = new T();
-			component.Attach(this);
-			mComponents.Add(component);
-			return component;
+			return (T)AddComponent(typeof(T));
 		}
 
 		public Component AddComponent(System.Type type)
 		{
 			Component component = (Component)System.Activator.CreateInstance(type);
-			component.Attach(this);
-			mComponents.Add(component);
+			component.gameObject = this;
+			component.name = name;
+			Components.Add(component);
 			return component;
-		}
-
-		public T GetComponent<T>() where T : class
-		{
-			foreach (Component c in mComponents)
-			{
-				if (c is T)
-				{
-					return c as T;
-				}
-			}
-			return null;
-		}
-
-		public IList<Component> Components
-		{
-			get { return mComponents.ToArray(); }
 		}
 	}
 }

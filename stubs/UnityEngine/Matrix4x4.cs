@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Matrix4x4: a 4x4 transform, as GUI.matrix uses it (column vectors, p' = M p).
+// Stand-in for UnityEngine.Matrix4x4: a 4x4 transform as GUI.matrix uses it (column vectors, p' = M p).
 namespace UnityEngine
 {
 	public struct Matrix4x4
@@ -8,61 +8,30 @@ namespace UnityEngine
 		public float m20, m21, m22, m23;
 		public float m30, m31, m32, m33;
 
-		public static Matrix4x4 identity
+		private float[] ToArray()
 		{
-			get
-			{
-				Matrix4x4 m = new Matrix4x4();
-				m.m00 = 1f;
-				m.m11 = 1f;
-				m.m22 = 1f;
-				m.m33 = 1f;
-				return m;
-			}
+			return new[] { m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33 };
 		}
 
-		public float this[int row, int column]
+		private static Matrix4x4 FromArray(float[] a)
 		{
-			get
-			{
-				switch (row * 4 + column)
-				{
-					case 0: return m00; case 1: return m01; case 2: return m02; case 3: return m03;
-					case 4: return m10; case 5: return m11; case 6: return m12; case 7: return m13;
-					case 8: return m20; case 9: return m21; case 10: return m22; case 11: return m23;
-					case 12: return m30; case 13: return m31; case 14: return m32; case 15: return m33;
-				}
-				throw new System.IndexOutOfRangeException();
-			}
-			set
-			{
-				switch (row * 4 + column)
-				{
-					case 0: m00 = value; break; case 1: m01 = value; break; case 2: m02 = value; break; case 3: m03 = value; break;
-					case 4: m10 = value; break; case 5: m11 = value; break; case 6: m12 = value; break; case 7: m13 = value; break;
-					case 8: m20 = value; break; case 9: m21 = value; break; case 10: m22 = value; break; case 11: m23 = value; break;
-					case 12: m30 = value; break; case 13: m31 = value; break; case 14: m32 = value; break; case 15: m33 = value; break;
-					default: throw new System.IndexOutOfRangeException();
-				}
-			}
-		}
-
-		public static Matrix4x4 Scale(Vector3 vector)
-		{
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = vector.x;
-			m.m11 = vector.y;
-			m.m22 = vector.z;
-			m.m33 = 1f;
+			Matrix4x4 m;
+			m.m00 = a[0]; m.m01 = a[1]; m.m02 = a[2]; m.m03 = a[3];
+			m.m10 = a[4]; m.m11 = a[5]; m.m12 = a[6]; m.m13 = a[7];
+			m.m20 = a[8]; m.m21 = a[9]; m.m22 = a[10]; m.m23 = a[11];
+			m.m30 = a[12]; m.m31 = a[13]; m.m32 = a[14]; m.m33 = a[15];
 			return m;
 		}
 
-		public static Matrix4x4 Translate(Vector3 vector)
+		public static Matrix4x4 identity { get { return Scale(new Vector3(1f, 1f, 1f)); } }
+
+		public static Matrix4x4 Scale(Vector3 v)
 		{
-			Matrix4x4 m = identity;
-			m.m03 = vector.x;
-			m.m13 = vector.y;
-			m.m23 = vector.z;
+			Matrix4x4 m = new Matrix4x4();
+			m.m00 = v.x;
+			m.m11 = v.y;
+			m.m22 = v.z;
+			m.m33 = 1f;
 			return m;
 		}
 
@@ -72,13 +41,13 @@ namespace UnityEngine
 			float x = q.x, y = q.y, z = q.z, w = q.w;
 			Matrix4x4 m = new Matrix4x4();
 			m.m00 = (1f - 2f * (y * y + z * z)) * s.x;
-			m.m01 = (2f * (x * y - z * w)) * s.y;
-			m.m02 = (2f * (x * z + y * w)) * s.z;
-			m.m10 = (2f * (x * y + z * w)) * s.x;
+			m.m01 = 2f * (x * y - z * w) * s.y;
+			m.m02 = 2f * (x * z + y * w) * s.z;
+			m.m10 = 2f * (x * y + z * w) * s.x;
 			m.m11 = (1f - 2f * (x * x + z * z)) * s.y;
-			m.m12 = (2f * (y * z - x * w)) * s.z;
-			m.m20 = (2f * (x * z - y * w)) * s.x;
-			m.m21 = (2f * (y * z + x * w)) * s.y;
+			m.m12 = 2f * (y * z - x * w) * s.z;
+			m.m20 = 2f * (x * z - y * w) * s.x;
+			m.m21 = 2f * (y * z + x * w) * s.y;
 			m.m22 = (1f - 2f * (x * x + y * y)) * s.z;
 			m.m03 = pos.x;
 			m.m13 = pos.y;
@@ -89,126 +58,79 @@ namespace UnityEngine
 
 		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
 		{
-			Matrix4x4 r = new Matrix4x4();
+			float[] a = lhs.ToArray(), b = rhs.ToArray(), r = new float[16];
 			for (int i = 0; i < 4; i++)
 			{
 				for (int j = 0; j < 4; j++)
 				{
-					float sum = 0f;
 					for (int k = 0; k < 4; k++)
 					{
-						sum += lhs[i, k] * rhs[k, j];
+						r[i * 4 + j] += a[i * 4 + k] * b[k * 4 + j];
 					}
-					r[i, j] = sum;
 				}
 			}
-			return r;
+			return FromArray(r);
 		}
 
 		public Vector3 MultiplyPoint(Vector3 p)
 		{
-			float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
-			float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
-			float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
 			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-			if (w != 0f && w != 1f)
+			if (w == 0f)
 			{
-				x /= w;
-				y /= w;
-				z /= w;
+				w = 1f;
 			}
-			return new Vector3(x, y, z);
+			return new Vector3((m00 * p.x + m01 * p.y + m02 * p.z + m03) / w,
+				(m10 * p.x + m11 * p.y + m12 * p.z + m13) / w,
+				(m20 * p.x + m21 * p.y + m22 * p.z + m23) / w);
 		}
 
-		public Vector3 MultiplyPoint3x4(Vector3 p)
-		{
-			return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03,
-				m10 * p.x + m11 * p.y + m12 * p.z + m13,
-				m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
-
+		// Gauss-Jordan elimination; a singular matrix gives all zeros, as in Unity.
 		public Matrix4x4 inverse
 		{
 			get
 			{
-				// General 4x4 inverse by Gauss-Jordan elimination.
-				float[,] a = new float[4, 8];
-				for (int i = 0; i < 4; i++)
-				{
-					for (int j = 0; j < 4; j++)
-					{
-						a[i, j] = this[i, j];
-					}
-					a[i, i + 4] = 1f;
-				}
+				float[] a = ToArray(), r = identity.ToArray();
 				for (int c = 0; c < 4; c++)
 				{
 					int pivot = c;
-					for (int r = c + 1; r < 4; r++)
+					for (int row = c + 1; row < 4; row++)
 					{
-						if (System.Math.Abs(a[r, c]) > System.Math.Abs(a[pivot, c]))
+						if (System.Math.Abs(a[row * 4 + c]) > System.Math.Abs(a[pivot * 4 + c]))
 						{
-							pivot = r;
+							pivot = row;
 						}
 					}
-					if (a[pivot, c] == 0f)
+					if (a[pivot * 4 + c] == 0f)
 					{
 						return new Matrix4x4();
 					}
-					for (int j = 0; j < 8; j++)
+					for (int j = 0; j < 4; j++)
 					{
-						float t = a[c, j];
-						a[c, j] = a[pivot, j];
-						a[pivot, j] = t;
+						float t = a[c * 4 + j]; a[c * 4 + j] = a[pivot * 4 + j]; a[pivot * 4 + j] = t;
+						t = r[c * 4 + j]; r[c * 4 + j] = r[pivot * 4 + j]; r[pivot * 4 + j] = t;
 					}
-					float d = a[c, c];
-					for (int j = 0; j < 8; j++)
+					float d = a[c * 4 + c];
+					for (int j = 0; j < 4; j++)
 					{
-						a[c, j] /= d;
+						a[c * 4 + j] /= d;
+						r[c * 4 + j] /= d;
 					}
-					for (int r = 0; r < 4; r++)
+					for (int row = 0; row < 4; row++)
 					{
-						if (r != c && a[r, c] != 0f)
+						float f = a[row * 4 + c];
+						if (row == c || f == 0f)
 						{
-							float f = a[r, c];
-							for (int j = 0; j < 8; j++)
-							{
-								a[r, j] -= f * a[c, j];
-							}
+							continue;
+						}
+						for (int j = 0; j < 4; j++)
+						{
+							a[row * 4 + j] -= f * a[c * 4 + j];
+							r[row * 4 + j] -= f * r[c * 4 + j];
 						}
 					}
 				}
-				Matrix4x4 m = new Matrix4x4();
-				for (int i = 0; i < 4; i++)
-				{
-					for (int j = 0; j < 4; j++)
-					{
-						m[i, j] = a[i, j + 4];
-					}
-				}
-				return m;
+				return FromArray(r);
 			}
 		}
-
-		public bool isIdentity { get { return this == identity; } }
-
-		public static bool operator ==(Matrix4x4 a, Matrix4x4 b)
-		{
-			for (int i = 0; i < 4; i++)
-			{
-				for (int j = 0; j < 4; j++)
-				{
-					if (a[i, j] != b[i, j])
-					{
-						return false;
-					}
-				}
-			}
-			return true;
-		}
-
-		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !(a == b); }
-		public override bool Equals(object other) { return other is Matrix4x4 && this == (Matrix4x4)other; }
-		public override int GetHashCode() { return System.HashCode.Combine(m00, m11, m03, m13); }
 	}
 }

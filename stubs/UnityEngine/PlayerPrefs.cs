@@ -11,7 +11,6 @@ namespace UnityEngine
 		{
 			public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
 			public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
 		}
 
 		private static readonly object mLock = new object();
@@ -22,24 +21,19 @@ namespace UnityEngine
 			get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); }
 		}
 
+		// Read from the file on first use after a start or a Reload.
 		private static Store Current
 		{
 			get
 			{
 				if (mStore == null)
 				{
-					mStore = new Store();
-					string path = FilePath;
-					if (File.Exists(path))
-					{
-						mStore = JsonSerializer.Deserialize<Store>(File.ReadAllText(path)) ?? new Store();
-					}
+					mStore = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) : new Store();
 				}
 				return mStore;
 			}
 		}
 
-		// Drops the cached values so the next access reads the file again.
 		internal static void Reload()
 		{
 			lock (mLock)
@@ -52,8 +46,7 @@ namespace UnityEngine
 		{
 			lock (mLock)
 			{
-				Store s = Current;
-				return s.Strings.ContainsKey(key) || s.Ints.ContainsKey(key) || s.Floats.ContainsKey(key);
+				return Current.Strings.ContainsKey(key) || Current.Ints.ContainsKey(key);
 			}
 		}
 
@@ -71,23 +64,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void SetString(string key, string value)
-		{
-			lock (mLock)
-			{
-				Store s = Current;
-				s.Ints.Remove(key);
-				s.Floats.Remove(key);
-				s.Strings[key] = value ?? "";
-				Write();
-			}
-		}
-
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			lock (mLock)
@@ -97,55 +73,23 @@ namespace UnityEngine
 			}
 		}
 
+		// A key holds one value: setting it as a string drops an int of the same key, and the other way.
+		public static void SetString(string key, string value)
+		{
+			lock (mLock)
+			{
+				Current.Ints.Remove(key);
+				Current.Strings[key] = value ?? "";
+				Write();
+			}
+		}
+
 		public static void SetInt(string key, int value)
 		{
 			lock (mLock)
 			{
-				Store s = Current;
-				s.Strings.Remove(key);
-				s.Floats.Remove(key);
-				s.Ints[key] = value;
-				Write();
-			}
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			lock (mLock)
-			{
-				float value;
-				return Current.Floats.TryGetValue(key, out value) ? value : defaultValue;
-			}
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			lock (mLock)
-			{
-				Store s = Current;
-				s.Strings.Remove(key);
-				s.Ints.Remove(key);
-				s.Floats[key] = value;
-				Write();
-			}
-		}
-
-		public static void DeleteKey(string key)
-		{
-			lock (mLock)
-			{
-				Store s = Current;
-				s.Strings.Remove(key);
-				s.Ints.Remove(key);
-				s.Floats.Remove(key);
-				Write();
-			}
-		}
-
-		public static void Save()
-		{
-			lock (mLock)
-			{
+				Current.Strings.Remove(key);
+				Current.Ints[key] = value;
 				Write();
 			}
 		}
@@ -153,10 +97,9 @@ namespace UnityEngine
 		private static void Write()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			string path = FilePath;
-			string temp = path + ".tmp";
+			string temp = FilePath + ".tmp";
 			File.WriteAllText(temp, JsonSerializer.Serialize(Current));
-			File.Move(temp, path, true);
+			File.Move(temp, FilePath, true);
 		}
 	}
 }

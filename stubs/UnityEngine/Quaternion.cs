@@ -8,21 +8,16 @@ namespace UnityEngine
 		public float z;
 		public float w;
 
-		public Quaternion(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
+		public static Quaternion identity { get { return Euler(0f, 0f, 0f); } }
 
-		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		// A rotation of angle degrees about the z axis (the only axis a 2D GUI turns about).
+		// A rotation of z degrees about the z axis (the only axis a 2D GUI turns about).
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			double half = z * System.Math.PI / 360.0;
-			return new Quaternion(0f, 0f, (float)System.Math.Sin(half), (float)System.Math.Cos(half));
+			Quaternion q = new Quaternion();
+			q.z = (float)System.Math.Sin(half);
+			q.w = (float)System.Math.Cos(half);
+			return q;
 		}
 	}
 }

@@ -3,75 +3,34 @@ namespace UnityEngine
 {
 	public struct Rect
 	{
-		private float mX;
-		private float mY;
-		private float mWidth;
-		private float mHeight;
+		public float x { get; set; }
+		public float y { get; set; }
+		public float width { get; set; }
+		public float height { get; set; }
 
 		public Rect(float x, float y, float width, float height)
 		{
-			mX = x;
-			mY = y;
-			mWidth = width;
-			mHeight = height;
-		}
-
-		public float x { get { return mX; } set { mX = value; } }
-		public float y { get { return mY; } set { mY = value; } }
-		public float width { get { return mWidth; } set { mWidth = value; } }
-		public float height { get { return mHeight; } set { mHeight = value; } }
-
-		public Vector2 position
-		{
-			get { return new Vector2(mX, mY); }
-			set { mX = value.x; mY = value.y; }
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(mWidth, mHeight); }
-			set { mWidth = value.x; mHeight = value.y; }
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
 		}
 
 		// Setting a min edge keeps the opposite edge where it is, as in Unity.
-		public float xMin
-		{
-			get { return mX; }
-			set { float max = xMax; mX = value; mWidth = max - mX; }
-		}
-
-		public float yMin
-		{
-			get { return mY; }
-			set { float max = yMax; mY = value; mHeight = max - mY; }
-		}
-
-		public float xMax
-		{
-			get { return mX + mWidth; }
-			set { mWidth = value - mX; }
-		}
-
-		public float yMax
-		{
-			get { return mY + mHeight; }
-			set { mHeight = value - mY; }
-		}
+		public float xMin { get { return x; } set { float max = xMax; x = value; width = max - value; } }
+		public float yMin { get { return y; } set { float max = yMax; y = value; height = max - value; } }
+		public float xMax { get { return x + width; } set { width = value - x; } }
+		public float yMax { get { return y + height; } set { height = value - y; } }
 
 		public Vector2 center
 		{
-			get { return new Vector2(mX + mWidth / 2f, mY + mHeight / 2f); }
-			set { mX = value.x - mWidth / 2f; mY = value.y - mHeight / 2f; }
+			get { return new Vector2(x + width / 2f, y + height / 2f); }
+			set { x = value.x - width / 2f; y = value.y - height / 2f; }
 		}
 
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return Contains(new Vector2(point.x, point.y));
 		}
 
 		public bool Overlaps(Rect other)
@@ -86,7 +45,7 @@ namespace UnityEngine
 
 		public static bool operator ==(Rect a, Rect b)
 		{
-			return a.mX == b.mX && a.mY == b.mY && a.mWidth == b.mWidth && a.mHeight == b.mHeight;
+			return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
 		}
 
 		public static bool operator !=(Rect a, Rect b)
@@ -101,12 +60,12 @@ namespace UnityEngine
 
 		public override int GetHashCode()
 		{
-			return System.HashCode.Combine(mX, mY, mWidth, mHeight);
+			return System.HashCode.Combine(x, y, width, height);
 		}
 
 		public override string ToString()
 		{
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0:0.##}, y:{1:0.##}, width:{2:0.##}, height:{3:0.##})", mX, mY, mWidth, mHeight);
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0:0.##}, y:{1:0.##}, width:{2:0.##}, height:{3:0.##})", x, y, width, height);
 		}
 	}
 }

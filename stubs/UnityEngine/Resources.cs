@@ -1,26 +1,18 @@
 // Stand-in for UnityEngine.Resources: loads the program's files from its Resources folder (src/Resources,
-// copied beside the built assembly). A path has no extension, as in Unity. Missing images and fonts come back
-// as named placeholders; missing text comes back null.
+// copied beside the built program). A path has no extension, as in Unity. Images and fonts come back as named
+// placeholders (also when missing, as missing art); a missing text file comes back null.
 using System.IO;
 
 namespace UnityEngine
 {
 	public static class Resources
 	{
-		private static readonly string[] mImageExtensions = { ".png", ".jpg", ".jpeg" };
 		private static string mFolder;
 
 		// The folder Load reads; by default the Resources folder beside the running program.
 		public static string Folder
 		{
-			get
-			{
-				if (mFolder == null)
-				{
-					mFolder = Path.Combine(System.AppContext.BaseDirectory, "Resources");
-				}
-				return mFolder;
-			}
+			get { return mFolder ?? Path.Combine(System.AppContext.BaseDirectory, "Resources"); }
 			set { mFolder = value; }
 		}
 
@@ -34,73 +26,50 @@ namespace UnityEngine
 			return Load(path, typeof(T)) as T;
 		}
 
-		public static EngineObject Load(string path, System.Type systemTypeInstance)
+		public static EngineObject Load(string path, System.Type type)
 		{
-			if (string.IsNullOrEmpty(path))
-			{
-				return null;
-			}
-			string assetName = Path.GetFileName(path);
+			string name = Path.GetFileName(path);
 			string file = FindFile(path);
-			if (systemTypeInstance == typeof(Font))
+			bool image = file != null && file.EndsWith(".png", System.StringComparison.OrdinalIgnoreCase);
+			EngineObject asset = null;
+			if (type == typeof(Font))
 			{
-				return new Font(assetName);
+				asset = new Font();
 			}
-			if (typeof(Texture).IsAssignableFrom(systemTypeInstance) || (file != null && IsImage(file)))
+			else if (type == typeof(Texture2D) || image)
 			{
-				if (file == null && systemTypeInstance == typeof(EngineObject))
-				{
-					return null;
-				}
-				Texture2D tex = new Texture2D(0, 0);
-				tex.name = assetName;
+				Texture2D texture = new Texture2D(0, 0);
 				if (file != null)
 				{
-					tex.LoadImage(File.ReadAllBytes(file));
+					texture.LoadImage(File.ReadAllBytes(file));
 				}
-				return tex;
+				asset = texture;
 			}
-			if (file == null)
+			else if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
 			{
-				return null;
+				asset = new TextAsset { text = File.ReadAllText(file) };
 			}
-			if (systemTypeInstance == typeof(EngineObject) || systemTypeInstance == typeof(TextAsset))
+			if (asset != null)
 			{
-				return new TextAsset(assetName, File.ReadAllBytes(file));
+				asset.name = name;
 			}
-			return null;
-		}
-
-		public static void UnloadUnusedAssets()
-		{
-		}
-
-		private static bool IsImage(string file)
-		{
-			string ext = Path.GetExtension(file).ToLowerInvariant();
-			return System.Array.IndexOf(mImageExtensions, ext) >= 0;
+			return asset;
 		}
 
 		private static string FindFile(string path)
 		{
-			string relative = path.Replace('\\', '/').TrimStart('/');
-			string full = Path.Combine(Folder, relative.Replace('/', Path.DirectorySeparatorChar));
+			string full = Path.Combine(Folder, path.Replace('\\', '/').TrimStart('/'));
 			string dir = Path.GetDirectoryName(full);
-			string fileName = Path.GetFileName(full);
 			if (!Directory.Exists(dir))
 			{
 				return null;
 			}
-			foreach (string candidate in Directory.GetFiles(dir, fileName + ".*"))
+			foreach (string candidate in Directory.GetFiles(dir, Path.GetFileName(full) + ".*"))
 			{
-				if (Path.GetFileNameWithoutExtension(candidate) == fileName && !candidate.EndsWith(".meta", System.StringComparison.Ordinal))
+				if (Path.GetFileNameWithoutExtension(candidate) == Path.GetFileName(full))
 				{
 					return candidate;
 				}
-			}
-			if (File.Exists(full))
-			{
-				return full;
 			}
 			return null;
 		}

@@ -3,17 +3,7 @@ namespace UnityEngine
 {
 	public static class Screen
 	{
-		private static int mWidth = 1024;
-		private static int mHeight = 768;
-
-		public static int width { get { return mWidth; } }
-		public static int height { get { return mHeight; } }
-		public static float dpi { get { return 96f; } }
-
-		internal static void SetSize(int width, int height)
-		{
-			mWidth = width;
-			mHeight = height;
-		}
+		public static int width { get; internal set; } = 1024;
+		public static int height { get; internal set; } = 768;
 	}
 }

@@ -1,25 +1,17 @@
-// Stand-in for UnityEngine.Time: the clock the player advances once per frame.
+// Stand-in for UnityEngine.Time: the clock the player (or a test) advances once per frame.
 namespace UnityEngine
 {
 	public static class Time
 	{
-		private static float mTime;
-		private static float mDeltaTime;
-		private static float mRealtime;
-		private static int mFrameCount;
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
 
-		public static float time { get { return mTime; } }
-		public static float deltaTime { get { return mDeltaTime; } }
-		public static float realtimeSinceStartup { get { return mRealtime; } }
-		public static int frameCount { get { return mFrameCount; } }
-
-		// Called by the host at the start of each frame.
 		internal static void Advance(float seconds)
 		{
-			mDeltaTime = seconds;
-			mTime += seconds;
-			mRealtime += seconds;
-			mFrameCount++;
+			deltaTime = seconds;
+			time += seconds;
+			realtimeSinceStartup += seconds;
 		}
 	}
 }

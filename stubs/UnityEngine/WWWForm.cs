@@ -5,32 +5,11 @@ namespace UnityEngine
 {
 	public class WWWForm
 	{
-		private readonly List<KeyValuePair<string, string>> mFields = new List<KeyValuePair<string, string>>();
+		internal readonly List<KeyValuePair<string, string>> Fields = new List<KeyValuePair<string, string>>();
 
 		public void AddField(string fieldName, string value)
 		{
-			mFields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-		}
-
-		public void AddField(string fieldName, int i)
-		{
-			AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		}
-
-		internal IList<KeyValuePair<string, string>> Fields
-		{
-			get { return mFields; }
-		}
-
-		public byte[] data
-		{
-			get
-			{
-				using (var content = new System.Net.Http.FormUrlEncodedContent(mFields))
-				{
-					return content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-				}
-			}
+			Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
 		}
 	}
 }
