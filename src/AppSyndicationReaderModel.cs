@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using LitJson;
 using UnityEngine;
 
 namespace AssemblyCSharp
@@ -36,7 +37,8 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// The feeds of the platform's init reply that have an address.
+		/// The label's news feeds ("syndications" of the server's configuration) that have an
+		/// address.
 		/// </summary>
 		public IEnumerable<AppSyndicationDataObject> GetAvailableSyndications()
 		{
@@ -56,7 +58,12 @@ namespace AssemblyCSharp
 
 		private IEnumerable<AppSyndicationDataObject> AvailableSyndications()
 		{
-			return new AppSyndicationDataObject[0];
+			JsonData config = MainModel.Connection.ServerConfig;
+			if (config == null || !config.IsObject || !config.ContainsKey("syndications") || !config["syndications"].IsArray)
+			{
+				return null;
+			}
+			return PlatformJsonParser.ToObject<AppSyndicationDataObject[]>(config["syndications"]);
 		}
 
 		/// <summary>

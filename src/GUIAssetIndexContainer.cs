@@ -5,18 +5,15 @@ using UnityEngine;
 namespace AssemblyCSharp
 {
 	/// <summary>
-	/// The asset index page: every asset of the platform with its category and whether it trades
-	/// now (by its trading sessions and the platform's time). The page can be entered once the
+	/// The asset index page: every asset of the platform under its category, faded while it does
+	/// not trade (by its trading sessions and the platform's time). The page can be entered once the
 	/// platform data holds assets; while it is shown the trading state is refreshed every minute.
 	/// </summary>
 	public class GUIAssetIndexContainer : GUILayoutPanel, IPageTabItem
 	{
 		private const float RefreshSeconds = 60f;
 
-		/// <summary>
-		/// The layout document of a row: the asset's view (icon and name) and its state.
-		/// </summary>
-		public const string RowLayoutName = "Unity_Layout_Asset_Index_Row";
+		private const float FadedAlpha = 0.3f;
 
 		private GUILabel mCaption;
 		private GUIScrollList mAssets;
@@ -66,8 +63,9 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// One row per asset with an id and a name, in the platform's order: its view, category and
-		/// state.
+		/// The assets with an id and a name, grouped by category (a caption row with the term of
+		/// the type, then the assets in the platform's order); an asset that does not trade now
+		/// is shown faded.
 		/// </summary>
 		private void FillAssets()
 		{
@@ -77,38 +75,36 @@ namespace AssemblyCSharp
 			{
 				IPlatformConnection connection = Game.Model.Connection;
 				DateTime now = connection.Time.UtcNow;
+				List<string> types = new List<string>();
+				Dictionary<string, List<GUIComponent>> groups = new Dictionary<string, List<GUIComponent>>();
 				foreach (AppPlatformAssetData asset in connection.PlatformData.data.assets)
 				{
 					if (asset == null || !asset.id.HasValue || asset.name == null)
 					{
 						continue;
 					}
-					GUILayoutPanel row = new GUILayoutPanel(Game, asset.name, RowLayoutName);
-					GUIAssetView view = new GUIAssetView(Game, AppLayoutNames.Unity_AssetView_Binary);
-					row.AddChild(view);
-					view.FillFromAssetData(asset);
-					GUILabel state = new GUILabel(Game, AppLayoutNames.Unity_Label_Text, RowText(connection, asset, now), Game.Resources.AssetRowFont);
-					state.Alignment = TextAnchor.MiddleLeft;
-					row.AddChild(state);
+					string type = asset.type ?? string.Empty;
+					if (!groups.ContainsKey(type))
+					{
+						types.Add(type);
+						groups[type] = new List<GUIComponent>();
+					}
+					GUILabel row = new GUILabel(Game, asset.name, asset.name, Game.Resources.AssetRowFont);
+					row.Alignment = TextAnchor.MiddleLeft;
+					row.Alpha = IsTrading(connection.GetAssetDataById(asset.id.Value), now) ? 1f : FadedAlpha;
 					row.Tag = asset;
-					rows.Add(row);
+					groups[type].Add(row);
+				}
+				foreach (string type in types)
+				{
+					GUILabel caption = new GUILabel(Game, type, string.Empty, Game.Resources.AssetRowCaptionFont);
+					caption.SetResourceText(type);
+					caption.Alignment = TextAnchor.MiddleLeft;
+					rows.Add(caption);
+					rows.AddRange(groups[type]);
 				}
 			}
 			mAssets.SetItems(rows, true);
-		}
-
-		/// <summary>
-		/// "category | state": the category is the term of the asset's type; a closed asset shows
-		/// the no-trading caption, an open one the trade term.
-		/// </summary>
-		private string RowText(IPlatformConnection connection, AppPlatformAssetData asset, DateTime utcNow)
-		{
-			GameResourceManager resources = Game.ResourceManager;
-			string category = asset.type == null ? string.Empty : resources.InternalGetStringResource(asset.type);
-			string state = IsTrading(connection.GetAssetDataById(asset.id.Value), utcNow)
-				? resources.InternalGetStringResource(Game.NativeTerms.downloadApp.MainScreenTrade)
-				: resources.InternalGetStringResource(Game.NativeTerms.downloadApp.NoTradingCaption);
-			return category + " | " + state;
 		}
 
 		/// <summary>

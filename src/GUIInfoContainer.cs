@@ -46,6 +46,7 @@ namespace AssemblyCSharp
 			mFaqAnswer.Alignment = TextAnchor.UpperLeft;
 			mFaqAnswer.WordWrap = true;
 			mFaqSearch.InputCombo.ItemSelected += QuestionSelected;
+			mFaqSearch.InputCombo.InnerItem.Selected.ToogleLabel(false);
 			mFaqSearch.InputCombo.Items.Filter += FaqFilter;
 			mFaqSearch.InputCombo.InnerItem.Selected.TextChanged += FaqTyped;
 		}

@@ -52,6 +52,18 @@ namespace AssemblyCSharp
 			ShowRate(asset.CurrentRate);
 		}
 
+		/// <summary>
+		/// Delivers the stream's points, since the dialogs do not update it.
+		/// </summary>
+		protected override void Update()
+		{
+			base.Update();
+			if (mStream != null)
+			{
+				mStream.Update();
+			}
+		}
+
 		private void AssetUpdated(object sender, GameAssetData.AssetChangeEventArgs e)
 		{
 			ShowRate(e.Rate);

@@ -32,7 +32,7 @@ namespace AssemblyCSharp
 		private GUIButton mDoubleUp;
 		private GUIButton mRollover;
 		private GUIImage mState;
-		private bool mSecondary;
+		private GUIImage mBackground;
 
 		protected GUIStreamingListItemBase(PrivotiaApplicationBase app, AppPlatformPositionBase position, GUIScrollList parentList)
 			: base(app, FillName, AppLayoutNames.Unity_Layout_Captions_Binary)
@@ -40,6 +40,10 @@ namespace AssemblyCSharp
 			StreamPosition = position;
 			Tag = position;
 			Logic = app.Model.GetGameLogic(position.GameId);
+			AddChildAt(mBackground = new GUIImage(app, FillName, app.Resources.SpriteSheetCommon.Unity_List_Item_Position.Name), 0f, 0f, 1f, 1f);
+			mBackground.HorizontalStretch = true;
+			mBackground.VerticalStretch = true;
+			mBackground.Visible = false;
 			GameFontInfo font = app.Resources.BottomPositionContainerFont;
 			for (int i = 0; i < ColumnCount; i++)
 			{
@@ -64,10 +68,6 @@ namespace AssemblyCSharp
 			if (Logic != null)
 			{
 				CurrentAsset = Logic.StreamingAssetFromPosition(position);
-				if (CurrentAsset != null)
-				{
-					CurrentAsset.OnStart();
-				}
 			}
 			FillColumns();
 			DoButtons();
@@ -112,13 +112,11 @@ namespace AssemblyCSharp
 		public AppPlatformPositionBase StreamPosition { get; private set; }
 
 		/// <summary>
-		/// A row of a list that is not the desk's: it only shows the position, without the sell,
-		/// double-up and rollover buttons.
+		/// Rows of a list other than the desk's are drawn on the list's row background.
 		/// </summary>
 		public void DeclareAsSecondaryView()
 		{
-			mSecondary = true;
-			DoButtons();
+			mBackground.Visible = true;
 		}
 
 		/// <summary>
@@ -140,7 +138,7 @@ namespace AssemblyCSharp
 			decimal? rate = CurrentAsset == null ? null : CurrentAsset.CurrentRate;
 			AppBinaryGame binary = Logic as AppBinaryGame;
 			IDoubleup doubleUp = Logic as IDoubleup;
-			bool canAct = !mSecondary && rate.HasValue;
+			bool canAct = rate.HasValue;
 			mSell.Visible = canAct && binary != null && binary.CanSell(StreamPosition, rate.Value);
 			mRollover.Visible = canAct && binary != null && binary.CanRollover(StreamPosition, rate.Value);
 			mDoubleUp.Visible = canAct && doubleUp != null && doubleUp.CanDoubleUp(StreamPosition, rate.Value);

@@ -103,6 +103,7 @@ namespace AssemblyCSharp
 				mLastPlatformData = platform;
 				mLastCustomerData = customer;
 				PositionFilter.FilterPositions(mConnection, platform, customer);
+				PositionFilter.PruneCache();
 				OnGameDataRefresh();
 			}
 		}
@@ -243,8 +244,8 @@ namespace AssemblyCSharp
 		protected abstract DateTime? PositionExpiry(AppPlatformPositionBase position);
 
 		/// <summary>
-		/// A live stream of the position's asset (not yet started), or null without a label or
-		/// asset.
+		/// A started live stream of the position's asset (the caller ends it), or null without a
+		/// label or asset.
 		/// </summary>
 		public GameStreamingAsset StreamingAssetFromPosition(AppPlatformPositionBase position)
 		{
@@ -262,7 +263,12 @@ namespace AssemblyCSharp
 			{
 				return null;
 			}
-			return MainModel.GraphDataModel.RequestStreamingGraphData(new AppGraphDataRequest(GameName, asset, PositionOption(position), null, null));
+			GameStreamingAsset stream = MainModel.GraphDataModel.RequestStreamingGraphData(new AppGraphDataRequest(GameName, asset, PositionOption(position), null, null));
+			if (stream != null)
+			{
+				stream.OnStart();
+			}
+			return stream;
 		}
 
 		/// <summary>

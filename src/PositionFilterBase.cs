@@ -109,9 +109,10 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Drops cached positions that the customer data now lists or that have expired.
+		/// Drops cached positions that the customer data now lists or that have expired, so a
+		/// position sold or cancelled later is not brought back by the cache.
 		/// </summary>
-		protected void PruneCache()
+		public void PruneCache()
 		{
 			HashSet<string> ids = new HashSet<string>();
 			foreach (AppPlatformPositionBase position in InternalPositions)
@@ -138,7 +139,6 @@ namespace AssemblyCSharp
 		/// </summary>
 		public virtual void FilterPositions(IPlatformConnection connection, AppPlatformData platform, AppPlatformCustomerData data)
 		{
-			PruneCache();
 		}
 
 		public virtual bool IsPositionExpired(AppPlatformPositionBase position)

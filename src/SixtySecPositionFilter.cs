@@ -66,7 +66,6 @@ namespace AssemblyCSharp
 				}
 				mPositions.Sort(this);
 			}
-			base.FilterPositions(connection, platform, data);
 		}
 
 		public override bool IsPositionExpired(AppPlatformPositionBase position)
