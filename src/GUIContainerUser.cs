@@ -47,7 +47,7 @@ namespace AssemblyCSharp
             if (customerSpecific != null)
             {
                 mName.Text = GameCommon.NullToEmpty(customerSpecific.FirstName) + " " + GameCommon.NullToEmpty(customerSpecific.LastName);
-                mAccountNo.SetResourceText(Game.NativeTerms.mobileApps.accountNumber + " " + customerSpecific.id);
+                mAccountNo.Text = Game.ResourceManager.InternalGetStringResource(Game.NativeTerms.mobileApps.accountNumber) + " " + customerSpecific.id;
                 
             }
             else
