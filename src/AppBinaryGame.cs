@@ -201,7 +201,7 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// A rollover keeps the stake: the investment is the position's amount.
+		/// The additional investment a rollover takes: the position's amount again.
 		/// </summary>
 		public decimal? GetRolloverAmount(AppPlatformPositionBase position)
 		{
@@ -209,11 +209,12 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// What the rolled-over stake pays on the first later option if it ends in the money.
+		/// What the stake with the additional investment pays on the first later option if it
+		/// ends in the money.
 		/// </summary>
 		public decimal? GetRolloverPayout(AppPlatformPositionBase position)
 		{
-			decimal? amount = PositionAmount(position);
+			decimal? amount = PositionAmount(position) + GetRolloverAmount(position);
 			AppPlatformBinaryOption next = GetAvailableOptions(position).Cast<AppPlatformBinaryOption>().FirstOrDefault();
 			if (!amount.HasValue || next == null)
 			{

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LitJson;
 
 namespace AssemblyCSharp
 {
@@ -7,7 +6,7 @@ namespace AssemblyCSharp
 	/// Password change. The reply sets Message, and Errors (an object of post field name to
 	/// messages: "oldPassword", "password", "repeatPassword"); Errors stays null on success.
 	/// </summary>
-	public class AppChangePasswordRequestData
+	public class AppChangePasswordRequestData : AppFormRequestData
 	{
 		public AppChangePasswordRequestData(string oldPassword, string newPassword, string repeatPassword)
 		{
@@ -22,20 +21,7 @@ namespace AssemblyCSharp
 
 		public string RepeatPassword { get; private set; }
 
-		public string Message
-		{
-			get; set;
-		}
-
-		public JsonData Errors
-		{
-			get; set;
-		}
-
-		/// <summary>
-		/// The post fields, named as the reply's error keys.
-		/// </summary>
-		public IDictionary<string, string> GetPostFields()
+		public override IDictionary<string, string> GetPostFields()
 		{
 			Dictionary<string, string> fields = new Dictionary<string, string>();
 			fields["oldPassword"] = OldPassword ?? string.Empty;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using LitJson;
 
 namespace AssemblyCSharp
 {
@@ -10,7 +9,7 @@ namespace AssemblyCSharp
 	/// error key the form reads back ("FirstName", "LastName", "email", "password",
 	/// "repeatPassword", "captcha", "Phone", "Country", "currency", "birthday").
 	/// </summary>
-	public class AppCreateAccountRequestData : ICaptchaValidateEnabled
+	public class AppCreateAccountRequestData : AppFormRequestData, ICaptchaValidateEnabled
 	{
 		public AppCreateAccountRequestData(string firstName, string lastName, string personalId, string email, string password, string passwordRepeat, string captcha, string countryPrefix, string phonePrefix, string phoneNumber, string country, string currency, string address, string city, bool acceptTerms, string language, string day, string month, string year, string gender, object forcedExtraFields)
 		{
@@ -86,21 +85,6 @@ namespace AssemblyCSharp
 		/// </summary>
 		public object ForcedExtraFields { get; private set; }
 
-		public bool HasError
-		{
-			get; set;
-		}
-
-		public string Message
-		{
-			get; set;
-		}
-
-		public JsonData Errors
-		{
-			get; set;
-		}
-
 		/// <summary>
 		/// The phone as one value: the three parts joined with "-", e.g. "44-20-7946000".
 		/// </summary>
@@ -132,7 +116,7 @@ namespace AssemblyCSharp
 		/// The post fields, named as the reply's error keys; optional values are left out when
 		/// empty, and forced extra fields are added last (they may replace a field).
 		/// </summary>
-		public IDictionary<string, string> GetPostFields()
+		public override IDictionary<string, string> GetPostFields()
 		{
 			Dictionary<string, string> fields = new Dictionary<string, string>();
 			fields["FirstName"] = FirstName ?? string.Empty;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LitJson;
 
 namespace AssemblyCSharp
 {
@@ -8,7 +7,7 @@ namespace AssemblyCSharp
 	/// the address the reset link should lead to. The reply sets HasErrors, Message, and Errors
 	/// (an object of post field name to an array of messages: "email", "captcha").
 	/// </summary>
-	public class AppForgotPasswordRequest : ICaptchaValidateEnabled
+	public class AppForgotPasswordRequest : AppFormRequestData, ICaptchaValidateEnabled
 	{
 		public AppForgotPasswordRequest(string email, string captcha, string url)
 		{
@@ -34,23 +33,13 @@ namespace AssemblyCSharp
 
 		public bool HasErrors
 		{
-			get; set;
-		}
-
-		public string Message
-		{
-			get; set;
-		}
-
-		public JsonData Errors
-		{
-			get; set;
+			get { return HasError; }
 		}
 
 		/// <summary>
 		/// The post fields, named as the reply's error keys.
 		/// </summary>
-		public IDictionary<string, string> GetPostFields()
+		public override IDictionary<string, string> GetPostFields()
 		{
 			Dictionary<string, string> fields = new Dictionary<string, string>();
 			fields["email"] = Email ?? string.Empty;

@@ -5,12 +5,10 @@ namespace AssemblyCSharp
 	/// </summary>
 	public class AppSingleAssetSelectionModel : AppAssetSelectionModelBase
 	{
-		private IAssetSelectionView mView;
 		private IAssetSelectionInput mInput;
 
 		public AppSingleAssetSelectionModel(AppMainModel mainModel, IAssetSelectionView view, IAssetSelectionInput input) : base(mainModel)
 		{
-			this.mView = view;
 			this.mInput = input;
 		}
 

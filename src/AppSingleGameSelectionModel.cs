@@ -6,12 +6,10 @@ namespace AssemblyCSharp
 	public class AppSingleGameSelectionModel : AppGameSelectionModelBase
 	{
 		private IGameSelectionInput mInput;
-		private IGameSelectionView mView;
 
 		public AppSingleGameSelectionModel(AppMainModel mainModel, IGameSelectionInput input, IGameSelectionView view) : base(mainModel)
 		{
 			this.mInput = input;
-			this.mView = view;
 		}
 
 		public override void InnerInitialize()

@@ -5,16 +5,6 @@ namespace AssemblyCSharp
 	/// </summary>
 	public class AppSyndicationDataObject : INameString, IJsonParsable
 	{
-		public AppSyndicationDataObject()
-		{
-		}
-
-		public AppSyndicationDataObject(string name, string url)
-		{
-			Name = name;
-			Url = url;
-		}
-
 		public string Name
 		{
 			get; private set;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using LitJson;
 using UnityEngine;
@@ -17,23 +18,19 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Raised when the list of feeds may have changed (after each initialization and language
-		/// change).
+		/// Raised when the list of feeds may have changed (on each language change, which every
+		/// initialization raises too).
 		/// </summary>
 		public event Action RefreshSyndicationFeed;
 
 		public override void InnerInitialize()
 		{
-			MainModel.Connection.OnInitialized += (sender, e) => RaiseRefresh();
-			MainModel.Connection.OnLanguageChanged += (sender, e) => RaiseRefresh();
-		}
-
-		private void RaiseRefresh()
-		{
-			if (RefreshSyndicationFeed != null)
-			{
-				RefreshSyndicationFeed();
-			}
+			MainModel.Connection.OnLanguageChanged += (sender, e) => {
+				if (RefreshSyndicationFeed != null)
+				{
+					RefreshSyndicationFeed();
+				}
+			};
 		}
 
 		/// <summary>
@@ -42,28 +39,12 @@ namespace AssemblyCSharp
 		/// </summary>
 		public IEnumerable<AppSyndicationDataObject> GetAvailableSyndications()
 		{
-			IEnumerable<AppSyndicationDataObject> all = AvailableSyndications();
-			if (all == null)
-			{
-				yield break;
-			}
-			foreach (AppSyndicationDataObject feed in all)
-			{
-				if (feed != null && !string.IsNullOrEmpty(feed.Url))
-				{
-					yield return feed;
-				}
-			}
-		}
-
-		private IEnumerable<AppSyndicationDataObject> AvailableSyndications()
-		{
 			JsonData config = MainModel.Connection.ServerConfig;
 			if (config == null || !config.IsObject || !config.ContainsKey("syndications") || !config["syndications"].IsArray)
 			{
-				return null;
+				return new AppSyndicationDataObject[0];
 			}
-			return PlatformJsonParser.ToObject<AppSyndicationDataObject[]>(config["syndications"]);
+			return PlatformJsonParser.ToObject<AppSyndicationDataObject[]>(config["syndications"]).Where(f => f != null && !string.IsNullOrEmpty(f.Url));
 		}
 
 		/// <summary>

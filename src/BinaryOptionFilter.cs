@@ -41,20 +41,7 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected override IEnumerable<AppPlatformOptionBase> GameOptions()
 		{
-			AppPlatformData data = PlatformData;
-			if (data == null || data.data == null || data.data.binaryOptions == null)
-			{
-				yield break;
-			}
-			foreach (AppPlatformBinaryOption option in data.data.binaryOptions)
-			{
-				if (option == null || !option.IsValid() || ModeOf(option) != mMode)
-				{
-					continue;
-				}
-				option.GameId = GameId;
-				yield return option;
-			}
+			return Tagged(d => d.binaryOptions, o => o.IsValid() && ModeOf(o) == mMode);
 		}
 
 		protected override int? OptionAssetId(AppPlatformOptionBase option)
@@ -68,12 +55,8 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected override bool IsOptionOpen(AppPlatformOptionBase option, DateTime utcNow)
 		{
-			AppPlatformBinaryOption binary = (AppPlatformBinaryOption)option;
-			if (binary.startDateTimestamp.Value >= 0L && utcNow < GameCommon.UnixTimeStampToDateTime(binary.startDateTimestamp.Value))
-			{
-				return false;
-			}
-			return utcNow < OptionEnd(option) - EndMargin;
+			long start = ((AppPlatformBinaryOption)option).startDateTimestamp.Value;
+			return (start < 0L || utcNow >= GameCommon.UnixTimeStampToDateTime(start)) && base.IsOptionOpen(option, utcNow);
 		}
 
 		protected override DateTime OptionEnd(AppPlatformOptionBase option)

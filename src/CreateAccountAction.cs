@@ -8,7 +8,7 @@ namespace AssemblyCSharp
 	/// new customer is logged in with the e-mail and password just chosen, which closes the form
 	/// through OnLoggedIn.
 	/// </summary>
-	public class CreateAccountAction : PlatformRequestActionBase<AppCreateAccountRequestData>
+	public class CreateAccountAction : AccountFormActionBase<AppCreateAccountRequestData>
 	{
 		private PrivotiaApplicationBase mApp;
 
@@ -18,31 +18,9 @@ namespace AssemblyCSharp
 			mApp = app;
 		}
 
-		public override bool RequiresLogin
-		{
-			get { return false; }
-		}
-
-		public override string PlatformName
-		{
-			get { return "account"; }
-		}
-
 		public override string ActionName
 		{
 			get { return "CreateAccount"; }
-		}
-
-		protected override IDictionary<string, string> PostFields()
-		{
-			return Request.GetPostFields();
-		}
-
-		protected override void ApplyResponse(AppPlatformActionResponse response, string errors)
-		{
-			Request.HasError = errors != null;
-			Request.Message = MessageOf(response, errors);
-			Request.Errors = response != null && errors != null ? response.StructuredErrors : null;
 		}
 
 		public override void OnDone()

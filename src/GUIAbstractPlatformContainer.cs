@@ -118,6 +118,7 @@ namespace AssemblyCSharp
                         // The slot is stored before the callbacks so they can read it through
                         // GetAsset.
                         this.mAssets[index] = asset.Data;
+                        mCurrentAssetSelection = asset.Data.id;
                         OnAssetSelected(index, asset.Data);
                         OnAssetChanged(index);
                     }

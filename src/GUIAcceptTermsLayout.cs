@@ -18,6 +18,7 @@ namespace AssemblyCSharp
             AccpetTermsCheckBox.Toogle(false);
             TermsLink.SetTextResources(app.Resources.DefaultFont, TextAnchor.MiddleLeft, app.NativeTerms.downloadApp.openAccountPleaseAcceptOurTerms);
             TermsLink.OnClick += TermsClick;
+            AccpetTermsCheckBox.OnClick += () => AccpetTermsCheckBox.Toogle(!AccpetTermsCheckBox.IsToggled);
         }
 
         public GUIButton AccpetTermsCheckBox { get; private set; }

@@ -324,8 +324,7 @@ namespace AssemblyCSharp
         #endregion
 
         /// <summary>
-        /// Resets the inputs after a successful add or a login change; EnterNormalMode clears each
-        /// field's error state before its text is blanked.
+        /// Resets the inputs after a successful add or a login change.
         /// </summary>
         public void Clear()
         {
@@ -359,6 +358,8 @@ namespace AssemblyCSharp
 
             mAmount.EnterNormalMode();
             mAmount.DataInput.Text = string.Empty;
+            // Blanking the fields runs their validators; the cleared form shows no errors.
+            FillErrors(new JsonData());
         }
 
         /// <summary>
@@ -462,9 +463,7 @@ namespace AssemblyCSharp
             decimal? rate = null;
 
             decimal amount;
-            // Parses with the current culture, so for example "1,000.50" becomes 1000.50 only
-            // under a culture that uses those separators.
-            if (Decimal.TryParse(mAmount.DataInput.Text, out amount))
+            if (Decimal.TryParse(mAmount.DataInput.Text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out amount))
                 rate = amount;
 
             AppAddCreditCardRequestData result = new AppAddCreditCardRequestData(

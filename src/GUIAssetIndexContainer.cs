@@ -25,7 +25,7 @@ namespace AssemblyCSharp
 			AddChild(mCaption = new GUILabel(app, AppLayoutNames.Unity_Label_Screen_Caption, string.Empty, app.Resources.MainCaptionFont));
 			mCaption.Alignment = TextAnchor.MiddleLeft;
 			mCaption.SetResourceText(app.NativeTerms.downloadApp.MainScreenIconAssetIndex);
-			AddChild(mAssets = new GUIScrollList(app, AppLayoutNames.Unity_Scrollable_Area));
+			AddChild(mAssets = new GUIScrollList(app, AppLayoutNames.Unity_ScrollList_Assets));
 		}
 
 		/// <summary>
@@ -89,10 +89,9 @@ namespace AssemblyCSharp
 						types.Add(type);
 						groups[type] = new List<GUIComponent>();
 					}
-					GUILabel row = new GUILabel(Game, asset.name, asset.name, Game.Resources.AssetRowFont);
-					row.Alignment = TextAnchor.MiddleLeft;
-					row.Alpha = IsTrading(connection.GetAssetDataById(asset.id.Value), now) ? 1f : FadedAlpha;
-					row.Tag = asset;
+					GUIAssetView row = new GUIAssetView(Game, AppLayoutNames.Unity_AssetView_Binary);
+					row.FillFromAssetData(asset);
+					row.Alpha = OptionFilterBase.IsMarketOpen(connection, asset.id.Value, now) ? 1f : FadedAlpha;
 					groups[type].Add(row);
 				}
 				foreach (string type in types)
@@ -105,25 +104,6 @@ namespace AssemblyCSharp
 				}
 			}
 			mAssets.SetItems(rows, true);
-		}
-
-		/// <summary>
-		/// An asset trades when one of its sessions holds the given time.
-		/// </summary>
-		private static bool IsTrading(AppPlatformAssetEntry entry, DateTime utcNow)
-		{
-			if (entry == null || entry.TradingTime == null)
-			{
-				return false;
-			}
-			foreach (AppPlatformTradingTime time in entry.TradingTime)
-			{
-				if (time != null && time.IsTradingAt(utcNow))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 	}
 }

@@ -74,6 +74,7 @@ namespace AssemblyCSharp
 
         void OnOffToogle()
         {
+            mOnOff.Toogle(!mOnOff.IsToggled);
             mBalance.Visible = mOnOff.IsToggled;
         }
 

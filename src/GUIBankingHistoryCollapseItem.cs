@@ -28,6 +28,9 @@ namespace AssemblyCSharp
             AddChild(mListA = new GUIListPanel(app, AppLayoutNames.Unity_Container_Transaction_Row1));
             AddChild(mListB = new GUIListPanel(app, AppLayoutNames.Unity_Container_Transaction_Row2));
             AddChild(mListC = new GUIListPanel(app, AppLayoutNames.Unity_Container_Transaction_Row3));
+            // Each list is one row of the details: its labels side by side, sharing its width.
+            mListA.Horizontal = mListB.Horizontal = mListC.Horizontal = true;
+            mListA.Proportional = mListB.Proportional = mListC.Proportional = true;
 
             mTransactionDetails.SetResourceText(app.NativeTerms.downloadApp.BankingHistoryTransactionDetails);
 

@@ -37,6 +37,7 @@ namespace AssemblyCSharp
 			mNextOption.Visible = false;
 			mCall.OnClick += CallClick;
 			mPut.OnClick += PutClick;
+			app.Model.Connection.OnPositionDataRefresh += (sender, e) => RefreshTradersChoice();
 		}
 
 		public event EventHandler OnCallPress;

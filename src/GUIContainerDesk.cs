@@ -72,6 +72,7 @@ namespace AssemblyCSharp
 
             // An empty reason means a real asset was chosen; any other value hides the platform
             // and shows a caption.
+            NoTradingLayout.Visible = obj.NoTradingType != String.Empty;
             if (obj.NoTradingType == String.Empty)
             {
                 // The alpha checks stop the pop animation and TurnOn or ShutDown from being

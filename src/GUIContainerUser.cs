@@ -33,6 +33,7 @@ namespace AssemblyCSharp
                 {
                     RefreshName();
                 };
+            Game.Model.LangaugeModel.LanguageSelected += e => RefreshName();
 
         }
 

@@ -219,9 +219,11 @@ namespace AssemblyCSharp {
 			mLoading.Visible = false;
 
 			if(request.HasError) {
+				if(request.Errors == null || !request.Errors.IsObject) {
+					Game.Model.ShowNotification("error", request.Message);
+					return;
+				}
 				try {
-					// If the errors are not a dictionary, the server message is shown as a
-					// notification instead of per-field errors.
 					IDictionary<string,JsonData> jdd = request.Errors.AsDictionary();
 					DoField(mCreditError, "fundId", jdd);
 					DoField(mCVVError, "CVV2/PIN", jdd);
@@ -259,9 +261,8 @@ namespace AssemblyCSharp {
 				return null;
 			}
 			decimal amount;
-			// Parsed with the current culture, so the decimal separator follows device settings;
-			// text such as "12.5" may fail on some locales.
-			if(!decimal.TryParse(mAmountInput.Text, out amount)) {
+			// The numeric field takes '.' as its decimal point, whatever the device's culture.
+			if(!decimal.TryParse(mAmountInput.Text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out amount)) {
 				GameLogger.DebugLog("parse amount");
 				return null;
 			}

@@ -59,6 +59,11 @@ namespace AssemblyCSharp
 		public void EnterNormalMode()
 		{
 			mIsError = false;
+			GUIField field = DataInput as GUIField;
+			if (field != null)
+			{
+				field.HasError = false;
+			}
 			Error.Text = string.Empty;
 			Error.Visible = false;
 			LayoutChildren();

@@ -27,6 +27,28 @@ namespace AssemblyCSharp
 		{
 		}
 
+		/// <summary>
+		/// Without a place in a layout: its shown rows' design sizes, stacked (side by side when Horizontal).
+		/// </summary>
+		protected override Vector2 DefaultSize
+		{
+			get
+			{
+				Vector2 size = base.DefaultSize;
+				if (size.x > 0f && size.y > 0f)
+				{
+					return size;
+				}
+				float along = 0f, across = 0f;
+				foreach (GUIComponent row in ShownRows())
+				{
+					along += Horizontal ? row.DefaultSizeX : row.DefaultSizeY;
+					across = Mathf.Max(across, Horizontal ? row.DefaultSizeY : row.DefaultSizeX);
+				}
+				return Horizontal ? new Vector2(along, across) : new Vector2(across, along);
+			}
+		}
+
 		internal override void PlaceChild(GUIComponent child)
 		{
 			LayoutChildren();

@@ -25,6 +25,21 @@ namespace AssemblyCSharp
 				}
 			}
 			MultiSelect.OnItemSelected += (sender, e) => ItemSelected(e);
+			OnVisibleChanged += RefreshShownPage;
+		}
+
+		/// <summary>
+		/// The page on show reads its data again each time the container or the page is shown.
+		/// </summary>
+		private void RefreshShownPage()
+		{
+			foreach (GUIComponent page in mPages)
+			{
+				if (Visible && page != null && page.Visible)
+				{
+					page.RefreshData();
+				}
+			}
 		}
 
 		public GUIMultiSelect MultiSelect { get; private set; }
@@ -51,6 +66,7 @@ namespace AssemblyCSharp
 					mPages[i].Visible = i == e.Index;
 				}
 			}
+			RefreshShownPage();
 		}
 
 		/// <summary>

@@ -21,15 +21,11 @@ namespace AssemblyCSharp
 
         private AppPlatformBinaryOption mMinOption;
 
-        private string mOptionFormat;
-
-
 
         public GUIPlatformBinaryTopView(PrivotiaApplicationBase app, GUIContainerPlatformBinary binary)
             : base(app, AppLayoutNames.Unity_Binary_Container_Top, AppLayoutNames.Unity_Binary_Container_Top, app.Resources.SpriteSheetCommon.Unity_Black_bg.Name)
         {
             DefaultMatcher = new GameRelativeDistanceMatcher(app.ResourceManager);
-            mOptionFormat = "HH:mm";
             mBinaryContainer = binary;
             AddChild(mCurrency = new GUICurrencyInput_Policy(AppLayoutNames.Unity_Layout_Currency_Input, AppLayoutNames.Unity_Layout_Currency_Input_Flat, app));
             mCurrency.Alignment = TextAnchor.MiddleCenter;
@@ -47,10 +43,6 @@ namespace AssemblyCSharp
             mCurrency.Caption.SetResourceText(app.NativeTerms.mobileApps.investment);
             mCurrency.Caption.WordWrap = true;
             AddChild(mExpiry);
-
-            // The selected format starts out equal to the list format, until SetGameLogic loads
-            // the game's own formats.
-            mSelectedOptionFormat = mOptionFormat;
 
 
         }
@@ -79,8 +71,6 @@ namespace AssemblyCSharp
         {
             mGameLogic = game;
             mCurrency.Policy = game.MoneyPolicy;
-            mOptionFormat = Game.Config.GetOptionFormat(game.GameName);
-            mSelectedOptionFormat = Game.Config.GetSelectedOptionFormat(game.GameName);
         }
 
         /// <summary>
@@ -99,7 +89,7 @@ namespace AssemblyCSharp
             if (previousItem != null)
                 previousOption = (AppPlatformBinaryOption)previousItem.Tag;
 
-            mExpiry.Items.SetItems(ListItemCreator.FromBinaryOptions(Game, mOptions, mOptionFormat, mSelectedOptionFormat), true);
+            mExpiry.Items.SetItems(ListItemCreator.FromBinaryOptions(Game, mOptions, Game.Config.GetOptionFormat(mGameLogic.GameName), Game.Config.GetSelectedOptionFormat(mGameLogic.GameName)), true);
 
             if (previousOption == null)
             {
@@ -269,7 +259,5 @@ namespace AssemblyCSharp
             SetMinOption();
             UpdateCombo();
         }
-
-        private string mSelectedOptionFormat;
     }
 }

@@ -112,7 +112,7 @@ namespace AssemblyCSharp
         void withdrawlClick()
         {
             decimal Amount;
-            if (!decimal.TryParse(mAmount.InnerComponent.Text, out Amount))
+            if (!decimal.TryParse(mAmount.InnerComponent.Text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out Amount))
                 return;
             mWithdrawl.Visible = false;
             mAnimation.Visible = true;

@@ -84,6 +84,9 @@ namespace AssemblyCSharp
 			this.mLastCustomerData = null;
 			// Positions of the previous customer must not stay on screen.
 			connection.OnLoggedOut += (sender, e) => this.PositionFilter.Clear();
+			// Refiltered before the views, subscribed later, read the positions.
+			connection.OnLoggedIn += (sender, e) => Update();
+			connection.OnPositionDataRefresh += (sender, e) => Update();
 		}
 
 		/// <summary>

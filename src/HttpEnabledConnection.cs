@@ -541,6 +541,8 @@ namespace AssemblyCSharp
 				{
 					GameLogger.ErrorLog("platform data failed: " + reply.Errors);
 					mNextPlatformAttempt = DateTime.UtcNow.AddSeconds(5);
+					if (reply.Errors == SessionLost && IsLoggedIn)
+						SetLoggedOut(new EventArg<string>(SessionLost));
 					return;
 				}
 				PlatformData = PlatformJsonParser.ToObject<AppPlatformData>(reply.Data);

@@ -1,6 +1,10 @@
 namespace AssemblyCSharp
 {
-	public interface ICaptchaValidateEnabled
+	/// <summary>
+	/// A form sent before login with the captcha typed for the session's captcha image.
+	/// </summary>
+	public interface ICaptchaValidateEnabled : IFormRequest
 	{
+		string Captcha { get; }
 	}
 }

@@ -170,32 +170,17 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// The news of a feed document: one row per item, its title, tagged with its link.
+		/// The news of a feed document: one row per item, its title.
 		/// </summary>
 		public static List<GUIComponent> FromSyndicationDocument(PrivotiaApplicationBase app, XmlDocument document)
 		{
 			List<GUIComponent> list = new List<GUIComponent>();
-			if (document == null)
-			{
-				return list;
-			}
-			XmlNodeList items = document.GetElementsByTagName("item");
-			if (items.Count == 0)
-			{
-				// Atom feeds call their items entries.
-				items = document.GetElementsByTagName("entry");
-			}
-			foreach (XmlNode item in items)
+			foreach (XmlNode item in document.GetElementsByTagName("item"))
 			{
 				GUILabel label = TextRow(app, app.Resources.DefaultFont);
 				label.WordWrap = true;
-				label.Text = ChildText(item, "title");
-				string link = ChildText(item, "link");
-				if (link.Length == 0 && item["link"] != null && item["link"].Attributes["href"] != null)
-				{
-					link = item["link"].Attributes["href"].Value;
-				}
-				label.Tag = link;
+				XmlElement title = item["title"];
+				label.Text = title == null ? string.Empty : title.InnerText.Trim();
 				list.Add(label);
 			}
 			return list;
@@ -236,12 +221,6 @@ namespace AssemblyCSharp
 			{
 				positionTimeDic[id] = Time.realtimeSinceStartup;
 			}
-		}
-
-		private static string ChildText(XmlNode node, string name)
-		{
-			XmlElement child = node[name];
-			return child == null ? string.Empty : child.InnerText.Trim();
 		}
 	}
 }

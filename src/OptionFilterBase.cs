@@ -32,9 +32,31 @@ namespace AssemblyCSharp
 		protected abstract int? OptionAssetId(AppPlatformOptionBase option);
 
 		/// <summary>
-		/// True while positions can be taken on the option at the given UTC time.
+		/// True while positions can be taken on the option at the given UTC time: by default until
+		/// one second before its end.
 		/// </summary>
-		protected abstract bool IsOptionOpen(AppPlatformOptionBase option, DateTime utcNow);
+		protected virtual bool IsOptionOpen(AppPlatformOptionBase option, DateTime utcNow)
+		{
+			return utcNow < OptionEnd(option) - EndMargin;
+		}
+
+		/// <summary>
+		/// The options of a platform data list (null without data) that pass the check, tagged with
+		/// the game's id.
+		/// </summary>
+		protected IEnumerable<AppPlatformOptionBase> Tagged<T>(Func<AppPlatformInnerData, T[]> list, Func<T, bool> valid) where T : AppPlatformOptionBase
+		{
+			AppPlatformData data = PlatformData;
+			T[] options = data == null || data.data == null ? null : list(data.data);
+			foreach (T option in options ?? new T[0])
+			{
+				if (option != null && valid(option))
+				{
+					option.GameId = GameId;
+					yield return option;
+				}
+			}
+		}
 
 		/// <summary>
 		/// The option's end, used to order an asset's options soonest first.
@@ -139,7 +161,7 @@ namespace AssemblyCSharp
 				{
 					continue;
 				}
-				if (!IsMarketOpen(asset.id.Value, now))
+				if (!IsMarketOpen(mConnection, asset.id.Value, now))
 				{
 					continue;
 				}
@@ -154,7 +176,7 @@ namespace AssemblyCSharp
 		{
 			DateTime now = UtcNow;
 			List<AppPlatformOptionBase> options = new List<AppPlatformOptionBase>();
-			if (!IsMarketOpen(assetId, now))
+			if (!IsMarketOpen(mConnection, assetId, now))
 			{
 				return options;
 			}
@@ -174,9 +196,9 @@ namespace AssemblyCSharp
 		/// The asset trades when one of its trading sessions covers the time; an asset without
 		/// sessions does not trade.
 		/// </summary>
-		private bool IsMarketOpen(int assetId, DateTime utcNow)
+		internal static bool IsMarketOpen(IPlatformConnection connection, int assetId, DateTime utcNow)
 		{
-			AppPlatformAssetEntry entry = mConnection.GetAssetDataById(assetId);
+			AppPlatformAssetEntry entry = connection.GetAssetDataById(assetId);
 			if (entry == null || entry.TradingTime == null)
 			{
 				return false;

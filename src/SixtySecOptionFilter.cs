@@ -18,34 +18,12 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected override IEnumerable<AppPlatformOptionBase> GameOptions()
 		{
-			AppPlatformData data = PlatformData;
-			if (data == null || data.data == null || data.data.rulesSixtySeconds == null)
-			{
-				yield break;
-			}
-			foreach (AppPlatfrom60SecRule rule in data.data.rulesSixtySeconds)
-			{
-				if (rule == null || !rule.id.HasValue || !rule.assetId.HasValue || !rule.endTime.HasValue)
-				{
-					continue;
-				}
-				rule.GameId = GameId;
-				yield return rule;
-			}
+			return Tagged(d => d.rulesSixtySeconds, r => r.id.HasValue && r.assetId.HasValue && r.endTime.HasValue);
 		}
 
 		protected override int? OptionAssetId(AppPlatformOptionBase option)
 		{
 			return ((AppPlatfrom60SecRule)option).assetId;
-		}
-
-		/// <summary>
-		/// A rule is open until one second before its end time; the top view moves to the next rule
-		/// at that moment.
-		/// </summary>
-		protected override bool IsOptionOpen(AppPlatformOptionBase option, DateTime utcNow)
-		{
-			return utcNow < OptionEnd(option) - EndMargin;
 		}
 
 		protected override DateTime OptionEnd(AppPlatformOptionBase option)

@@ -26,7 +26,7 @@ namespace AssemblyCSharp.Tests
 		/// <summary>
 		/// What the player does: the scene object with the application, then Awake and Start.
 		/// </summary>
-		private static PrivotiaApplication StartApp()
+		internal static PrivotiaApplication StartApp()
 		{
 			EngineHost.SetScreenSize(1024, 768);
 			PrivotiaApplication app = new GameObject("start-test").AddComponent<PrivotiaApplication>();
@@ -39,7 +39,7 @@ namespace AssemblyCSharp.Tests
 		/// Runs frames as the player does (Update, coroutines, a repaint) until the condition holds
 		/// or the time is up.
 		/// </summary>
-		private static bool RunFrames(PrivotiaApplication app, Func<bool> condition, double seconds = 15)
+		internal static bool RunFrames(PrivotiaApplication app, Func<bool> condition, double seconds = 15)
 		{
 			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
 			while (DateTime.UtcNow < end)

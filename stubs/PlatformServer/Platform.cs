@@ -168,6 +168,13 @@ namespace PlatformServer
 			return session;
 		}
 
+		/// <summary>Sets a key of the label's configuration for the next init replies (tests turn options on).</summary>
+		public void SetConfig(string key, JsonNode value)
+		{
+			lock (mLock)
+				mSeed["config"][key] = value;
+		}
+
 		/// <summary>
 		/// Drops every session (or the one given): the program's next request on it is answered
 		/// with "sessionLost".

@@ -262,7 +262,7 @@ namespace PlatformServer
 					item["Url"] = apiBaseUrl + "/news/" + (string)feed["id"] + ".rss";
 					feeds.Add(item);
 				}
-				reply["syndications"] = feeds;
+				reply["config"]["syndications"] = feeds;
 				return reply;
 			}
 		}

@@ -182,15 +182,16 @@ namespace PlatformServer
 		/// The early-close price: what the position is worth at the current rate (stake plus profit
 		/// in the money, the loss refund out of it, the stake at the rate taken), blended with the
 		/// stake by the share of its time still to run, less the sell fee. Null when the position
-		/// may not be sold now (asset without early close, or within maxBuyOutTime of the expiry).
+		/// may not be sold now, by the client's rules: not within noPositionTime of the expiry, and
+		/// a long-term one only within maxBuyOutTime of it on an asset not barred from early close.
 		/// </summary>
 		decimal? SellPrice(Position position, long now)
 		{
 			Option option = mOptions[position.OptionId];
-			JsonNode enabled = mAssets[position.AssetId]["bmoEnabled"];
-			if (option.Schedule == null || enabled == null || !(bool)enabled)
+			if (option.Schedule == null || now >= position.Expiry - option.Schedule.NoPositionTimeMinutes * 60L)
 				return null;
-			if (now >= position.Expiry - option.Schedule.MaxBuyOutTimeMinutes * 60L)
+			JsonNode enabled = mAssets[position.AssetId]["bmoEnabled"];
+			if (option.Game == "longTerm" && ((enabled != null && !(bool)enabled) || now < position.Expiry - option.Schedule.MaxBuyOutTimeMinutes * 60L))
 				return null;
 			int outcome = Outcome(position, mMarket.CurrentRate(position.AssetId));
 			decimal value = outcome > 0 ? position.Amount * (100 + position.Profit) / 100m : outcome < 0 ? position.Amount * position.Loss / 100m : position.Amount;
@@ -242,7 +243,7 @@ namespace PlatformServer
 
 		/// <summary>
 		/// Moves the position to a later option of the same asset and product, for an extra stake
-		/// of rolloverExtraPercent of its amount; allowed until noRolloverTime before its expiry.
+		/// of rolloverExtraPercent of its amount; allowed until noPositionTime before its expiry.
 		/// </summary>
 		JsonNode RolloverPosition(Session session, Customer customer, Dictionary<string, string> form, long now)
 		{
@@ -256,7 +257,7 @@ namespace PlatformServer
 				|| !mOptions.TryGetValue(targetId, out target) || target.Game != position.Game
 				|| target.AssetId != position.AssetId || target.End <= position.Expiry || now > target.LastPositionTime)
 				return Errors(Text(session, "optionUnknown"));
-			if (current.Schedule == null || now >= position.Expiry - current.Schedule.NoRolloverTimeMinutes * 60L)
+			if (current.Schedule == null || now >= position.Expiry - current.Schedule.NoPositionTimeMinutes * 60L)
 				return Errors(Text(session, "rolloverTooLate"));
 			decimal extra = Math.Round(position.Amount * (decimal)mSeed["rolloverExtraPercent"] / 100m, 2);
 			if (extra > customer.Balance)

@@ -1,9 +1,10 @@
 // Stand-in for the trading platform's servers: the console entry point, and Start for tests.
 // Usage: dotnet run --project stubs/PlatformServer -- --port 8800
 // Console commands while running: "drop" (drop every session: the program's next request gets
-// "sessionLost"), "drop <sessionId>", "quit".
+// "sessionLost"), "drop <sessionId>", "config KEY JSON" (a label setting for the next inits), "quit".
 using System;
 using System.Globalization;
+using System.Text.Json.Nodes;
 using System.Threading;
 
 namespace PlatformServer
@@ -51,8 +52,10 @@ namespace PlatformServer
 				}
 				if (words[0] == "drop")
 					Console.WriteLine(host.Platform.DropSessions(words.Length > 1 ? words[1] : null) + " session(s) dropped");
+				else if (words[0] == "config" && words.Length == 3)
+					host.Platform.SetConfig(words[1], JsonNode.Parse(words[2]));
 				else
-					Console.WriteLine("commands: drop [sessionId], quit");
+					Console.WriteLine("commands: drop [sessionId], config KEY JSON, quit");
 			}
 		}
 

@@ -211,6 +211,9 @@ namespace Player
 				case "click":
 					Click(rest);
 					break;
+				case "scroll":
+					Scroll(rest);
+					break;
 				case "type":
 					TypeText(Unquote(rest));
 					break;
@@ -256,6 +259,19 @@ namespace Player
 			UnityEngine.Event up = UnityEngine.Event.Create(EventType.MouseUp, point);
 			mInput.Enqueue(new List<UnityEngine.Event> { down });
 			mInput.Enqueue(new List<UnityEngine.Event> { up });
+		}
+
+		// "scroll X Y ROWS": the mouse wheel over the point (positive scrolls down).
+		private void Scroll(string args)
+		{
+			string[] parts = args.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length != 3)
+			{
+				throw new FormatException("scroll needs X Y ROWS");
+			}
+			UnityEngine.Event wheel = UnityEngine.Event.Create(EventType.ScrollWheel, new Vector2(ParseFloat(parts[0]), ParseFloat(parts[1])));
+			wheel.delta = new Vector2(0f, ParseFloat(parts[2]));
+			mInput.Enqueue(new List<UnityEngine.Event> { wheel });
 		}
 
 		// The last drawn element of the last frame whose text or texture name contains the text: exact case

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player (the host): creates the scene object with the program's application component,
 // runs the frames in real time (Update, coroutines, OnGUI per event) and takes commands from a script or
-// standard input: wait S, click X Y, click "text", type "text", key NAME, screen, quit.
+// standard input: wait S, click X Y, click "text", type "text", key NAME, scroll X Y ROWS, screen, quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
