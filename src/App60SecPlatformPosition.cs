@@ -21,22 +21,12 @@ namespace AssemblyCSharp
 			this.ruleId = ruleId;
 		}
 
-		public long? id
-		{
-			get; private set;
-		}
-
 		public long? ruleId
 		{
 			get; private set;
 		}
 
 		public int? assetId
-		{
-			get; private set;
-		}
-
-		public decimal? rate
 		{
 			get; private set;
 		}
@@ -81,15 +71,6 @@ namespace AssemblyCSharp
 			}
 		}
 
-		public override string GetId()
-		{
-			if (!id.HasValue)
-			{
-				return string.Empty;
-			}
-			return id.Value.ToString();
-		}
-
 		/// <summary>
 		/// A position needs its id, rate and a start before its end; the countdown is computed
 		/// from the two dates.
@@ -103,11 +84,6 @@ namespace AssemblyCSharp
 			&& startDate.HasValue
 			&& endDate.HasValue
 			&& startDate.Value < endDate.Value;
-		}
-
-		public override decimal GetRate()
-		{
-			return rate.GetValueOrDefault();
 		}
 
 		public override DateTime GetTakenTime()

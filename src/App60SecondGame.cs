@@ -87,11 +87,6 @@ namespace AssemblyCSharp
 			return new TakeAction(this, rule, data, direction, ExpiryOf(data), confirmation, mConnection);
 		}
 
-		protected override TakePlatformActionBase CreateCancelAction(AppPlatformPositionBase position)
-		{
-			return new AppCancelPositionAction(position, errors => OnCancelDone(position, errors), mConnection);
-		}
-
 		#region Positions
 
 		protected override decimal? PositionAmount(AppPlatformPositionBase position)
@@ -108,11 +103,6 @@ namespace AssemblyCSharp
 				return null;
 			}
 			return sixty.position != "put";
-		}
-
-		protected override decimal PositionProfitPercent(AppPlatformPositionBase position)
-		{
-			return OptionProfitPercent(PositionOption(position));
 		}
 
 		/// <summary>

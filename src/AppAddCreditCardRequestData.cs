@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using LitJson;
 
 namespace AssemblyCSharp
 {
@@ -9,7 +8,7 @@ namespace AssemblyCSharp
 	/// of post field name to an array of messages; "ExpMonth" and "ExpYear" carry a plain string).
 	/// GetPostFields names each value as the error key the form reads back.
 	/// </summary>
-	public class AppAddCreditCardRequestData
+	public class AppAddCreditCardRequestData : AppFormRequestData
 	{
 		public AppAddCreditCardRequestData(int cardType, string cardNumber, string cvv, int expirationMonth, string expirationYear, decimal? amount, string countryCode, string stateCode, string firstName, string lastName, string address, string city, string zipCode, string phone)
 		{
@@ -66,26 +65,11 @@ namespace AssemblyCSharp
 
 		public string Phone { get; private set; }
 
-		public bool HasError
-		{
-			get; set;
-		}
-
-		public string Message
-		{
-			get; set;
-		}
-
-		public JsonData Errors
-		{
-			get; set;
-		}
-
 		/// <summary>
 		/// The post fields, named as the reply's error keys. An unchosen card type or month and an
 		/// unreadable amount go out empty, so that the server names the field in its errors.
 		/// </summary>
-		public IDictionary<string, string> GetPostFields()
+		public override IDictionary<string, string> GetPostFields()
 		{
 			Dictionary<string, string> fields = new Dictionary<string, string>();
 			fields["cardType"] = CardType >= 0 ? CardType.ToString(CultureInfo.InvariantCulture) : string.Empty;

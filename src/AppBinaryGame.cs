@@ -259,11 +259,6 @@ namespace AssemblyCSharp
 			}, mConnection);
 		}
 
-		protected override TakePlatformActionBase CreateCancelAction(AppPlatformPositionBase position)
-		{
-			return new AppCancelPositionAction(position, errors => OnCancelDone(position, errors), mConnection);
-		}
-
 		protected virtual TakePlatformActionBase CreateDoubleUpAction(AppDoubleUpRequest request, Action<AppDoubleUpRequest> callback)
 		{
 			return new AppDoubleUpPositionAction(request, callback, mConnection);
@@ -322,11 +317,6 @@ namespace AssemblyCSharp
 				return null;
 			}
 			return binary.position != "put";
-		}
-
-		protected override decimal PositionProfitPercent(AppPlatformPositionBase position)
-		{
-			return OptionProfitPercent(PositionOption(position));
 		}
 
 		protected override decimal PositionRefundPercent(AppPlatformPositionBase position)

@@ -29,15 +29,37 @@ namespace AssemblyCSharp
 			return min.GetValueOrDefault();
 		}
 
-		/// <summary>
-		/// Keeps the amount brought inside the limits: below the minimum gives the minimum, above
-		/// the maximum the maximum, a negative amount 0.
-		/// </summary>
 		public decimal SetValue(decimal value)
 		{
 			decimal? min;
 			decimal? max;
 			mGame.GetAmountLimits(out min, out max);
+			mValue = Clamp(value, min, max);
+			return mValue.Value;
+		}
+
+		public bool IsValid(decimal value)
+		{
+			decimal? min;
+			decimal? max;
+			mGame.GetAmountLimits(out min, out max);
+			return IsInLimits(value, min, max);
+		}
+
+		/// <summary>
+		/// Positive and inside the limits; a limit that is not set does not apply.
+		/// </summary>
+		internal static bool IsInLimits(decimal value, decimal? min, decimal? max)
+		{
+			return value > 0M && (!min.HasValue || value >= min.Value) && (!max.HasValue || value <= max.Value);
+		}
+
+		/// <summary>
+		/// The amount brought inside the limits: below the minimum gives the minimum, above the
+		/// maximum the maximum, a negative amount 0.
+		/// </summary>
+		internal static decimal Clamp(decimal value, decimal? min, decimal? max)
+		{
 			if (value < 0M)
 			{
 				value = 0M;
@@ -50,28 +72,7 @@ namespace AssemblyCSharp
 			{
 				value = max.Value;
 			}
-			mValue = value;
 			return value;
-		}
-
-		public bool IsValid(decimal value)
-		{
-			if (value <= 0M)
-			{
-				return false;
-			}
-			decimal? min;
-			decimal? max;
-			mGame.GetAmountLimits(out min, out max);
-			if (min.HasValue && value < min.Value)
-			{
-				return false;
-			}
-			if (max.HasValue && value > max.Value)
-			{
-				return false;
-			}
-			return true;
 		}
 	}
 }

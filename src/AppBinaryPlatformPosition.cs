@@ -12,11 +12,6 @@ namespace AssemblyCSharp
 		{
 		}
 
-		public long? id
-		{
-			get; private set;
-		}
-
 		public long? optionId
 		{
 			get; private set;
@@ -35,11 +30,6 @@ namespace AssemblyCSharp
 			get; private set;
 		}
 
-		public decimal? rate
-		{
-			get; private set;
-		}
-
 		public decimal? amount
 		{
 			get; private set;
@@ -53,15 +43,6 @@ namespace AssemblyCSharp
 			get; private set;
 		}
 
-		public override string GetId()
-		{
-			if (!id.HasValue)
-			{
-				return string.Empty;
-			}
-			return id.Value.ToString();
-		}
-
 		public override bool IsValid()
 		{
 			return id.HasValue
@@ -71,11 +52,6 @@ namespace AssemblyCSharp
 			&& rate.HasValue
 			&& amount.HasValue
 			&& position != null;
-		}
-
-		public override decimal GetRate()
-		{
-			return rate.GetValueOrDefault();
 		}
 
 		public override DateTime GetTakenTime()

@@ -6,7 +6,7 @@ namespace AssemblyCSharp
 	/// <summary>
 	/// Removal of a saved card. The reply sets HasErrors and Message.
 	/// </summary>
-	public class AppDeleteCreditCardRequestData
+	public class AppDeleteCreditCardRequestData : AppFormRequestData
 	{
 		public AppDeleteCreditCardRequestData(int fundId)
 		{
@@ -17,15 +17,11 @@ namespace AssemblyCSharp
 
 		public bool HasErrors
 		{
-			get; set;
+			get { return HasError; }
+			set { HasError = value; }
 		}
 
-		public string Message
-		{
-			get; set;
-		}
-
-		public IDictionary<string, string> GetPostFields()
+		public override IDictionary<string, string> GetPostFields()
 		{
 			Dictionary<string, string> fields = new Dictionary<string, string>();
 			fields["fundId"] = FundId.ToString(CultureInfo.InvariantCulture);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using LitJson;
 
 namespace AssemblyCSharp
 {
@@ -8,7 +7,7 @@ namespace AssemblyCSharp
 	/// Deposit with a saved card. The reply sets HasError, Message, and Errors (an object of post
 	/// field name to an array of messages: "fundId", "CVV2/PIN", "amount").
 	/// </summary>
-	public class AppDepositeRequestData
+	public class AppDepositeRequestData : AppFormRequestData
 	{
 		public AppDepositeRequestData(int fundId, string cvv, decimal amount)
 		{
@@ -23,25 +22,10 @@ namespace AssemblyCSharp
 
 		public decimal Amount { get; private set; }
 
-		public bool HasError
-		{
-			get; set;
-		}
-
-		public string Message
-		{
-			get; set;
-		}
-
-		public JsonData Errors
-		{
-			get; set;
-		}
-
 		/// <summary>
 		/// The post fields, named as the reply's error keys; the amount with two decimals.
 		/// </summary>
-		public IDictionary<string, string> GetPostFields()
+		public override IDictionary<string, string> GetPostFields()
 		{
 			Dictionary<string, string> fields = new Dictionary<string, string>();
 			fields["fundId"] = FundId.ToString(CultureInfo.InvariantCulture);

@@ -43,9 +43,7 @@ namespace AssemblyCSharp
 				return null;
 			}
 			int assetId = request.Asset.id.Value;
-			string feed = request.FeedId ?? FeedId(assetId);
-			string tag = request.TagName ?? request.PlatformName;
-			GameStreamingAsset stream = manager.Create(assetId, feed, tag);
+			GameStreamingAsset stream = manager.Create(assetId, FeedId(assetId), request.PlatformName);
 			if (stream == null)
 			{
 				return null;

@@ -1,10 +1,8 @@
 namespace AssemblyCSharp
 {
 	/// <summary>
-	/// What a graph asks the graph data model for: the rates of an asset, priced by an option of a
-	/// platform when Option is set (without an option the asset's plain feed). FeedId and TagName
-	/// override the feed id and the listener tag the model would otherwise derive; null means
-	/// derive them.
+	/// What a graph asks the graph data model for: the rates of an asset for a platform (priced by
+	/// an option or not, both follow the asset's feed; every caller leaves feed id and tag null).
 	/// </summary>
 	public class AppGraphDataRequest
 	{
@@ -12,9 +10,6 @@ namespace AssemblyCSharp
 		{
 			PlatformName = platformName;
 			Asset = asset;
-			Option = option;
-			FeedId = feedId;
-			TagName = tagName;
 		}
 
 		public string PlatformName
@@ -23,21 +18,6 @@ namespace AssemblyCSharp
 		}
 
 		public AppPlatformAssetData Asset
-		{
-			get; private set;
-		}
-
-		public AppPlatformOptionBase Option
-		{
-			get; private set;
-		}
-
-		public string FeedId
-		{
-			get; private set;
-		}
-
-		public string TagName
 		{
 			get; private set;
 		}

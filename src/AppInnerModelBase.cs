@@ -28,5 +28,21 @@ namespace AssemblyCSharp
 		public virtual void InnerInitialize()
 		{
 		}
+
+		/// <summary>
+		/// Closes a dialog on the outcome of the operation it sent: the errors (the network error
+		/// when they are blank) for 2 seconds, or the success notice for half a second.
+		/// </summary>
+		protected void CloseWithOutcome<T>(IDataView<T> view, string errors)
+		{
+			if (errors != null)
+			{
+				view.MessageAndClose(errors.Trim().Length > 0 ? errors : MainModel.NativeTerms.errorNetworkError, 2f);
+			}
+			else
+			{
+				view.MessageAndClose(MainModel.NativeTerms.successfulOperation, 0.5f);
+			}
+		}
 	}
 }

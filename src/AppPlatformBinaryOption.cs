@@ -14,16 +14,6 @@ namespace AssemblyCSharp
 		{
 		}
 
-		public long? id
-		{
-			get; private set;
-		}
-
-		public int? assetId
-		{
-			get; private set;
-		}
-
 		/// <summary>
 		/// True while early close ("buy me out") is suspended for this option.
 		/// </summary>
@@ -110,15 +100,6 @@ namespace AssemblyCSharp
 		public int? loss
 		{
 			get; private set;
-		}
-
-		public override string GetId()
-		{
-			if (!id.HasValue)
-			{
-				return string.Empty;
-			}
-			return id.Value.ToString();
 		}
 
 		/// <summary>

@@ -17,8 +17,31 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
+		/// The option id as the server knows it.
+		/// </summary>
+		public long? id
+		{
+			get; private set;
+		}
+
+		/// <summary>
+		/// The asset the option is on.
+		/// </summary>
+		public int? assetId
+		{
+			get; private set;
+		}
+
+		/// <summary>
 		/// The option id as the server knows it, as text; empty when the reply had no id.
 		/// </summary>
-		public abstract string GetId();
+		public string GetId()
+		{
+			if (!id.HasValue)
+			{
+				return string.Empty;
+			}
+			return id.Value.ToString();
+		}
 	}
 }

@@ -21,9 +21,32 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
+		/// The position id as the server knows it.
+		/// </summary>
+		public long? id
+		{
+			get; private set;
+		}
+
+		/// <summary>
+		/// The rate the position was taken at, as the reply gives it.
+		/// </summary>
+		public decimal? rate
+		{
+			get; private set;
+		}
+
+		/// <summary>
 		/// The position id as the server knows it, as text; empty when the reply had no id.
 		/// </summary>
-		public abstract string GetId();
+		public string GetId()
+		{
+			if (!id.HasValue)
+			{
+				return string.Empty;
+			}
+			return id.Value.ToString();
+		}
 
 		/// <summary>
 		/// True when the reply carried every field the position is shown and settled with.
@@ -33,7 +56,10 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// The rate the position was taken at.
 		/// </summary>
-		public abstract decimal GetRate();
+		public decimal GetRate()
+		{
+			return rate.GetValueOrDefault();
+		}
 
 		/// <summary>
 		/// The UTC time the position was taken.

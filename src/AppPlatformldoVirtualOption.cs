@@ -8,24 +8,5 @@ namespace AssemblyCSharp
 		public AppPlatformldoVirtualOption()
 		{
 		}
-
-		public long? id
-		{
-			get; private set;
-		}
-
-		public int? assetId
-		{
-			get; private set;
-		}
-
-		public override string GetId()
-		{
-			if (!id.HasValue)
-			{
-				return string.Empty;
-			}
-			return id.Value.ToString();
-		}
 	}
 }

@@ -12,16 +12,6 @@ namespace AssemblyCSharp
 		{
 		}
 
-		public long? id
-		{
-			get; private set;
-		}
-
-		public int? assetId
-		{
-			get; private set;
-		}
-
 		/// <summary>
 		/// UTC time the rule stops taking positions.
 		/// </summary>
@@ -43,15 +33,6 @@ namespace AssemblyCSharp
 		public int? profit
 		{
 			get; private set;
-		}
-
-		public override string GetId()
-		{
-			if (!id.HasValue)
-			{
-				return string.Empty;
-			}
-			return id.Value.ToString();
 		}
 	}
 }

@@ -11,11 +11,6 @@ namespace AssemblyCSharp
 		{
 		}
 
-		public long? id
-		{
-			get; private set;
-		}
-
 		public int? assetId
 		{
 			get; private set;
@@ -26,28 +21,9 @@ namespace AssemblyCSharp
 			get; private set;
 		}
 
-		public decimal? rate
-		{
-			get; private set;
-		}
-
-		public override string GetId()
-		{
-			if (!id.HasValue)
-			{
-				return string.Empty;
-			}
-			return id.Value.ToString();
-		}
-
 		public override bool IsValid()
 		{
 			return id.HasValue && assetId.HasValue && dateTimestamp.HasValue && rate.HasValue;
-		}
-
-		public override decimal GetRate()
-		{
-			return rate.GetValueOrDefault();
 		}
 
 		public override DateTime GetTakenTime()

@@ -9,28 +9,9 @@ namespace AssemblyCSharp
 		{
 		}
 
-		public long? id
-		{
-			get; private set;
-		}
-
-		public int? assetId
-		{
-			get; private set;
-		}
-
 		public long? endDateTimestamp
 		{
 			get; private set;
-		}
-
-		public override string GetId()
-		{
-			if (!id.HasValue)
-			{
-				return string.Empty;
-			}
-			return id.Value.ToString();
 		}
 	}
 }

@@ -70,14 +70,7 @@ namespace AssemblyCSharp
 					return;
 				}
 				mRequest = null;
-				if (errors != null)
-				{
-					mView.MessageAndClose(errors.Trim().Length > 0 ? errors : MainModel.NativeTerms.errorNetworkError, 2f);
-				}
-				else
-				{
-					mView.MessageAndClose(MainModel.NativeTerms.successfulOperation, 0.5f);
-				}
+				CloseWithOutcome(mView, errors);
 			});
 		}
 

@@ -8,7 +8,7 @@ namespace AssemblyCSharp
 	/// Withdrawal request of an amount by the configured payment method. The reply sets HasError,
 	/// Message, and FieldErrors (an object of post field name to an array of messages: "amount").
 	/// </summary>
-	public class AppWithdrawalRequestData
+	public class AppWithdrawalRequestData : AppFormRequestData
 	{
 		public AppWithdrawalRequestData(decimal amount, string paymentMethod)
 		{
@@ -20,25 +20,19 @@ namespace AssemblyCSharp
 
 		public string PaymentMethod { get; private set; }
 
-		public bool HasError
-		{
-			get; set;
-		}
-
-		public string Message
-		{
-			get; set;
-		}
-
+		/// <summary>
+		/// The reply's field errors (the form's Errors).
+		/// </summary>
 		public JsonData FieldErrors
 		{
-			get; set;
+			get { return Errors; }
+			set { Errors = value; }
 		}
 
 		/// <summary>
 		/// The post fields, named as the reply's error keys; the amount with two decimals.
 		/// </summary>
-		public IDictionary<string, string> GetPostFields()
+		public override IDictionary<string, string> GetPostFields()
 		{
 			Dictionary<string, string> fields = new Dictionary<string, string>();
 			fields["amount"] = Amount.ToString("0.00", CultureInfo.InvariantCulture);

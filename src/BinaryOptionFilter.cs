@@ -44,11 +44,6 @@ namespace AssemblyCSharp
 			return Tagged(d => d.binaryOptions, o => o.IsValid() && ModeOf(o) == mMode);
 		}
 
-		protected override int? OptionAssetId(AppPlatformOptionBase option)
-		{
-			return ((AppPlatformBinaryOption)option).assetId;
-		}
-
 		/// <summary>
 		/// Open from its start (a negative start means no start bound) until one second before its
 		/// end.

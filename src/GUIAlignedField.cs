@@ -1,78 +1,20 @@
-using UnityEngine;
-
 namespace AssemblyCSharp
 {
 	/// <summary>
 	/// A caption on the left and a text field on the right (a details form row); SetError shows an
-	/// error term under the field, an empty term removes it.
+	/// error term under the field, an empty term removes it, and the field's frame shows the error.
 	/// </summary>
-	public class GUIAlignedField : GUILayoutPanel
+	public class GUIAlignedField : GUIAlignedInputBase<GUIField>
 	{
-		private const float LabelShare = 0.4f;
-		private const float ErrorShare = 0.35f;
-
-		public GUILabel mLabel;
-
-		private GUILabel mError;
-
-		public GUIAlignedField(PrivotiaApplicationBase app, string name, string captionTerm) : base(app, name, null)
+		public GUIAlignedField(PrivotiaApplicationBase app, string name, string captionTerm)
+			: base(app, name, captionTerm, new GUIField(app, string.Empty, app.Resources.PersonalDetailsLabelFont))
 		{
-			AddChild(mLabel = new GUILabel(app, string.Empty, string.Empty, app.Resources.PersonalDetailsLabelFont));
-			mLabel.SetResourceText(captionTerm);
-			mLabel.Alignment = TextAnchor.MiddleLeft;
-			AddChild(InnerComponent = new GUIField(app, string.Empty, app.Resources.PersonalDetailsLabelFont));
 			InnerComponent.BackgroundDrawableName = app.Resources.SpriteSheetCommon.Unity_Image_FieldBG.Name;
-			AddChild(mError = new GUILabel(app, string.Empty, string.Empty, app.Resources.DefaultLoginErrorFont));
-			mError.Alignment = TextAnchor.MiddleLeft;
-			mError.TextClip = true;
-			mError.Visible = false;
 		}
 
-		public GUIField InnerComponent { get; private set; }
-
-		/// <summary>
-		/// The design size of a details row, unless its place in a layout gives one.
-		/// </summary>
-		protected override Vector2 DefaultSize
+		protected override void OnErrorShown(bool shown)
 		{
-			get
-			{
-				Vector2 size = base.DefaultSize;
-				return size.x > 0f && size.y > 0f ? size : new Vector2(675f, 60f);
-			}
-		}
-
-		public void SetError(string term)
-		{
-			if (string.IsNullOrEmpty(term))
-			{
-				mError.Text = string.Empty;
-				mError.Visible = false;
-			}
-			else
-			{
-				mError.SetResourceText(term);
-				mError.Visible = true;
-			}
-			InnerComponent.HasError = mError.Visible;
-			LayoutChildren();
-		}
-
-		protected override void LayoutChildren()
-		{
-			Rect label = Position;
-			label.width = Position.width * LabelShare;
-			mLabel.OnLayout(label);
-			Rect input = Position;
-			input.xMin = label.xMax;
-			if (mError.Visible)
-			{
-				Rect error = input;
-				error.yMin = input.yMax - input.height * ErrorShare;
-				input.yMax = error.yMin;
-				mError.OnLayout(error);
-			}
-			InnerComponent.OnLayout(input);
+			InnerComponent.HasError = shown;
 		}
 	}
 }

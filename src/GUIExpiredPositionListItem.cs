@@ -1,5 +1,4 @@
 using System.Globalization;
-using UnityEngine;
 
 namespace AssemblyCSharp
 {
@@ -7,38 +6,14 @@ namespace AssemblyCSharp
 	/// An expired binary position: its columns laid out like the expired captions
 	/// ("Unity_Caption_1" ... of the expired caption layout), with the trade's result.
 	/// </summary>
-	public class GUIExpiredPositionListItem : GUIFractionLayoutPanel, IScrollListItem
+	public class GUIExpiredPositionListItem : GUIExpiredListItemBase
 	{
 		public const int ColumnCount = 11;
 
-		private GUIImage mBackground;
-		private GUILabel[] mLabels = new GUILabel[ColumnCount];
-
 		public GUIExpiredPositionListItem(PrivotiaApplicationBase app, AppExpiredBinaryPosition position, GUIScrollList parentList)
-			: base(app, FillName, AppLayoutNames.Unity_Layout_Captions_Expired_Position)
+			: base(app, AppLayoutNames.Unity_Layout_Captions_Expired_Position, ColumnCount, position)
 		{
-			Tag = position;
-			AddChildAt(mBackground = new GUIImage(app, FillName, app.Resources.SpriteSheetCommon.Unity_List_Item_Position.Name), 0f, 0f, 1f, 1f);
-			mBackground.HorizontalStretch = true;
-			mBackground.VerticalStretch = true;
-			mBackground.Visible = false;
-			for (int i = 0; i < ColumnCount; i++)
-			{
-				GUILabel label = new GUILabel(app, "Unity_Caption_" + (i + 1), string.Empty, app.Resources.BottomPositionContainerFont);
-				label.Alignment = TextAnchor.MiddleCenter;
-				label.TextClip = true;
-				AddChildAt(label, (float)i / ColumnCount, 0f, 1f / ColumnCount, 1f);
-				mLabels[i] = label;
-			}
 			Fill(position);
-		}
-
-		/// <summary>
-		/// Rows of the desk's list are drawn on the list's row background.
-		/// </summary>
-		public void DeclareAsMainView()
-		{
-			mBackground.Visible = true;
 		}
 
 		/// <summary>

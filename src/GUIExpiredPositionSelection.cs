@@ -19,21 +19,11 @@ namespace AssemblyCSharp
 			DefaultMatcher = new GameCustomAnchorMatcher(new Vector2(1, 0), true);
 
 			this.AddChild(From = GUICalendarDropDown.CreateDefaultWhite(app, AppLayoutNames.Unity_Calendar_Dropdown));
-			From.InnerItem.Caption.SetResourceText(app.NativeTerms.downloadApp.BankingHistoryFrom);
-			From.InnerItem.Caption.Alignment = TextAnchor.MiddleCenter;
-			From.InnerItem.Caption.WordWrap = true;
-			From.InnerItem.Caption.TextClip = true;
-			From.InnerItem.Caption.SetFontInfo(app.Resources.BankingHistoryComboCaptionFont);
-			From.InnerItem.Selected.SetFontInfo(app.Resources.BankingHistoryComboSelectedFont);
+			Style(app, From.InnerItem, app.NativeTerms.downloadApp.BankingHistoryFrom);
 			From.ItemSelected += FromSelected;
 
 			this.AddChild(Asset = GUICombobox.CreateDefaultFormWhite(app, AppLayoutNames.Unity_Combo_dropdown));
-			Asset.InnerItem.Caption.SetResourceText(app.NativeTerms.mobileApps.asset);
-			Asset.InnerItem.Caption.Alignment = TextAnchor.MiddleCenter;
-			Asset.InnerItem.Caption.WordWrap = true;
-			Asset.InnerItem.Caption.TextClip = true;
-			Asset.InnerItem.Caption.SetFontInfo(app.Resources.BankingHistoryComboCaptionFont);
-			Asset.InnerItem.Selected.SetFontInfo(app.Resources.BankingHistoryComboSelectedFont);
+			Style(app, Asset.InnerItem, app.NativeTerms.mobileApps.asset);
 			Asset.InnerItem.Selected.Alignment = TextAnchor.MiddleLeft;
 			Asset.AutoList = false;
 			Asset.ItemSelected += AssetSelected;
@@ -41,6 +31,19 @@ namespace AssemblyCSharp
 			// The asset list follows the platform data and the terms ("all assets").
 			app.Model.Connection.OnPlatformReady += (sender, e) => FillAssets();
 			app.Model.Connection.OnLanguageChanged += (sender, e) => FillAssets();
+		}
+
+		/// <summary>
+		/// A combo's caption shows the term centred and wrapped, in the banking history's fonts.
+		/// </summary>
+		private static void Style(PrivotiaApplicationBase app, GUIComboboxInnerItem item, string captionTerm)
+		{
+			item.Caption.SetResourceText(captionTerm);
+			item.Caption.Alignment = TextAnchor.MiddleCenter;
+			item.Caption.WordWrap = true;
+			item.Caption.TextClip = true;
+			item.Caption.SetFontInfo(app.Resources.BankingHistoryComboCaptionFont);
+			item.Selected.SetFontInfo(app.Resources.BankingHistoryComboSelectedFont);
 		}
 
 		public event Action Requery;

@@ -38,6 +38,21 @@ namespace AssemblyCSharp
 			mKeepAspect = keepAspect;
 		}
 
+		/// <summary>
+		/// Shows the drawable in the image that fills its owner's rect behind the owner's content,
+		/// making that image on first use.
+		/// </summary>
+		internal static void SetBackground(PrivotiaApplicationBase app, ref GUIImage background, string drawableName)
+		{
+			if (background == null)
+			{
+				background = new GUIImage(app, string.Empty, drawableName);
+				background.HorizontalStretch = true;
+				background.VerticalStretch = true;
+			}
+			background.DrawableName = drawableName;
+		}
+
 		#endregion
 
 		#region Getters and Setters

@@ -103,16 +103,7 @@ namespace AssemblyCSharp
 		public string BackgroundDrawableName
 		{
 			get { return mBackground == null ? null : mBackground.DrawableName; }
-			set
-			{
-				if (mBackground == null)
-				{
-					mBackground = new GUIImage(Game, string.Empty, value);
-					mBackground.HorizontalStretch = true;
-					mBackground.VerticalStretch = true;
-				}
-				mBackground.DrawableName = value;
-			}
+			set { GUIImage.SetBackground(Game, ref mBackground, value); }
 		}
 
 		public GameFontInfo Font

@@ -18,13 +18,7 @@ namespace AssemblyCSharp
 		public override Rect Place(Rect design, Rect parentDesign, Rect parentScreen)
 		{
 			float scale = Mathf.Min(ScaleX(parentDesign, parentScreen), ScaleY(parentDesign, parentScreen));
-			float left = (design.xMin - parentDesign.xMin) * scale;
-			float right = (parentDesign.xMax - design.xMax) * scale;
-			float top = (design.yMin - parentDesign.yMin) * scale;
-			float bottom = (parentDesign.yMax - design.yMax) * scale;
-			return Rect.MinMaxRect(parentScreen.xMin + left, parentScreen.yMin + top,
-				Mathf.Max(parentScreen.xMin + left, parentScreen.xMax - right),
-				Mathf.Max(parentScreen.yMin + top, parentScreen.yMax - bottom));
+			return KeepEdgeDistances(design, parentDesign, parentScreen, distance => distance * scale);
 		}
 	}
 }

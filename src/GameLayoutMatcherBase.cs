@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace AssemblyCSharp
@@ -45,6 +46,21 @@ namespace AssemblyCSharp
 				parentScreen.y + (design.y - parentDesign.y) * sy,
 				design.width * sx,
 				design.height * sy);
+		}
+
+		/// <summary>
+		/// Keeps the design distances to the four edges of the parent, each turned into screen
+		/// pixels by toScreen; the child takes the space left in between, never less than none.
+		/// </summary>
+		protected static Rect KeepEdgeDistances(Rect design, Rect parentDesign, Rect parentScreen, Func<float, float> toScreen)
+		{
+			float left = toScreen(design.xMin - parentDesign.xMin);
+			float right = toScreen(parentDesign.xMax - design.xMax);
+			float top = toScreen(design.yMin - parentDesign.yMin);
+			float bottom = toScreen(parentDesign.yMax - design.yMax);
+			return Rect.MinMaxRect(parentScreen.xMin + left, parentScreen.yMin + top,
+				Mathf.Max(parentScreen.xMin + left, parentScreen.xMax - right),
+				Mathf.Max(parentScreen.yMin + top, parentScreen.yMax - bottom));
 		}
 	}
 }

@@ -165,8 +165,8 @@ namespace AssemblyCSharp
 				GameLogger.ErrorLog("cancel without a position");
 				return;
 			}
-			TakePlatformActionBase action = CreateCancelAction(position);
-			if (action == null || !action.IsValid)
+			TakePlatformActionBase action = new AppCancelPositionAction(position, errors => OnCancelDone(position, errors), mConnection);
+			if (!action.IsValid)
 			{
 				GameLogger.ErrorLog("cancel not possible");
 				return;
@@ -180,13 +180,11 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected abstract TakePlatformActionBase CreateTakePositionAction(AppTakePositionData data, AppTakePositionConfirmation confirmation);
 
-		protected abstract TakePlatformActionBase CreateCancelAction(AppPlatformPositionBase position);
-
 		/// <summary>
 		/// The cancel request's answer: a cancelled position is no longer open; a refusal is only
 		/// logged (the confirmation has already shown "canceled").
 		/// </summary>
-		protected void OnCancelDone(AppPlatformPositionBase position, string errors)
+		private void OnCancelDone(AppPlatformPositionBase position, string errors)
 		{
 			if (errors != null)
 			{
@@ -220,7 +218,7 @@ namespace AssemblyCSharp
 			bool inTheMoney = call.Value ? currentRate > strike : currentRate < strike;
 			if (inTheMoney)
 			{
-				return amount.Value * PositionProfitPercent(position) / 100M;
+				return amount.Value * OptionProfitPercent(PositionOption(position)) / 100M;
 			}
 			return -amount.Value + amount.Value * PositionRefundPercent(position) / 100M;
 		}
@@ -231,8 +229,6 @@ namespace AssemblyCSharp
 		/// True for call, false for put, null when unknown.
 		/// </summary>
 		protected abstract bool? PositionIsCall(AppPlatformPositionBase position);
-
-		protected abstract decimal PositionProfitPercent(AppPlatformPositionBase position);
 
 		protected abstract decimal PositionRefundPercent(AppPlatformPositionBase position);
 
@@ -333,7 +329,7 @@ namespace AssemblyCSharp
 			string payout = "N/A";
 			if (amount.HasValue)
 			{
-				payout = MainModel.FormatCurrency(amount.Value + amount.Value * PositionProfitPercent(position) / 100M);
+				payout = MainModel.FormatCurrency(amount.Value + amount.Value * OptionProfitPercent(PositionOption(position)) / 100M);
 			}
 			cells.Add(new AppPresentableData(terms.payout, payout));
 			return cells;

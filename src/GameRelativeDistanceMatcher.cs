@@ -17,13 +17,7 @@ namespace AssemblyCSharp
 
 		public override Rect Place(Rect design, Rect parentDesign, Rect parentScreen)
 		{
-			float left = mResourceManager.AdjustDimention(design.xMin - parentDesign.xMin);
-			float right = mResourceManager.AdjustDimention(parentDesign.xMax - design.xMax);
-			float top = mResourceManager.AdjustDimention(design.yMin - parentDesign.yMin);
-			float bottom = mResourceManager.AdjustDimention(parentDesign.yMax - design.yMax);
-			return Rect.MinMaxRect(parentScreen.xMin + left, parentScreen.yMin + top,
-				Mathf.Max(parentScreen.xMin + left, parentScreen.xMax - right),
-				Mathf.Max(parentScreen.yMin + top, parentScreen.yMax - bottom));
+			return KeepEdgeDistances(design, parentDesign, parentScreen, mResourceManager.AdjustDimention);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace AssemblyCSharp
 {
@@ -7,29 +6,21 @@ namespace AssemblyCSharp
 	/// Fetches one page of the customer's expired positions of one game, optionally from one day on
 	/// and for one asset. The action itself is the handle the caller matches the reply with.
 	/// </summary>
-	public class GetExpiredPositionsAction : TakePlatformActionBase
+	public class GetExpiredPositionsAction : ExpiredPageActionBase
 	{
 		private string mGameId;
-		private int mFrom;
-		private int mLimit;
-		private DateTime? mDate;
-		private int? mAssetId;
 		private Action<ExpiredPositionsEventsArgs> mCallback;
 
 		public GetExpiredPositionsAction(string gameId, int from, int limit, DateTime? date, int? assetId, Action<ExpiredPositionsEventsArgs> callback, IPlatformConnection connection)
-			: base(connection)
+			: base(from, limit, date, assetId, connection)
 		{
 			mGameId = gameId;
-			mFrom = from;
-			mLimit = limit;
-			mDate = date;
-			mAssetId = assetId;
 			mCallback = callback;
 		}
 
 		protected override bool IsDerivedValid
 		{
-			get { return mGameId != null && mFrom >= 0 && mLimit > 0; }
+			get { return mGameId != null && base.IsDerivedValid; }
 		}
 
 		public override string PlatformName
@@ -42,26 +33,10 @@ namespace AssemblyCSharp
 			get { return "ExpiredPositions"; }
 		}
 
-		public override bool ForceSecure
-		{
-			get { return false; }
-		}
-
-		public override string FormatUrl(string baseUrl, string toFormat, IPlatformConnection connection)
-		{
-			return string.Format(toFormat, baseUrl);
-		}
-
 		public override bool FillPostForm(HttpEnabledConnection.PlatformRequest form, IPlatformConnection connection)
 		{
 			form.AddField("productName", mGameId);
-			form.AddField("from", mFrom);
-			form.AddField("limit", mLimit);
-			if (mDate.HasValue)
-				form.AddField("date", mDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
-			if (mAssetId.HasValue)
-				form.AddField("assetId", mAssetId.Value);
-			return true;
+			return base.FillPostForm(form, connection);
 		}
 
 		public override IJsonParsable CreateResponseObject()

@@ -29,8 +29,6 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected abstract IEnumerable<AppPlatformOptionBase> GameOptions();
 
-		protected abstract int? OptionAssetId(AppPlatformOptionBase option);
-
 		/// <summary>
 		/// True while positions can be taken on the option at the given UTC time: by default until
 		/// one second before its end.
@@ -121,7 +119,7 @@ namespace AssemblyCSharp
 			HashSet<int> ids = new HashSet<int>();
 			foreach (AppPlatformOptionBase option in GameOptions())
 			{
-				int? assetId = OptionAssetId(option);
+				int? assetId = option.assetId;
 				if (assetId.HasValue)
 				{
 					ids.Add(assetId.Value);
@@ -145,7 +143,7 @@ namespace AssemblyCSharp
 			HashSet<int> withOptions = new HashSet<int>();
 			foreach (AppPlatformOptionBase option in GameOptions())
 			{
-				int? assetId = OptionAssetId(option);
+				int? assetId = option.assetId;
 				if (assetId.HasValue && IsOptionOpen(option, now))
 				{
 					withOptions.Add(assetId.Value);
@@ -182,7 +180,7 @@ namespace AssemblyCSharp
 			}
 			foreach (AppPlatformOptionBase option in GameOptions())
 			{
-				int? optionAsset = OptionAssetId(option);
+				int? optionAsset = option.assetId;
 				if (optionAsset.HasValue && optionAsset.Value == assetId && IsOptionOpen(option, now))
 				{
 					options.Add(option);

@@ -15,7 +15,7 @@ namespace AssemblyCSharp
 		public SixtySecMoneyPolicy(AppMainModel model, AppPlatfrom60SecRule rule, App60SecondGame game, decimal price)
 		{
 			this.mRule = rule;
-			this.mValue = Clamp(rule, price);
+			this.mValue = SetValue(price);
 		}
 
 		public decimal GetValue()
@@ -25,7 +25,7 @@ namespace AssemblyCSharp
 
 		public decimal SetValue(decimal value)
 		{
-			mValue = Clamp(mRule, value);
+			mValue = AppBinaryMoneyPolicy.Clamp(value, mRule == null ? null : mRule.minAmount, mRule == null ? null : mRule.maxAmount);
 			return mValue;
 		}
 
@@ -34,48 +34,9 @@ namespace AssemblyCSharp
 			return IsInLimits(mRule, value);
 		}
 
-		/// <summary>
-		/// Positive and inside the rule's limits; a limit the rule does not set does not apply.
-		/// </summary>
 		public static bool IsInLimits(AppPlatfrom60SecRule rule, decimal value)
 		{
-			if (value <= 0M)
-			{
-				return false;
-			}
-			if (rule == null)
-			{
-				return true;
-			}
-			if (rule.minAmount.HasValue && value < rule.minAmount.Value)
-			{
-				return false;
-			}
-			if (rule.maxAmount.HasValue && value > rule.maxAmount.Value)
-			{
-				return false;
-			}
-			return true;
-		}
-
-		private static decimal Clamp(AppPlatfrom60SecRule rule, decimal value)
-		{
-			if (value < 0M)
-			{
-				value = 0M;
-			}
-			if (rule != null)
-			{
-				if (rule.minAmount.HasValue && value < rule.minAmount.Value)
-				{
-					value = rule.minAmount.Value;
-				}
-				if (rule.maxAmount.HasValue && value > rule.maxAmount.Value)
-				{
-					value = rule.maxAmount.Value;
-				}
-			}
-			return value;
+			return AppBinaryMoneyPolicy.IsInLimits(value, rule == null ? null : rule.minAmount, rule == null ? null : rule.maxAmount);
 		}
 	}
 }

@@ -21,11 +21,6 @@ namespace AssemblyCSharp
 			return Tagged(d => d.rulesSixtySeconds, r => r.id.HasValue && r.assetId.HasValue && r.endTime.HasValue);
 		}
 
-		protected override int? OptionAssetId(AppPlatformOptionBase option)
-		{
-			return ((AppPlatfrom60SecRule)option).assetId;
-		}
-
 		protected override DateTime OptionEnd(AppPlatformOptionBase option)
 		{
 			return ((AppPlatfrom60SecRule)option).endTime.Value;

@@ -29,11 +29,8 @@ namespace AssemblyCSharp.Tests
 
 		private void Start(bool logIn)
 		{
-			EngineHost.SetScreenSize(1024, 768);
 			PlayerPrefs.SetString("lang", "en");
-			mApp = new GameObject("banking-test").AddComponent<PrivotiaApplication>();
-			mApp.Awake();
-			mApp.Start();
+			mApp = AppDriver.StartApp("banking-test");
 			Assert.True(Run(() => mApp.Model.Connection.IsInitilzied && mApp.Model.Connection.IsPlatformReady));
 			if (logIn)
 			{
@@ -62,9 +59,7 @@ namespace AssemblyCSharp.Tests
 				events.Add(Event.Create(EventType.Repaint, Vector2.zero));
 				foreach (Event e in events)
 				{
-					EngineHost.BeginGUI(e);
-					mApp.OnGUI();
-					EngineHost.EndGUI();
+					AppDriver.Send(mApp, e);
 				}
 				if (mInput.Count == 0 && condition())
 				{

@@ -4,6 +4,7 @@ using System.Linq;
 using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.AppDriver;
 
 namespace AssemblyCSharp.Tests
 {
@@ -63,25 +64,12 @@ namespace AssemblyCSharp.Tests
 			return design;
 		}
 
-		private static void Pass(GUIComponent root, Event e)
-		{
-			EngineHost.BeginGUI(e);
-			root.DoGUI();
-			EngineHost.EndGUI();
-		}
-
 		private static List<GUIDraw> Repaint(GUIComponent root)
 		{
 			Event e = new Event();
 			e.type = EventType.Repaint;
 			Pass(root, e);
 			return GUI.Draws.ToList();
-		}
-
-		private static void Click(GUIComponent root, Vector2 point)
-		{
-			Pass(root, Event.Create(EventType.MouseDown, point));
-			Pass(root, Event.Create(EventType.MouseUp, point));
 		}
 
 		private static void Key(GUIComponent root, string key)

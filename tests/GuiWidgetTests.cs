@@ -4,6 +4,7 @@ using System.Linq;
 using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
+using static AssemblyCSharp.Tests.AppDriver;
 
 namespace AssemblyCSharp.Tests
 {
@@ -68,19 +69,6 @@ namespace AssemblyCSharp.Tests
 			{
 				return 40f;
 			}
-		}
-
-		private static void Pass(GUIComponent root, Event e)
-		{
-			EngineHost.BeginGUI(e);
-			root.DoGUI();
-			EngineHost.EndGUI();
-		}
-
-		private static void Click(GUIComponent root, Vector2 point)
-		{
-			Pass(root, Event.Create(EventType.MouseDown, point));
-			Pass(root, Event.Create(EventType.MouseUp, point));
 		}
 
 		private static void Frame(GUIComponent root, float seconds)

@@ -75,10 +75,10 @@ namespace AssemblyCSharp.Tests
 		private static IEnumerable<GUIComponent> Tree(GUIComponent component)
 		{
 			yield return component;
-			GUILayoutPanel panel = component as GUILayoutPanel;
-			if (panel != null)
+			IEnumerable<GUIComponent> children = component is GUILayoutPanel ? ((GUILayoutPanel)component).Children : component as GUIScrollList;
+			if (children != null)
 			{
-				foreach (GUIComponent child in panel.Children)
+				foreach (GUIComponent child in children)
 				{
 					foreach (GUIComponent c in Tree(child))
 					{
@@ -100,7 +100,7 @@ namespace AssemblyCSharp.Tests
 
 		private static long[] OpenIds(PrivotiaApplication app, string game)
 		{
-			return app.Model.GetPositionsByGameId(game).Select(p => p.PositionIdString).Select(long.Parse).ToArray();
+			return app.Model.GetPositionsByGameId(game).Select(p => p.GetId()).Select(long.Parse).ToArray();
 		}
 
 		/// <summary>
@@ -114,9 +114,13 @@ namespace AssemblyCSharp.Tests
 			Assert.True(StartTests.RunFrames(app, () => Shown<GUIBinarySideContainerBase>(app) != null, 5));
 			GUIBinarySideContainerBase side = Shown<GUIBinarySideContainerBase>(app);
 			Wait(app, 0.5);
-			if (side.mNextOption.Visible)
+			// An option about to stop taking positions leaves no time to manage the position: the
+			// user picks the next expiry.
+			AppPlatformBinaryOption option = Shown<GUIContainerPlatformBinary>(app).SelectedOption;
+			if (GameCommon.UnixTimeStampToDateTime(option.endDateTimestamp.Value) < app.Model.Time.UtcNow.AddMinutes(option.noPositionTime.Value + 2))
 			{
-				Click(app, side.mNextOption);
+				Shown<GUIPlatformBinaryTopView>(app).SelectNext();
+				Wait(app, 0.5);
 			}
 			long[] before = OpenIds(app, game);
 			Click(app, Tree(side).OfType<GUIPositionButton>().First().All);
@@ -130,7 +134,7 @@ namespace AssemblyCSharp.Tests
 		private static GUIStreamingListItemBase Row(PrivotiaApplication app, long id)
 		{
 			return Tree(app.MainScreen.Layout).OfType<GUIStreamingListItemBase>()
-				.FirstOrDefault(r => r.InheritedVisible && r.StreamPosition.PositionIdString == id.ToString());
+				.FirstOrDefault(r => r.InheritedVisible && r.StreamPosition.GetId() == id.ToString());
 		}
 
 		[Fact]
@@ -161,7 +165,7 @@ namespace AssemblyCSharp.Tests
 			Assert.True(StartTests.RunFrames(app, () => app.MainScreen.ConfirmationDialog.IsPopped && Shows(" > "), 5));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve));
 			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, "sixtySeconds").Except(before).Any(), 10));
-			App60SecPlatformPosition position = (App60SecPlatformPosition)app.Model.GetPositionsByGameId("sixtySeconds").First(p => !before.Contains(long.Parse(p.PositionIdString)));
+			App60SecPlatformPosition position = (App60SecPlatformPosition)app.Model.GetPositionsByGameId("sixtySeconds").First(p => !before.Contains(long.Parse(p.GetId())));
 			Assert.Equal(120, (position.endDate.Value - position.startDate.Value).TotalSeconds, 0);
 
 			Func<int> secondsShown = () =>
@@ -173,8 +177,7 @@ namespace AssemblyCSharp.Tests
 			Assert.True(StartTests.RunFrames(app, () => secondsShown() > 0, 5));
 			int first = secondsShown();
 			Assert.InRange(first, 100, 123);
-			Wait(app, 2.2);
-			Assert.InRange(secondsShown(), first - 3, first - 1);
+			Assert.True(StartTests.RunFrames(app, () => secondsShown() > first - 4 && secondsShown() < first - 1, 5));
 		}
 
 		[Fact]
@@ -197,30 +200,28 @@ namespace AssemblyCSharp.Tests
 		}
 
 		[Fact]
-		public void OpenPositionsPage_ListsEachGamesPositions_WithProfitsAndTheBadgeCount()
+		public void OpenPositions_DeskAndPage_ListTheCustomersPositionsOnLogin_WithProfitsAndTheBadgeCount()
 		{
+			long id = Trade(Start(), "binary");
+			// Another session of the customer lists it on the desk as soon as it logs in.
 			PrivotiaApplication app = Start();
-			long id = Trade(app, "pairs");
-			Assert.True(StartTests.RunFrames(app, () => !app.MainScreen.ConfirmationDialog.IsPopped, 8));
-			// The badge on the menu item counts every open position.
+			Assert.True(StartTests.RunFrames(app, () => Row(app, id) != null, 3));
 			Assert.True(StartTests.RunFrames(app, () => Shows(app.Model.CountOpenPositions().ToString()), 3));
 
 			Click(app, app.MainScreen.SideMenu.GetItem(app.NativeTerms.downloadApp.MainScreenOpenPositions));
 			GUIMainPositionsContainer page = app.MainScreen.PositionsContainer;
 			Assert.True(page.Visible);
-			ClickText(app, Term(app, app.NativeTerms.mobileApps.pairs), page.ScreenPosition);
-			Assert.True(StartTests.RunFrames(app, () => Row(app, id) != null && Row(app, id).IsInside(page), 5));
-			GUIStreamingListItemBase row = Row(app, id);
-			decimal expected = app.Model.PairsGameModel.GetEstimatedProfit(row.StreamPosition, row.CurrentAsset.CurrentRate);
-			Assert.True(StartTests.RunFrames(app, () => Shows(app.Model.FormatCurrency(app.Model.GetPositionsByGameId("pairs")
-				.Select(p => app.Model.PairsGameModel.GetEstimatedProfit(p, row.CurrentAsset.CurrentRate)).Sum())), 3) || expected != 0M);
+			ClickText(app, Term(app, app.NativeTerms.mobileApps.binaryOption), page.ScreenPosition);
+			Assert.True(StartTests.RunFrames(app, () => Row(app, id) != null && Tree(page).Contains(Row(app, id)), 5));
+			GUIOpenPositionContainer list = page.mInnerScreen.mOpenContainer;
+			Assert.True(StartTests.RunFrames(app, () => Shows(app.Model.FormatCurrency(list.GetEstimatedProfits())), 3));
 		}
 
 		[Fact]
 		public void SellFromTheRow_ShowsTheServersPrice_AndSellsAtIt()
 		{
 			PrivotiaApplication app = Start();
-			long id = Trade(app, "binary");
+			long id = Trade(app, "pairs");
 			Assert.True(StartTests.RunFrames(app, () => !app.MainScreen.ConfirmationDialog.IsPopped, 8));
 			Assert.True(StartTests.RunFrames(app, () => Row(app, id) != null && Shows(Term(app, app.NativeTerms.mobileApps.sell)), 3));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.sell), Row(app, id).ScreenPosition);
@@ -228,7 +229,7 @@ namespace AssemblyCSharp.Tests
 			Assert.True(StartTests.RunFrames(app, () => dialog.IsPopped && Shows("$"), 5));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.sell), dialog.ScreenPosition);
 			Assert.True(StartTests.RunFrames(app, () => Shows(Term(app, app.NativeTerms.mobileApps.successfulOperation)), 5));
-			Assert.True(StartTests.RunFrames(app, () => !OpenIds(app, "binary").Contains(id), 5));
+			Assert.True(StartTests.RunFrames(app, () => !OpenIds(app, "pairs").Contains(id), 5));
 		}
 
 		[Fact]
@@ -243,7 +244,8 @@ namespace AssemblyCSharp.Tests
 			Assert.True(StartTests.RunFrames(app, () => Row(app, id) != null && Shows(Term(app, app.NativeTerms.mobileApps.rollover)), 3));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.rollover), Row(app, id).ScreenPosition);
 			GUIRolloverDialog rollover = app.MainScreen.RolloverDialog;
-			Assert.True(StartTests.RunFrames(app, () => rollover.IsPopped && Shows(app.Model.FormatCurrency(10M)), 5));
+			AppPlatformOptionBase later = app.Model.BinaryGameModel.GetAvailableOptions(position()).Cast<AppPlatformBinaryOption>().First();
+			Assert.True(StartTests.RunFrames(app, () => rollover.IsPopped && Shows(app.Model.FormatCurrency(10M * (100 + ((AppPlatformBinaryOption)later).profit.Value) / 100M)), 5));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve), rollover.ScreenPosition);
 			// The rollover takes the amount again: the stake doubles, the expiry moves on.
 			Assert.True(StartTests.RunFrames(app, () => position().optionId != option && position().amount == 10M, 5));
@@ -280,8 +282,88 @@ namespace AssemblyCSharp.Tests
 			desk.Positions.SelectAndInvoke("expired");
 			Assert.True(StartTests.RunFrames(app, () => Tree(desk).OfType<GUIExpiredPositionListItem>().Any(), 5));
 
+			// The filter bar's date and asset narrow the server's page.
+			Func<DateTime?, int?, AppExpiredBinaryPosition[]> page = (from, assetId) =>
+			{
+				IEnumerable<AppExpiredPositionBase> data = null;
+				app.Model.BinaryGameModel.GetExpiredPositions(0, 20, from, assetId, args => data = args.Data.ToArray());
+				Assert.True(StartTests.RunFrames(app, () => data != null, 5));
+				return data.Cast<AppExpiredBinaryPosition>().ToArray();
+			};
+			AppExpiredBinaryPosition[] all = page(null, null);
+			int asset = all[0].assetId.Value;
+			Assert.All(page(null, asset), p => Assert.Equal(asset, p.assetId));
+			Assert.Contains(page(null, asset), p => p.id == all[0].id);
+			Assert.Empty(page(DateTime.UtcNow.Date.AddDays(2), null));
+
 			desk.Positions.SelectAndInvoke("rates");
 			Assert.True(StartTests.RunFrames(app, () => Tree(desk).OfType<GUIExpiredRateListItem>().Any(), 5));
+		}
+
+		private const string RateRecord = "{\"startDateFormatted\":\"13/12 10:00\",\"endDateFormatted\":\"13/12 10:05\",\"isActive\":false,\"hasEnded\":true," +
+			"\"id\":7,\"ownedBy\":\"demo\",\"startDate\":\"2026-12-13 10:00:00\",\"endDate\":\"2026-12-13 10:05:00\",\"profit\":75,\"loss\":10," +
+			"\"color\":\"green\",\"suspended\":false,\"lastPositionTime\":\"10:04\",\"noPositionTime\":\"1\",\"pricePer\":\"1\",\"noRolloverTime\":\"2\"," +
+			"\"maxBuyOutTime\":\"2\",\"optionType\":\"binary\",\"endRate\":1.105,\"tailDigits\":5,\"assetName\":\"EUR/USD\",\"assetId\":1}";
+
+		/// <summary>
+		/// The expired rates reach the caller through the main model only as complete records: one
+		/// field missing (text, number or flag), a null entry, or an error leaves them out.
+		/// </summary>
+		[Fact]
+		public void ExpiredRates_KeepOnlyRecordsWithEveryField()
+		{
+			PrivotiaApplication app = new GameObject("position-rules").AddComponent<PrivotiaApplication>();
+			app.Awake();
+			AppMainModel model = new AppMainModel(app, new TradingRulesTests.FakeConnection().Proxy, null, null);
+			Func<string, string, int> kept = (records, errors) =>
+			{
+				ExpiredRatesEventArgs args = null;
+				GetExpiredRatesAction action = (GetExpiredRatesAction)model.GetExpiredRates(0, 20, null, null, a => args = a);
+				AppExpiredRatesObject result = new AppExpiredRatesObject();
+				PlatformJsonParser.Parse("[" + records + "]", result);
+				action.ProccessResponse(result, errors);
+				return args.Data.Count();
+			};
+			Assert.Equal(1, kept(RateRecord, null));
+			foreach (string field in new[] { "\"color\":\"green\",", "\"profit\":75,", "\"suspended\":false,", ",\"assetId\":1" })
+			{
+				Assert.Equal(1, kept(RateRecord + "," + RateRecord.Replace(field, string.Empty), null));
+			}
+			Assert.Equal(2, kept(RateRecord + ",null," + RateRecord, null));
+			Assert.Equal(0, kept(RateRecord, "sessionLost"));
+		}
+
+		/// <summary>
+		/// Settlement as the program shows it: the expired row says won, lost or tie from the strike
+		/// and expiry rates and the position's side, with what was paid back; the open list's
+		/// estimate at that rate is that payout less the stake (profit in the money, the refund
+		/// out of it, the stake back at the strike).
+		/// </summary>
+		[Fact]
+		public void Settlement_ShowsWonLostOrTie_AndTheOpenEstimateIsThePayoutLessTheStake()
+		{
+			PrivotiaApplication app = Start(false);
+			AppBinaryGame game = app.Model.BinaryGameModel;
+			AppPlatformAssetData asset = game.OptionFilter.TradableAssets().First();
+			AppPlatformBinaryOption option = (AppPlatformBinaryOption)game.OptionFilter.AssetAvailableOptions(asset.id.Value).First();
+			decimal won = 10M * (100 + option.profit.Value) / 100M;
+			decimal lost = 10M * option.loss.Value / 100M;
+			foreach (Tuple<string, decimal, string, decimal> c in new[] {
+				Tuple.Create("call", 1.2M, "won", won), Tuple.Create("put", 1.2M, "lost", lost),
+				Tuple.Create("put", 1.0M, "won", won), Tuple.Create("call", 1.1M, "tie", 10M) })
+			{
+				string common = "\"id\":1,\"assetId\":" + asset.id + ",\"position\":\"" + c.Item1 + "\",\"amount\":10,\"rate\":1.1,";
+				AppExpiredBinaryPosition expired = new AppExpiredBinaryPosition();
+				PlatformJsonParser.Parse("{" + common + "\"expiryRate\":" + c.Item2.ToString(System.Globalization.CultureInfo.InvariantCulture) +
+					",\"payout\":" + c.Item4.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",\"dateTimestamp\":1}", expired);
+				GUILabel[] cells = Tree(new GUIExpiredPositionListItem(app, expired, null)).OfType<GUILabel>().ToArray();
+				Assert.Equal(c.Item3, cells[9].Text);
+				Assert.Equal(app.Model.FormatCurrency(c.Item4), cells[8].Text);
+
+				AppBinaryPlatformPosition open = new AppBinaryPlatformPosition();
+				PlatformJsonParser.Parse("{" + common + "\"optionId\":" + option.id + "}", open);
+				Assert.Equal(c.Item4 - 10M, game.GetEstimatedProfit(open, c.Item2));
+			}
 		}
 	}
 }

@@ -28,11 +28,7 @@ namespace AssemblyCSharp.Tests
 		/// </summary>
 		internal static PrivotiaApplication StartApp()
 		{
-			EngineHost.SetScreenSize(1024, 768);
-			PrivotiaApplication app = new GameObject("start-test").AddComponent<PrivotiaApplication>();
-			app.Awake();
-			app.Start();
-			return app;
+			return AppDriver.StartApp("start-test");
 		}
 
 		/// <summary>
@@ -49,9 +45,7 @@ namespace AssemblyCSharp.Tests
 				EngineHost.StepCoroutines();
 				Event repaint = new Event();
 				repaint.type = EventType.Repaint;
-				EngineHost.BeginGUI(repaint);
-				app.OnGUI();
-				EngineHost.EndGUI();
+				AppDriver.Send(app, repaint);
 				if (condition())
 				{
 					return true;

@@ -44,7 +44,7 @@ namespace AssemblyCSharp.Tests
 		{
 			PrivotiaApplication app = StartToLogin();
 			Click(app, "Unity_Image_IconX_Blue");
-			Assert.True(StartTests.RunFrames(app, () => Platform(app).GetAsset(0) != null && Platform(app).GetStreamingAsset(0) != null));
+			Assert.True(StartTests.RunFrames(app, () => !app.MainScreen.LoginDialog.IsPopped && Platform(app).GetAsset(0) != null && Platform(app).GetStreamingAsset(0) != null));
 			return app;
 		}
 
@@ -184,16 +184,15 @@ namespace AssemblyCSharp.Tests
 			ClickAt(app, field.Rect.center);
 			Erase(app, shown.Length);
 			Type(app, "25");
-			StartTests.RunFrames(app, () => false, 0.1);
 			string payout = app.Model.FormatCurrency(25M * (100 + option.profit.Value) / 100) + " / " + app.Model.FormatCurrency(25M * option.loss.Value / 100);
-			Assert.True(Shows(payout));
+			Assert.True(StartTests.RunFrames(app, () => Shows(payout), 2));
 
 			Erase(app, 2);
 			Type(app, (option.maxAmount.Value + 1).ToString(CultureInfo.InvariantCulture));
 			Key(app, KeyCode.Return);
-			StartTests.RunFrames(app, () => false, 0.1);
+			payout = app.Model.FormatCurrency(option.maxAmount.Value * (100 + option.profit.Value) / 100) + " / " + app.Model.FormatCurrency(option.maxAmount.Value * option.loss.Value / 100);
+			Assert.True(StartTests.RunFrames(app, () => Shows(payout), 2));
 			Assert.True(Shows(option.maxAmount.Value.ToString("0.##", CultureInfo.InvariantCulture)));
-			Assert.True(Shows(app.Model.FormatCurrency(option.maxAmount.Value * (100 + option.profit.Value) / 100) + " / " + app.Model.FormatCurrency(option.maxAmount.Value * option.loss.Value / 100)));
 		}
 
 		/// <summary>

@@ -407,11 +407,7 @@ namespace AssemblyCSharp.Tests
 
 		private static PrivotiaApplication StartApp()
 		{
-			UnityEngine.EngineHost.SetScreenSize(1024, 768);
-			PrivotiaApplication app = new UnityEngine.GameObject("desk-test").AddComponent<PrivotiaApplication>();
-			app.Awake();
-			app.Start();
-			return app;
+			return AppDriver.StartApp("desk-test");
 		}
 
 		/// <summary>
