@@ -110,6 +110,14 @@ namespace AssemblyCSharp.Tests
 		/// </summary>
 		private static long Trade(PrivotiaApplication app, string game)
 		{
+			long[] before = OpenIds(app, game);
+			Press(app, game, null);
+			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, game).Except(before).Any(), 10));
+			return OpenIds(app, game).Except(before).Single();
+		}
+
+		private static void Press(PrivotiaApplication app, string game, decimal? stake)
+		{
 			Click(app, app.MainScreen.TopMenu.GetItem(game));
 			Assert.True(StartTests.RunFrames(app, () => Shown<GUIBinarySideContainerBase>(app) != null, 5));
 			GUIBinarySideContainerBase side = Shown<GUIBinarySideContainerBase>(app);
@@ -122,19 +130,36 @@ namespace AssemblyCSharp.Tests
 				Shown<GUIPlatformBinaryTopView>(app).SelectNext();
 				Wait(app, 0.5);
 			}
-			long[] before = OpenIds(app, game);
+			if (stake.HasValue)
+			{
+				Shown<GUIContainerPlatformBinary>(app).SetPrice(stake.Value);
+			}
 			Click(app, Tree(side).OfType<GUIPositionButton>().First().All);
 			ConfirmationDialog dialog = app.MainScreen.ConfirmationDialog;
 			Assert.True(StartTests.RunFrames(app, () => dialog.IsPopped && Shows(" > "), 5));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve));
-			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, game).Except(before).Any(), 10));
-			return OpenIds(app, game).Except(before).Single();
 		}
 
 		private static GUIStreamingListItemBase Row(PrivotiaApplication app, long id)
 		{
 			return Tree(app.MainScreen.Layout).OfType<GUIStreamingListItemBase>()
 				.FirstOrDefault(r => r.InheritedVisible && r.StreamPosition.GetId() == id.ToString());
+		}
+
+		/// <summary>
+		/// Presses the row's button (shown by the game's rules, refreshed every 0.1 s) until its dialog opens.
+		/// </summary>
+		private static void ClickInRow(PrivotiaApplication app, long id, string term, GUIComponent dialog)
+		{
+			string text = Term(app, term);
+			Func<GUIDraw> button = () => Row(app, id) == null ? null : GUI.Draws.LastOrDefault(d => d.Text == text && Row(app, id).ScreenPosition.Contains(d.Rect.center));
+			for (int i = 0; i < 3 && !dialog.IsPopped; i++)
+			{
+				Assert.True(StartTests.RunFrames(app, () => button() != null, 3));
+				Click(app, button().Rect.center);
+				StartTests.RunFrames(app, () => dialog.IsPopped, 1);
+			}
+			Assert.True(dialog.IsPopped);
 		}
 
 		[Fact]
@@ -151,6 +176,14 @@ namespace AssemblyCSharp.Tests
 				Assert.True(StartTests.RunFrames(app, () => !dialog.IsPopped, 3));
 				Assert.Contains(id, OpenIds(app, game));
 			}
+
+			// A stake inside the option's limits but above the balance: the server's error shows.
+			long[] before = OpenIds(app, "binary");
+			Press(app, "binary", 1999M);
+			string refusal = (string)System.Text.Json.Nodes.JsonNode.Parse(PlatformServer.Platform.ReadResource("PlatformServer.terms.en.json"))["server"]["insufficientFunds"];
+			Assert.True(StartTests.RunFrames(app, () => Shows(refusal), 5));
+			Assert.True(StartTests.RunFrames(app, () => !dialog.IsPopped, 5));
+			Assert.Equal(before, OpenIds(app, "binary"));
 		}
 
 		[Fact]
@@ -223,10 +256,10 @@ namespace AssemblyCSharp.Tests
 			PrivotiaApplication app = Start();
 			long id = Trade(app, "pairs");
 			Assert.True(StartTests.RunFrames(app, () => !app.MainScreen.ConfirmationDialog.IsPopped, 8));
-			Assert.True(StartTests.RunFrames(app, () => Row(app, id) != null && Shows(Term(app, app.NativeTerms.mobileApps.sell)), 3));
-			ClickText(app, Term(app, app.NativeTerms.mobileApps.sell), Row(app, id).ScreenPosition);
 			GUISellDialog dialog = app.MainScreen.SellDialog;
-			Assert.True(StartTests.RunFrames(app, () => dialog.IsPopped && Shows("$"), 5));
+			ClickInRow(app, id, app.NativeTerms.mobileApps.sell, dialog);
+			// The price from the server, then the sale at it.
+			Assert.True(StartTests.RunFrames(app, () => dialog.IsPopped && GUI.Draws.Any(d => d.Text != null && d.Text.StartsWith("$") && dialog.SellLayout.ScreenPosition.Contains(d.Rect.center)), 5));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.sell), dialog.ScreenPosition);
 			Assert.True(StartTests.RunFrames(app, () => Shows(Term(app, app.NativeTerms.mobileApps.successfulOperation)), 5));
 			Assert.True(StartTests.RunFrames(app, () => !OpenIds(app, "pairs").Contains(id), 5));
@@ -241,9 +274,8 @@ namespace AssemblyCSharp.Tests
 			Func<AppBinaryPlatformPosition> position = () => app.Model.GetPositionsByGameId("binary").Cast<AppBinaryPlatformPosition>().First(p => p.id == id);
 			long option = position().optionId.Value;
 
-			Assert.True(StartTests.RunFrames(app, () => Row(app, id) != null && Shows(Term(app, app.NativeTerms.mobileApps.rollover)), 3));
-			ClickText(app, Term(app, app.NativeTerms.mobileApps.rollover), Row(app, id).ScreenPosition);
 			GUIRolloverDialog rollover = app.MainScreen.RolloverDialog;
+			ClickInRow(app, id, app.NativeTerms.mobileApps.rollover, rollover);
 			AppPlatformOptionBase later = app.Model.BinaryGameModel.GetAvailableOptions(position()).Cast<AppPlatformBinaryOption>().First();
 			Assert.True(StartTests.RunFrames(app, () => rollover.IsPopped && Shows(app.Model.FormatCurrency(10M * (100 + ((AppPlatformBinaryOption)later).profit.Value) / 100M)), 5));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve), rollover.ScreenPosition);
@@ -251,10 +283,9 @@ namespace AssemblyCSharp.Tests
 			Assert.True(StartTests.RunFrames(app, () => position().optionId != option && position().amount == 10M, 5));
 
 			long[] before = OpenIds(app, "binary");
-			Assert.True(StartTests.RunFrames(app, () => !rollover.IsPopped && Row(app, id) != null, 5));
-			ClickText(app, Term(app, app.NativeTerms.mobileApps.doubleup), Row(app, id).ScreenPosition);
+			Assert.True(StartTests.RunFrames(app, () => !rollover.IsPopped, 5));
 			GUIDoubleUpDialog doubleUp = app.MainScreen.DoubleUpDialog;
-			Assert.True(StartTests.RunFrames(app, () => doubleUp.IsPopped, 5));
+			ClickInRow(app, id, app.NativeTerms.mobileApps.doubleup, doubleUp);
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve), doubleUp.ScreenPosition);
 			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, "binary").Except(before).Any(), 5));
 			AppBinaryPlatformPosition doubled = app.Model.GetPositionsByGameId("binary").Cast<AppBinaryPlatformPosition>().First(p => !before.Contains(p.id.Value));
