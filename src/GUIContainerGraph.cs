@@ -90,7 +90,7 @@ namespace AssemblyCSharp
 		{
 			base.Update();
 			mGraphView.DoUpdate();
-			if (!mDataAnnounced && mGraphView.Stream != null && mGraphView.Points.Count > 0)
+			if (!mDataAnnounced && mGraphView.Stream != null && mGraphView.Data.HasData())
 			{
 				mDataAnnounced = true;
 				if (GraphDataAvailable != null)

@@ -24,7 +24,7 @@ namespace AssemblyCSharp
 
 		private static Texture2D sLineTexture;
 
-		private List<GraphPoint> mPoints = new List<GraphPoint>();
+		private AppGraphData mData = new AppGraphData(Span);
 		private GameStreamingAsset mStream;
 		private List<GraphMark> mMarks = new List<GraphMark>();
 
@@ -42,7 +42,15 @@ namespace AssemblyCSharp
 		/// </summary>
 		public IList<GraphPoint> Points
 		{
-			get { return mPoints; }
+			get { return mData.Points; }
+		}
+
+		/// <summary>
+		/// The chart's point series.
+		/// </summary>
+		public AppGraphData Data
+		{
+			get { return mData; }
 		}
 
 		public GameStreamingAsset Stream
@@ -59,7 +67,7 @@ namespace AssemblyCSharp
 			{
 				mStream.AssetUpdated -= AssetUpdated;
 			}
-			mPoints.Clear();
+			mData.Clear();
 			mStream = stream;
 			if (mStream != null)
 			{
@@ -78,22 +86,7 @@ namespace AssemblyCSharp
 		/// </summary>
 		public void AddPoint(DateTime time, decimal rate)
 		{
-			int index = mPoints.Count;
-			while (index > 0 && mPoints[index - 1].Time > time)
-			{
-				index--;
-			}
-			mPoints.Insert(index, new GraphPoint(rate, time));
-			DateTime oldest = mPoints[mPoints.Count - 1].Time - Span;
-			int drop = 0;
-			while (drop < mPoints.Count && mPoints[drop].Time < oldest)
-			{
-				drop++;
-			}
-			if (drop > 0)
-			{
-				mPoints.RemoveRange(0, drop);
-			}
+			mData.AddPoint(time, rate);
 		}
 
 		/// <summary>
@@ -101,18 +94,10 @@ namespace AssemblyCSharp
 		/// </summary>
 		private bool GetRange(out decimal min, out decimal max)
 		{
-			min = 0M;
-			max = 0M;
-			if (mPoints.Count == 0)
+			mData.GetMinMax(Span, out min, out max);
+			if (!mData.HasData())
 			{
 				return false;
-			}
-			min = decimal.MaxValue;
-			max = decimal.MinValue;
-			foreach (GraphPoint point in mPoints)
-			{
-				min = Math.Min(min, point.Rate);
-				max = Math.Max(max, point.Rate);
 			}
 			foreach (GraphMark mark in mMarks)
 			{
@@ -179,20 +164,21 @@ namespace AssemblyCSharp
 		/// </summary>
 		private void DrawLine(Rect area, decimal min, decimal max)
 		{
-			int count = mPoints.Count;
-			if (count < 2)
+			if (!mData.IsValid())
 			{
 				return;
 			}
-			double seconds = (mPoints[count - 1].Time - mPoints[0].Time).TotalSeconds;
+			IList<GraphPoint> points = mData.Points;
+			int count = points.Count;
+			double seconds = mData.TotalTime().TotalSeconds;
 			int step = Math.Max(1, (count + MaxDrawnPoints - 1) / MaxDrawnPoints);
 			GraphPoint previous = null;
 			for (int i = 0; i < count; i += step)
 			{
-				GraphPoint point = mPoints[i];
+				GraphPoint point = points[i];
 				if (i + step >= count)
 				{
-					point = mPoints[count - 1];
+					point = mData.LastPoint();
 				}
 				if (previous != null)
 				{
@@ -213,7 +199,7 @@ namespace AssemblyCSharp
 			{
 				return area.xMax;
 			}
-			return area.x + (float)((time - mPoints[0].Time).TotalSeconds / totalSeconds) * area.width;
+			return area.x + (float)((time - mData.MinimumTime()).TotalSeconds / totalSeconds) * area.width;
 		}
 
 		/// <summary>

@@ -146,16 +146,17 @@ namespace AssemblyCSharp.Tests
 			GUIContainerPlatformBinary platform = (GUIContainerPlatformBinary)Platform(app);
 			Assert.Equal("Gold", platform.GetAsset(0).name);
 			AppPlatformBinaryOption[] options = app.Model.LongTermGameModel.OptionFilter.AssetAvailableOptions(gold.AssetData.id.Value).Cast<AppPlatformBinaryOption>().ToArray();
-			Assert.Same(options[0], platform.SelectedOption);
+			Assert.Equal(options[0].id, platform.SelectedOption.id);
 
 			// The expiry list shows each option in the server's format for the game.
 			Assert.Equal("dd/MM HH:mm", app.Config.GetOptionFormat("longTerm"));
 			PickExpiry(app, platform, options[1]);
-			Assert.Same(options[1], platform.SelectedOption);
+			Assert.Equal(options[1].id, platform.SelectedOption.id);
 			Assert.True(Shows(app.Model.Time.FormatDateTime(options[1].endDate.Value, app.Config.GetSelectedOptionFormat("longTerm"))));
 			// A rebuilt list (as on login) selects the same asset again and keeps the chosen expiry.
+			// (Options are matched by id: the platform data is reloaded, as new objects, at an option's end.)
 			app.MainScreen.Desk.RefreshAssets();
-			Assert.Same(options[1], platform.SelectedOption);
+			Assert.Equal(options[1].id, platform.SelectedOption.id);
 
 			ClickOn(app, app.MainScreen.TopMenu.GetItem("sixtySeconds"));
 			Assert.True(StartTests.RunFrames(app, () => Platform(app).PlatfromName == "sixtySeconds" && Platform(app).GetAsset(0) != null, 5));
@@ -177,7 +178,7 @@ namespace AssemblyCSharp.Tests
 			GUIContainerPlatformBinary platform = (GUIContainerPlatformBinary)Platform(app);
 			AppPlatformBinaryOption option = (AppPlatformBinaryOption)app.Model.BinaryGameModel.OptionFilter.AssetAvailableOptions(platform.GetAsset(0).id.Value).Last();
 			PickExpiry(app, platform, option);
-			Assert.Same(option, platform.SelectedOption);
+			Assert.Equal(option.id, platform.SelectedOption.id);
 			GUIDraw field = GUI.Draws.Last(d => d.TextureName == "Unity_Image_FieldBG" && platform.TopView.ScreenPosition.Contains(d.Rect.center));
 			string shown = GUI.Draws.Last(d => d.Text != null && field.Rect.Contains(d.Rect.center)).Text;
 
@@ -208,9 +209,11 @@ namespace AssemblyCSharp.Tests
 			GUIContainerGraph graph = ((GUIBinaryPlatformGraphView)platform.GraphView).Graph;
 			Assert.Equal(platform.GetStreamingAsset(0).AssetId, graph.GraphView.Stream.AssetId);
 			DateTime started = app.Model.Time.UtcNow;
-			Assert.True(StartTests.RunFrames(app, () => graph.GraphView.Points.Any(p => p.Time < started.AddMinutes(-1)), 5));
-			Assert.True(StartTests.RunFrames(app, () => graph.GraphView.Points.Last().Time > started, 5));
-			GraphPoint last = graph.GraphView.Points.Last();
+			// History and a live point together: the chart is reloaded (empty for a moment) when the
+			// platform data is at an option's end.
+			GraphPoint last = null;
+			Assert.True(StartTests.RunFrames(app, () => graph.GraphView.Points.Any(p => p.Time < started.AddMinutes(-1))
+				&& (last = graph.GraphView.Points.Last()).Time > started, 5));
 			AppPlatformAssetData asset = platform.GetAsset(0);
 			long lastTime = GameCommon.DateTimeToUnixTimeStamp(last.Time);
 			string digits = "F" + asset.tailDigits.GetValueOrDefault(5);
@@ -218,15 +221,29 @@ namespace AssemblyCSharp.Tests
 				p => Math.Abs(p.Time - lastTime) <= 2 && p.Rate.ToString(digits) == last.Rate.ToString(digits));
 			Assert.Equal(graph.GraphView.Stream.CurrentRate, graph.GraphView.Marks[0].Rate);
 
-			// The timer shows once the clock is inside the option's no-position time.
-			AppPlatformBinaryOption option = platform.SelectedOption;
+			// The timer shows only inside the option's no-position time. The desk trades the soonest
+			// option; if the clock is within 90 s of its no-position time (or past it), it could cross
+			// a boundary between the reads, so the next expiry is picked. The options are matched by id:
+			// the platform data is reloaded (new objects) when the soonest option ends.
+			AppPlatformBinaryOption[] options = app.Model.BinaryGameModel.OptionFilter.AssetAvailableOptions(asset.id.Value).Cast<AppPlatformBinaryOption>().ToArray();
+			Func<AppPlatformBinaryOption, TimeSpan> beforeNoPosition = o =>
+				GameCommon.UnixTimeStampToDateTime(o.endDateTimestamp.Value) - TimeSpan.FromMinutes(o.noPositionTime.Value) - app.Model.Time.UtcNow;
+			AppPlatformBinaryOption option = options.First(o => beforeNoPosition(o) > TimeSpan.FromSeconds(90));
+			if (platform.SelectedOption.id != option.id)
+			{
+				PickExpiry(app, platform, option);
+			}
+			StartTests.RunFrames(app, () => false, 0.1);
+			Assert.Equal(option.id, platform.SelectedOption.id);
+			Assert.False(Shows(Term(app, app.NativeTerms.downloadApp.tradeTimeRemaining)));
+			Assert.True(beforeNoPosition(option) > TimeSpan.FromSeconds(60));
 			DateTime end = GameCommon.UnixTimeStampToDateTime(option.endDateTimestamp.Value);
-			Assert.Equal(end - app.Model.Time.UtcNow < TimeSpan.FromMinutes(option.noPositionTime.Value), Shows(Term(app, app.NativeTerms.downloadApp.tradeTimeRemaining)));
-			AppPlatformOptionBase next = app.Model.BinaryGameModel.OptionFilter.AssetAvailableOptions(asset.id.Value).ElementAt(1);
+			AppPlatformBinaryOption next = options[Array.IndexOf(options, option) + 1];
 			string nextText = Term(app, app.NativeTerms.mobileApps.next);
-			// The streamed server time puts the clock back within a second: the next prompt is taken at once.
+			// Forced to 30 s before the end, the timer shows and Next moves on. The streamed server
+			// time puts the clock back within a second: the next prompt is taken at once.
 			bool timer = false;
-			for (int tries = 0; tries < 3 && platform.SelectedOption == option; tries++)
+			for (int tries = 0; tries < 3 && platform.SelectedOption.id == option.id; tries++)
 			{
 				((PlatformSynchronizedTime)app.Model.Time).SetQuery(end.AddSeconds(-30), DateTime.UtcNow, TimeSpan.Zero);
 				if (StartTests.RunFrames(app, () => Shows(nextText), 0.05))
@@ -236,7 +253,7 @@ namespace AssemblyCSharp.Tests
 				}
 			}
 			Assert.True(timer);
-			Assert.Same(next, platform.SelectedOption);
+			Assert.Equal(next.id, platform.SelectedOption.id);
 
 			ClickOn(app, app.MainScreen.TopMenu.GetItem("longTerm"));
 			Assert.True(StartTests.RunFrames(app, () => Platform(app).PlatfromName == "longTerm" && Platform(app).GetAsset(0) != null, 5));
