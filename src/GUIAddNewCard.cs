@@ -324,7 +324,8 @@ namespace AssemblyCSharp
         #endregion
 
         /// <summary>
-        /// Resets the inputs after a successful add or a login change.
+        /// Resets the inputs after a successful add or a login change; EnterNormalMode clears each
+        /// field's error state before its text is blanked.
         /// </summary>
         public void Clear()
         {
@@ -358,8 +359,6 @@ namespace AssemblyCSharp
 
             mAmount.EnterNormalMode();
             mAmount.DataInput.Text = string.Empty;
-            // Blanking the fields runs their validators; the cleared form shows no errors.
-            FillErrors(new JsonData());
         }
 
         /// <summary>

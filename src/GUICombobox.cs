@@ -21,7 +21,6 @@ namespace AssemblyCSharp
 
 		private GUIComponent mSelectedItem;
 		private GUIComponent mHighlighted;
-		private bool mSettingText;
 
 		public GUICombobox(PrivotiaApplicationBase app, string name) : this(app, name, null)
 		{
@@ -262,10 +261,6 @@ namespace AssemblyCSharp
 		/// </summary>
 		private void Typed(object sender, EventArgs e)
 		{
-			if (mSettingText)
-			{
-				return;
-			}
 			if (AutoClose && Items.IsPopped)
 			{
 				CloseDropDown();
@@ -342,15 +337,7 @@ namespace AssemblyCSharp
 
 		private void SetHeaderText(string text)
 		{
-			mSettingText = true;
-			try
-			{
-				InnerItem.Selected.Text = text;
-			}
-			finally
-			{
-				mSettingText = false;
-			}
+			InnerItem.Selected.Text = text;
 		}
 
 		private int IndexOf(GUIComponent item)

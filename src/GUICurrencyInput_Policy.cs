@@ -17,7 +17,6 @@ namespace AssemblyCSharp
 		private IGameMoneyChangePolicy mPolicy;
 		private decimal mValue;
 		private decimal? mPolicyValue;
-		private bool mSettingText;
 
 		public GUICurrencyInput_Policy(string layoutName, PrivotiaApplicationBase app)
 			: this(layoutName, layoutName, app)
@@ -112,15 +111,7 @@ namespace AssemblyCSharp
 
 		private void ShowValue(decimal value)
 		{
-			mSettingText = true;
-			try
-			{
-				mField.Text = value.ToString("0.##", CultureInfo.InvariantCulture);
-			}
-			finally
-			{
-				mSettingText = false;
-			}
+			mField.Text = value.ToString("0.##", CultureInfo.InvariantCulture);
 			SetValue(value);
 		}
 
@@ -139,10 +130,6 @@ namespace AssemblyCSharp
 		/// </summary>
 		private void FieldTextChanged(object sender, EventArgs e)
 		{
-			if (mSettingText)
-			{
-				return;
-			}
 			decimal typed;
 			if (!decimal.TryParse(mField.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out typed))
 			{

@@ -6,7 +6,7 @@ namespace AssemblyCSharp
 	/// <summary>
 	/// A text input. A click on it (or Focus) gives it the keyboard; typed characters are appended
 	/// (only digits and one decimal point when Numeric), Backspace removes the last one, and every
-	/// change raises TextChanged. Enter and losing the focus raise DoneEditing. Empty and without
+	/// typed change raises TextChanged. Enter and losing the focus raise DoneEditing. Empty and without
 	/// focus it shows the EmptyText term as a hint; Password shows '*' for each character. In label
 	/// mode (ToogleLabel) it shows its text without background and takes no input.
 	/// </summary>
@@ -52,24 +52,13 @@ namespace AssemblyCSharp
 		#region Getters and Setters
 
 		/// <summary>
-		/// The text typed or set; a change raises TextChanged.
+		/// The text typed or set; only a typed change raises TextChanged, so text set from code
+		/// runs no validator.
 		/// </summary>
 		public new string Text
 		{
 			get { return base.Text; }
-			set
-			{
-				string text = value ?? string.Empty;
-				if (text == base.Text)
-				{
-					return;
-				}
-				base.Text = text;
-				if (TextChanged != null)
-				{
-					TextChanged(this, EventArgs.Empty);
-				}
-			}
+			set { base.Text = value ?? string.Empty; }
 		}
 
 		/// <summary>
@@ -187,8 +176,7 @@ namespace AssemblyCSharp
 				string text = base.Text;
 				if (text.Length > 0)
 				{
-					mEditedSinceFocus = true;
-					Text = text.Substring(0, text.Length - 1);
+					Edit(text.Substring(0, text.Length - 1));
 				}
 				e.Use();
 			}
@@ -201,10 +189,19 @@ namespace AssemblyCSharp
 			{
 				if (Accepts(e.character))
 				{
-					mEditedSinceFocus = true;
-					Text = base.Text + e.character;
+					Edit(base.Text + e.character);
 				}
 				e.Use();
+			}
+		}
+
+		private void Edit(string text)
+		{
+			mEditedSinceFocus = true;
+			base.Text = text;
+			if (TextChanged != null)
+			{
+				TextChanged(this, EventArgs.Empty);
 			}
 		}
 

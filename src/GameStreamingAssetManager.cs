@@ -201,6 +201,7 @@ namespace AssemblyCSharp
             {
                 mCurrentBalanceString = null;
                 mBalance = null;
+                mCustomerId = null;
                 return;
             }
             mCustomerId = customerId.ToString();

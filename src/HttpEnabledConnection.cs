@@ -751,7 +751,7 @@ namespace AssemblyCSharp
 				}
 				if (reply.Errors == SessionLost && IsLoggedIn && generation == mInitGeneration)
 					SetLoggedOut(new EventArg<string>(SessionLost));
-				Complete(action, result, reply.Errors);
+				Complete(action, result, reply.Errors == SessionLost ? mApp.NativeTerms.downloadApp.SessionLostError : reply.Errors);
 			});
 		}
 

@@ -209,6 +209,11 @@ namespace AssemblyCSharp
 			if (config != null && connection != null)
 			{
 				config.Apply(connection.ServerConfig);
+				// Kept for a later start that can't reach the server (the update dialogs read it).
+				if (config.NewVersionUrl != null)
+				{
+					PlayerPrefs.SetString("UpdateUrl", config.NewVersionUrl);
+				}
 			}
 		}
 

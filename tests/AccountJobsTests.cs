@@ -154,6 +154,23 @@ namespace AssemblyCSharp.Tests
 			}
 		}
 
+		/// <summary>What the action prints, such as the player's open-url lines.</summary>
+		private static string Printed(Action action)
+		{
+			System.IO.StringWriter output = new System.IO.StringWriter();
+			System.IO.TextWriter console = Console.Out;
+			Console.SetOut(output);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return output.ToString();
+		}
+
 		private static PrivotiaApplication StartToUpdate()
 		{
 			PrivotiaApplication app = StartTests.StartApp();
@@ -206,7 +223,16 @@ namespace AssemblyCSharp.Tests
 			Assert.Equal(0.3f, screen.SideMenu.GetItem("Exit").Alpha, 3);
 			Assert.False(screen.NotificationDialog.IsPopped);
 
-			app = SignIn("demo@example.com", "demo1234");
+			// Signing in again: the popup's fields start clean and the balance feed comes back.
+			Click(app, "Login");
+			Until(app, () => screen.LoginDialog.IsPopped && Shows("Forgot password?"));
+			Assert.False(Shows("Unity_Image_OpenAccount_Field_error"));
+			Type(app, "demo@example.com");
+			Click(app, "Password");
+			Type(app, "demo1234");
+			Click(app, "Login");
+			Until(app, () => app.Model.Connection.IsLoggedIn && app.Model.Balance != null);
+
 			mServer.Host.Platform.DropSessions(app.Model.Connection.SessionID);
 			app.Model.Connection.RefreshCustomerData(EventArgs.Empty, null);
 			Until(app, () => !app.Model.Connection.IsLoggedIn && app.MainScreen.NotificationDialog.IsPopped);
@@ -228,16 +254,18 @@ namespace AssemblyCSharp.Tests
 			Click(app, "Approve");
 			Until(app, () => Shows("No account uses this e-mail address.") && Shows("The code does not match the image."));
 
+			// A failed request leaves the code good: the right code with the unknown e-mail, then the
+			// e-mail corrected with nothing else changed.
+			ClickCaptchaField(app);
+			Erase(app, 1);
+			Type(app, mServer.Host.Platform.CaptchaOf(app.Model.Connection.SessionID));
+			Click(app, "Approve");
+			// The button is back once the reply is in.
+			Until(app, () => Shows("Approve"));
+			Assert.True(Shows("No account uses this e-mail address.") && !Shows("The code does not match the image."));
 			Click(app, "nobody@example.com");
 			Erase(app, 18);
 			Type(app, "demo@example.com");
-			string used = mServer.Host.Platform.CaptchaOf(app.Model.Connection.SessionID);
-			// The captcha address changes once a second.
-			StartTests.RunFrames(app, () => false, 1.1);
-			Click(app, "Unity_Image_Refresh");
-			Until(app, () => mServer.Host.Platform.CaptchaOf(app.Model.Connection.SessionID) != used);
-			ClickCaptchaField(app);
-			Type(app, mServer.Host.Platform.CaptchaOf(app.Model.Connection.SessionID));
 			Click(app, "Approve");
 			Until(app, () => Shows("A link to reset your password was sent to demo@example.com."));
 			Assert.True(Shows("Unity_Image_V"));
@@ -373,18 +401,7 @@ namespace AssemblyCSharp.Tests
 			Until(app, () => app.MainScreen.RegulationDialog.IsPopped, 3);
 			Assert.True(Shows(Term(app, app.NativeTerms.mobileApps.pleaseFinishRegulationProcess)));
 			string continueText = Term(app, app.NativeTerms.downloadApp.regulationRegistrationStatusPendingPopupButtonContinue);
-			System.IO.StringWriter output = new System.IO.StringWriter();
-			System.IO.TextWriter console = Console.Out;
-			Console.SetOut(output);
-			try
-			{
-				Click(app, continueText);
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			Assert.Contains("open-url " + app.Config.redirectCompleteRegulationURL, output.ToString());
+			Assert.Contains("open-url " + app.Config.redirectCompleteRegulationURL, Printed(() => Click(app, continueText)));
 			Click(app, Term(app, app.NativeTerms.downloadApp.regulationRegistrationStatusPendingPopupButtonNotnow));
 			Until(app, () => !app.MainScreen.RegulationDialog.IsPopped, 3);
 			Assert.True(app.Model.Connection.IsLoggedIn);
@@ -431,6 +448,8 @@ namespace AssemblyCSharp.Tests
 			{
 				app = StartTests.StartApp();
 				Until(app, () => app.MainScreen.ConnectionRetry.IsPopped);
+				// Update opens the address the server's config gave at an earlier start.
+				Assert.Matches("open-url http://127\\.0\\.0\\.1:\\d+/download/latest", Printed(() => Click(app, PlayerPrefs.GetString("update", "Update"))));
 				using (PlatformServer.Program.Start(port))
 				{
 					Click(app, "Reload");
@@ -493,8 +512,10 @@ namespace AssemblyCSharp.Tests
 			GUIFieldInputValidator repeated = new GUIFieldInputValidator(app, repeat, error, ValidationObject.RepeatPassword);
 			repeated.SetValids(new INameString[] { new ValidationSingleName("secret12") });
 			repeat.Text = "secret13";
+			repeated.Apply();
 			Assert.Equal(terms.repeatNewPassword, error.Term);
 			repeat.Text = "secret12";
+			repeated.Apply();
 			Assert.True(repeated.IsValid());
 
 			((AppConfig)app.Config).Apply(LitJson.JsonMapper.ToObject("{\"loginByCustomerId\":true}"));

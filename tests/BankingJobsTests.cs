@@ -359,12 +359,14 @@ namespace AssemblyCSharp.Tests
 			GUIAddNewCard add = Part<GUIAddNewCard>(Page(1), "mAddCard");
 			GUICreditCardInput card = Part<GUICreditCardInput>(add, "mCardNumber");
 			// The check digit decides; spaces and dashes are ignored; the CVV takes 3 or 4 digits.
-			card.CardNumberInput.Text = "4111 1111-1111 1112";
+			// Text set from code is judged when the validator runs, as typing runs it.
+			Action<GUIField, string> enter = (field, text) => { field.Text = text; card.InputValidator.Apply(); };
+			enter(card.CardNumberInput, "4111 1111-1111 1112");
 			Assert.True(card.Error.Parent == card && card.CardNumberInput.HasError);
 			card.CardNumberInput.Text = "4111 1111-1111 1111";
-			card.CVVInput.Text = "12";
+			enter(card.CVVInput, "12");
 			Assert.True(card.Error.Parent == card && !card.CardNumberInput.HasError && card.CVVInput.HasError);
-			card.CVVInput.Text = "1234";
+			enter(card.CVVInput, "1234");
 			Assert.True(card.InputValidator.IsValid() && card.Error.Parent == null);
 			card.CVVInput.Text = "12345";
 			Assert.False(card.InputValidator.IsValid());

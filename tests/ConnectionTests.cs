@@ -26,7 +26,10 @@ namespace AssemblyCSharp.Tests
 
 		private static PrivotiaApplicationBase CreateApp()
 		{
-			return new GameObject("connection-test").AddComponent<PrivotiaApplication>();
+			// Awake builds the term keys that a failed action is completed with.
+			PrivotiaApplication app = new GameObject("connection-test").AddComponent<PrivotiaApplication>();
+			app.Awake();
+			return app;
 		}
 
 		/// <summary>
@@ -198,7 +201,8 @@ namespace AssemblyCSharp.Tests
 			connection.TakeAction(new GetTransactionHistoryAction(history, r => done = true, connection));
 			Assert.True(Pump(connection, () => done));
 
-			Assert.Equal(HttpEnabledConnection.SessionLost, history.Errors);
+			// The action fails with the term of the logout notice, not the internal code.
+			Assert.Equal(nameof(AppPlatformDownloadTerms.SessionLostError), history.Errors);
 			Assert.False(connection.IsLoggedIn);
 			EventArg<string> reason = Assert.IsType<EventArg<string>>(Assert.Single(loggedOut));
 			Assert.Equal("sessionLost", reason.Data);

@@ -452,17 +452,18 @@ namespace AssemblyCSharp.Tests
 			Func<string[]> shown = () => list.Cast<GUIAssetListItem>().Where(i => !i.FilterData).Select(i => i.AssetData.name).ToArray();
 			Assert.True(Run(app, () => list.Count > 0));
 			GUIField text = desk.Combobox.InnerItem.Selected;
+			Action<string> type = typed => { text.Text = string.Empty; text.Focus(); AccountJobsTests.Type(app, typed); };
 
-			text.Text = app.ResourceManager.InternalGetStringResource("commodities");
+			type(app.ResourceManager.InternalGetStringResource("commodities"));
 			Assert.Equal(new[] { "Gold", "Oil" }, shown());
-			text.Text = "USD";
+			type("USD");
 			Assert.Equal(new[] { "EUR/USD", "GBP/USD", "USD/JPY" }, shown());
 
 			int gold = list.Cast<GUIAssetListItem>().Single(i => i.AssetData.name == "Gold").AssetData.id.Value;
 			app.Model.MainFavoriteAssetModel.SetFavorite(gold, true);
 			try
 			{
-				text.Text = app.ResourceManager.InternalGetStringResource(app.NativeTerms.downloadApp.MainScreenMyAssets);
+				type(app.ResourceManager.InternalGetStringResource(app.NativeTerms.downloadApp.MainScreenMyAssets));
 				Assert.Equal(new[] { "Gold" }, shown());
 				app.Model.MainFavoriteAssetModel.SetFavorite(gold, false);
 				desk.Combobox.SelectAndInvoke(1);

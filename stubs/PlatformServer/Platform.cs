@@ -221,13 +221,11 @@ namespace PlatformServer
 		}
 
 		/// <summary>
-		/// True when the typed code is the session's captcha; a captcha is good for one check only.
+		/// True when the typed code is the session's captcha; only a request that succeeds spends it.
 		/// </summary>
-		bool UseCaptcha(Session session, string typed)
+		bool CaptchaMatches(Session session, string typed)
 		{
-			bool good = session.Captcha != null && typed != null && typed.Trim() == session.Captcha;
-			session.Captcha = null;
-			return good;
+			return session.Captcha != null && typed != null && typed.Trim() == session.Captcha;
 		}
 
 		#endregion

@@ -483,8 +483,7 @@ namespace PlatformServer
 
 		JsonNode ValidateCaptcha(Session session, Dictionary<string, string> form)
 		{
-			string typed = Field(form, "captcha");
-			if (session.Captcha != null && typed != null && typed.Trim() == session.Captcha)
+			if (CaptchaMatches(session, Field(form, "captcha")))
 				return new JsonObject();
 			Dictionary<string, string> errors = new Dictionary<string, string>();
 			errors["captcha"] = Text(session, "captchaWrong");
@@ -533,10 +532,11 @@ namespace PlatformServer
 				else if (born.AddYears(18) > DateTime.UtcNow.Date)
 					errors["birthday"] = Text(session, "birthdayAgeLimit");
 			}
-			if (!UseCaptcha(session, Field(form, "captcha")))
+			if (!CaptchaMatches(session, Field(form, "captcha")))
 				errors["captcha"] = Text(session, "captchaWrong");
 			if (errors.Count > 0)
 				return FieldErrors(Text(session, "formHasErrors"), errors);
+			session.Captcha = null;
 			Customer customer = new Customer();
 			customer.Id = mNextCustomerId++;
 			customer.Email = email.Trim();
@@ -568,10 +568,11 @@ namespace PlatformServer
 				errors["email"] = Text(session, "emailInvalid");
 			else if (customer == null)
 				errors["email"] = Text(session, "emailUnknown");
-			if (!UseCaptcha(session, Field(form, "captcha")))
+			if (!CaptchaMatches(session, Field(form, "captcha")))
 				errors["captcha"] = Text(session, "captchaWrong");
 			if (errors.Count > 0)
 				return FieldErrors(Text(session, "formHasErrors"), errors);
+			session.Captcha = null;
 			byte[] token = new byte[8];
 			mRandom.NextBytes(token);
 			Console.WriteLine("password reset for " + customer.Email + ": " + Field(form, "url") + "?token=" + Convert.ToHexString(token).ToLowerInvariant());
