@@ -154,11 +154,11 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// The platform keeps no expired list for this game.
+		/// The valid positions of expiredSixtySeconds, tagged "sixtySeconds".
 		/// </summary>
 		protected override IEnumerable<AppExpiredPositionBase> FilterExpired(ExpiredPositionsEventsArgs args)
 		{
-			yield break;
+			return TagExpired(args, data => data.expiredSixtySeconds);
 		}
 
 		#endregion Positions

@@ -367,20 +367,7 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected override IEnumerable<AppExpiredPositionBase> FilterExpired(ExpiredPositionsEventsArgs args)
 		{
-			if (args.Error != null || args.Result == null || args.Result.data == null || args.Result.data.expiredBinary == null)
-			{
-				yield break;
-			}
-			foreach (AppExpiredBinaryPosition pos in args.Result.data.expiredBinary)
-			{
-				if (pos == null || !pos.IsValid())
-				{
-					continue;
-				}
-				pos.GameId = GameName;
-				pos.ExpiredOption.GameId = GameName;
-				yield return pos;
-			}
+			return TagExpired(args, data => data.expiredBinary);
 		}
 
 		#endregion Positions

@@ -24,5 +24,10 @@ namespace AssemblyCSharp
 		{
 			get; private set;
 		}
+
+		public AppExpiredBinaryPosition[] expiredSixtySeconds
+		{
+			get; private set;
+		}
 	}
 }

@@ -16,7 +16,9 @@ namespace AssemblyCSharp
 		public GUIExpiredPositionSelection(PrivotiaApplicationBase app, string name)
 			: base(app, name, AppLayoutNames.Unity_Combo_Container_expired)
 		{
-			DefaultMatcher = new GameCustomAnchorMatcher(new Vector2(1, 0), true);
+			// The combos follow the bar, which is as narrow as the desk's positions column or as wide
+			// as the positions page.
+			DefaultMatcher = new GameStretchMatcher();
 
 			this.AddChild(From = GUICalendarDropDown.CreateDefaultWhite(app, AppLayoutNames.Unity_Calendar_Dropdown));
 			Style(app, From.InnerItem, app.NativeTerms.downloadApp.BankingHistoryFrom);
@@ -56,11 +58,10 @@ namespace AssemblyCSharp
 		public GUICombobox Asset { get; private set; }
 
 		/// <summary>
-		/// Centres the two combos in the bar (used where the bar spans a whole list).
+		/// The combos already spread over the bar, whatever its width: only the layout is redone.
 		/// </summary>
 		public void AlignCenter()
 		{
-			DefaultMatcher = new GameCustomAnchorMatcher(new Vector2(0.5f, 0), true);
 			RequestLayout();
 		}
 

@@ -293,6 +293,29 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected abstract IEnumerable<AppExpiredPositionBase> FilterExpired(ExpiredPositionsEventsArgs args);
 
+		/// <summary>
+		/// The valid positions of one of the reply's lists, each and its option tagged with the
+		/// game; nothing for an error or a missing list.
+		/// </summary>
+		protected IEnumerable<AppExpiredPositionBase> TagExpired(ExpiredPositionsEventsArgs args, Func<AppExpiredPositionsInnerData, AppExpiredBinaryPosition[]> list)
+		{
+			AppExpiredBinaryPosition[] positions = args.Error != null || args.Result == null || args.Result.data == null ? null : list(args.Result.data);
+			if (positions == null)
+			{
+				yield break;
+			}
+			foreach (AppExpiredBinaryPosition pos in positions)
+			{
+				if (pos == null || !pos.IsValid())
+				{
+					continue;
+				}
+				pos.GameId = GameName;
+				pos.ExpiredOption.GameId = GameName;
+				yield return pos;
+			}
+		}
+
 		#endregion Positions
 
 		#region Presentation

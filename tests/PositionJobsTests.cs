@@ -310,8 +310,12 @@ namespace AssemblyCSharp.Tests
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.cancel));
 			Assert.True(StartTests.RunFrames(app, () => !app.MainScreen.ConfirmationDialog.IsPopped, 8));
 
+			// The filter bar's combos stay inside the desk's positions column on both tabs.
+			Func<bool> barInside = () => Tree(desk).OfType<GUIExpiredPositionSelection>().Where(b => b.InheritedVisible)
+				.All(b => b.From.ScreenPosition.xMin >= desk.ScreenPosition.xMin - 0.5f && b.Asset.ScreenPosition.xMax <= desk.ScreenPosition.xMax + 0.5f);
 			desk.Positions.SelectAndInvoke("expired");
 			Assert.True(StartTests.RunFrames(app, () => Tree(desk).OfType<GUIExpiredPositionListItem>().Any(), 5));
+			Assert.True(barInside());
 
 			// The filter bar's date and asset narrow the server's page.
 			Func<DateTime?, int?, AppExpiredBinaryPosition[]> page = (from, assetId) =>
@@ -329,6 +333,21 @@ namespace AssemblyCSharp.Tests
 
 			desk.Positions.SelectAndInvoke("rates");
 			Assert.True(StartTests.RunFrames(app, () => Tree(desk).OfType<GUIExpiredRateListItem>().Any(), 5));
+			Assert.True(barInside());
+
+			// A 60-second position, canceled in its window, is listed under that game.
+			Click(app, app.MainScreen.TopMenu.GetItem("sixtySeconds"));
+			Wait(app, 1);
+			long[] before = OpenIds(app, "sixtySeconds");
+			Click(app, Tree(Shown<GUIBinarySideContainerBase>(app)).OfType<GUIPositionButton>().First().All);
+			Assert.True(StartTests.RunFrames(app, () => app.MainScreen.ConfirmationDialog.IsPopped && Shows(" > "), 5));
+			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve));
+			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, "sixtySeconds").Except(before).Any(), 10));
+			long sixty = OpenIds(app, "sixtySeconds").Except(before).Single();
+			ClickText(app, Term(app, app.NativeTerms.mobileApps.cancel));
+			Assert.True(StartTests.RunFrames(app, () => !OpenIds(app, "sixtySeconds").Contains(sixty) && !app.MainScreen.ConfirmationDialog.IsPopped, 8));
+			desk.Positions.SelectAndInvoke("expired");
+			Assert.True(StartTests.RunFrames(app, () => Tree(desk).OfType<GUIExpiredPositionListItem>().Any(r => ((AppExpiredBinaryPosition)r.Tag).id == sixty), 5));
 		}
 
 		private const string RateRecord = "{\"startDateFormatted\":\"13/12 10:00\",\"endDateFormatted\":\"13/12 10:05\",\"isActive\":false,\"hasEnded\":true," +
