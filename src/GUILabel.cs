@@ -176,18 +176,21 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Draws the text in the rect, cut to it when TextClip is set.
+		/// Draws the text in the rect, cut to it when TextClip is set, and cut to the open
+		/// GLRenderer group (a scroll list's view) as textures are: a label wholly outside draws
+		/// nothing, one partly outside keeps its place.
 		/// </summary>
 		protected void DrawText(Rect position, string text, GUIStyle style)
 		{
-			if (string.IsNullOrEmpty(text))
+			Rect visible = position;
+			if (string.IsNullOrEmpty(text) || !GLRenderer.Clip(ref visible))
 			{
 				return;
 			}
-			if (TextClip)
+			if (TextClip || visible != position)
 			{
-				GUI.BeginGroup(position);
-				GUI.Label(new Rect(0, 0, position.width, position.height), text, style);
+				GUI.BeginGroup(visible);
+				GUI.Label(new Rect(position.x - visible.x, position.y - visible.y, position.width, position.height), text, style);
 				GUI.EndGroup();
 			}
 			else

@@ -269,7 +269,10 @@ namespace AssemblyCSharp.Tests
 			Assert.True(add.Deposite.Payment.Enabled);
 
 			decimal before = Balance();
-			ScrollTo(Part<GUIScrollList>(Page(1), "mList"), add.Deposite.Payment);
+			GUIScrollList list = Part<GUIScrollList>(Page(1), "mList");
+			ScrollTo(list, add.Deposite.Payment);
+			// Scrolled down, the captions above are cut to the list, as its textures are.
+			Assert.DoesNotContain(GUI.Draws, d => d.Text == "Credit card number" && d.Rect.yMin < list.ScreenPosition.yMin - 0.5f);
 			Click(add.Deposite.Payment);
 			Assert.True(Run(() => Part<AppAddCreditCardRequestData>(add, "mAddRequest") == null));
 			Assert.True(first.IsError && first.Error.Text != "");
@@ -344,6 +347,9 @@ namespace AssemblyCSharp.Tests
 
 			GUIBankingHistoryListItem row = (GUIBankingHistoryListItem)list.GetItem(0);
 			GUIBankingHistoryCollapseItem receipt = (GUIBankingHistoryCollapseItem)list.GetItem(1);
+			// The row's status is the term of the server's status key.
+			Frames();
+			Assert.Contains(GUI.Draws, d => d.Text == "Pending" && row.ScreenPosition.Contains(d.Rect.center));
 			Click(row);
 			GUIAlignedLabel[] labels = Part<GUIAlignedLabel[]>(receipt, "mLabels");
 			Assert.True(Run(() => labels.Any(l => l.Visible)));
