@@ -1,8 +1,8 @@
 namespace AssemblyCSharp
 {
 	/// <summary>
-	/// A settled binary (long term, pairs, 60 seconds) position with the option it was taken on: the rate
-	/// taken, the expiry rate, the amount invested and the amount paid back.
+	/// A settled binary (long term, pairs, 60 seconds) position with the option it was taken on:
+	/// the rate taken, the expiry rate, the amount invested and the amount paid back.
 	/// </summary>
 	public class AppExpiredBinaryPosition : AppExpiredPositionBase
 	{

@@ -6,9 +6,9 @@ namespace AssemblyCSharp
 	/// <summary>
 	/// A text input. A click on it (or Focus) gives it the keyboard; typed characters are appended
 	/// (only digits and one decimal point when Numeric), Backspace removes the last one, and every
-	/// typed change raises TextChanged. Enter and losing the focus raise DoneEditing. Empty and without
-	/// focus it shows the EmptyText term as a hint; Password shows '*' for each character. In label
-	/// mode (ToogleLabel) it shows its text without background and takes no input.
+	/// typed change raises TextChanged. Enter and losing the focus raise DoneEditing. Empty and
+	/// without focus it shows the EmptyText term as a hint; Password shows '*' for each character.
+	/// In label mode (ToogleLabel) it shows its text without background and takes no input.
 	/// </summary>
 	public class GUIField : GUILabel
 	{
