@@ -235,7 +235,8 @@ namespace PlatformServer
 		/// <summary>
 		/// Lists, for every schedule and asset, the options that end on the next Count multiples of
 		/// the schedule's interval; an option opens Count intervals before its end. Sixty-second
-		/// rules run in blocks of ruleMinutes.
+		/// rules run in blocks of ruleMinutes; the next block's rule is listed while the current one
+		/// runs, so the client moves on to it at the current rule's end.
 		/// </summary>
 		void EnsureOptions(long now)
 		{
@@ -264,18 +265,19 @@ namespace PlatformServer
 			JsonNode rules = mSeed["sixtySecondsRules"];
 			long block = (int)rules["ruleMinutes"] * 60L;
 			long ruleEnd = (now / block + 1) * block;
-			foreach (JsonNode asset in rules["assets"].AsArray())
-			{
-				Option rule = GetOrAddOption("sixtySeconds", (int)asset, ruleEnd);
-				if (rule.Profit == 0)
+			for (long end = ruleEnd; end <= ruleEnd + block; end += block)
+				foreach (JsonNode asset in rules["assets"].AsArray())
 				{
-					rule.Start = ruleEnd - block;
-					rule.Profit = (int)rules["profit"];
-					rule.Loss = (int)rules["loss"];
-					rule.MinAmount = (decimal)rules["minAmount"];
-					rule.MaxAmount = (decimal)rules["maxAmount"];
+					Option rule = GetOrAddOption("sixtySeconds", (int)asset, end);
+					if (rule.Profit == 0)
+					{
+						rule.Start = end - 2 * block;
+						rule.Profit = (int)rules["profit"];
+						rule.Loss = (int)rules["loss"];
+						rule.MinAmount = (decimal)rules["minAmount"];
+						rule.MaxAmount = (decimal)rules["maxAmount"];
+					}
 				}
-			}
 		}
 
 		Option GetOrAddOption(string game, int assetId, long end)

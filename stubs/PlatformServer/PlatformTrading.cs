@@ -122,7 +122,7 @@ namespace PlatformServer
 
 		/// <summary>
 		/// A sixty-second position under a current rule, expiring expireIn seconds from now (one of
-		/// the offered expiry times, and not after the rule's end).
+		/// the offered expiry times); a rule takes positions until its end.
 		/// </summary>
 		JsonNode TakeSixtySeconds(Session session, Customer customer, Dictionary<string, string> form, long now)
 		{
@@ -136,7 +136,7 @@ namespace PlatformServer
 			if (expireIn == null || !mSeed["sixtySecondsExpiryTime"].AsArray().Any(e => (string)e == expireIn.Trim()))
 				return Errors(Text(session, "expiryInvalid"));
 			long expiry = now + long.Parse(expireIn.Trim(), CultureInfo.InvariantCulture);
-			if (now >= rule.End || expiry > rule.End)
+			if (now >= rule.End)
 				return Errors(Text(session, "optionClosed"));
 			decimal amount;
 			string direction;
