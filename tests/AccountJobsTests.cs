@@ -155,7 +155,7 @@ namespace AssemblyCSharp.Tests
 		}
 
 		/// <summary>What the action prints, such as the player's open-url lines.</summary>
-		private static string Printed(Action action)
+		internal static string Printed(Action action)
 		{
 			System.IO.StringWriter output = new System.IO.StringWriter();
 			System.IO.TextWriter console = Console.Out;

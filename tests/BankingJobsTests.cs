@@ -156,21 +156,14 @@ namespace AssemblyCSharp.Tests
 			((AppConfig)mApp.Config).Apply(JsonMapper.ToObject("{\"UnsecureDepositeRedirect\":\"http://127.0.0.1/pay\",\"UnsecureDepositeRedirectIncludeCustomerId\":true}"));
 			Screen.SideMenu.SelectAndInvoke("trade");
 			Frames();
-			System.IO.TextWriter console = Console.Out;
-			System.IO.StringWriter opened = new System.IO.StringWriter();
-			Console.SetOut(opened);
-			try
+			string opened = AccountJobsTests.Printed(() =>
 			{
 				Click(deposit);
 				Screen.SideMenu.SelectAndInvoke(mApp.NativeTerms.downloadApp.MainScreenIconMyAccount);
 				Click(Screen.MyAccountContainer.MultiSelect.GetItem("personalDetails"));
 				Click(Screen.MyAccountContainer.MultiSelect.GetItem("funds"));
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			Assert.Equal(2, opened.ToString().Split('\n').Count(l => l.Trim() == "open-url http://127.0.0.1/pay?customerId=100001"));
+			});
+			Assert.Equal(2, opened.Split('\n').Count(l => l.Trim() == "open-url http://127.0.0.1/pay?customerId=100001"));
 			Assert.False(Page(1).InheritedVisible);
 		}
 

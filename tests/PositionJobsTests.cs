@@ -116,6 +116,23 @@ namespace AssemblyCSharp.Tests
 			return OpenIds(app, game).Except(before).Single();
 		}
 
+		/// <summary>A CALL on the 60-second platform with the expiry (or the one selected), approved.</summary>
+		private static long TradeSixtySeconds(PrivotiaApplication app, string expiry)
+		{
+			Click(app, app.MainScreen.TopMenu.GetItem("sixtySeconds"));
+			Wait(app, 1);
+			if (expiry != null)
+			{
+				ClickText(app, expiry);
+			}
+			long[] before = OpenIds(app, "sixtySeconds");
+			Click(app, Tree(Shown<GUIBinarySideContainerBase>(app)).OfType<GUIPositionButton>().First().All);
+			Assert.True(StartTests.RunFrames(app, () => app.MainScreen.ConfirmationDialog.IsPopped && Shows(" > "), 5));
+			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve));
+			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, "sixtySeconds").Except(before).Any(), 10));
+			return OpenIds(app, "sixtySeconds").Except(before).Single();
+		}
+
 		private static void Press(PrivotiaApplication app, string game, decimal? stake)
 		{
 			Click(app, app.MainScreen.TopMenu.GetItem(game));
@@ -190,15 +207,8 @@ namespace AssemblyCSharp.Tests
 		public void SixtySecondTrade_WithTheChosenExpiry_CountsDownInTheOpenList()
 		{
 			PrivotiaApplication app = Start();
-			Click(app, app.MainScreen.TopMenu.GetItem("sixtySeconds"));
-			Wait(app, 1);
-			ClickText(app, "120");
-			long[] before = OpenIds(app, "sixtySeconds");
-			Click(app, Tree(Shown<GUIBinarySideContainerBase>(app)).OfType<GUIPositionButton>().First().All);
-			Assert.True(StartTests.RunFrames(app, () => app.MainScreen.ConfirmationDialog.IsPopped && Shows(" > "), 5));
-			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve));
-			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, "sixtySeconds").Except(before).Any(), 10));
-			App60SecPlatformPosition position = (App60SecPlatformPosition)app.Model.GetPositionsByGameId("sixtySeconds").First(p => !before.Contains(long.Parse(p.GetId())));
+			long id = TradeSixtySeconds(app, "120");
+			App60SecPlatformPosition position = (App60SecPlatformPosition)app.Model.GetPositionsByGameId("sixtySeconds").First(p => long.Parse(p.GetId()) == id);
 			Assert.Equal(120, (position.endDate.Value - position.startDate.Value).TotalSeconds, 0);
 
 			Func<int> secondsShown = () =>
@@ -336,14 +346,7 @@ namespace AssemblyCSharp.Tests
 			Assert.True(barInside());
 
 			// A 60-second position, canceled in its window, is listed under that game.
-			Click(app, app.MainScreen.TopMenu.GetItem("sixtySeconds"));
-			Wait(app, 1);
-			long[] before = OpenIds(app, "sixtySeconds");
-			Click(app, Tree(Shown<GUIBinarySideContainerBase>(app)).OfType<GUIPositionButton>().First().All);
-			Assert.True(StartTests.RunFrames(app, () => app.MainScreen.ConfirmationDialog.IsPopped && Shows(" > "), 5));
-			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve));
-			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, "sixtySeconds").Except(before).Any(), 10));
-			long sixty = OpenIds(app, "sixtySeconds").Except(before).Single();
+			long sixty = TradeSixtySeconds(app, null);
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.cancel));
 			Assert.True(StartTests.RunFrames(app, () => !OpenIds(app, "sixtySeconds").Contains(sixty) && !app.MainScreen.ConfirmationDialog.IsPopped, 8));
 			desk.Positions.SelectAndInvoke("expired");
