@@ -42,12 +42,12 @@ namespace AssemblyCSharp
 		public bool CheckVersion()
 		{
 			string version = MainModel.App.Version;
-			if (version == null || string.Compare(version, MainModel.Config.MinVersion) < 0)
+			if (version == null || CompareVersions(version, MainModel.Config.MinVersion) < 0)
 			{
 				MainModel.App.View.UpdateDialog.OpenModal("Force");
 				return true;
 			}			
-			else if (string.Compare(version, MainModel.Config.DialogVersion) <= 0)
+			else if (CompareVersions(version, MainModel.Config.DialogVersion) <= 0)
 			{
 				MainModel.App.View.UpdateDialog.OpenModal("Prompt");
 				return true;
@@ -62,17 +62,29 @@ namespace AssemblyCSharp
 		public bool CheckVersionWithoutOpenUpdateDialog()
 		{
 			string version = MainModel.App.Version;
-			if (version == null || string.Compare(version, MainModel.Config.MinVersion) < 0)
+			if (version == null || CompareVersions(version, MainModel.Config.MinVersion) < 0)
 			{
 				return true;
 			}
 
-			if (string.Compare(version, MainModel.Config.DialogVersion) <= 0)
+			if (CompareVersions(version, MainModel.Config.DialogVersion) <= 0)
 			{
 				return true;
 			}
 			
 			return false;			
+		}
+
+		/// <summary>
+		/// Dotted versions are compared part by part as numbers, so "1.10" is above "1.9"; anything
+		/// else, a null too, is compared as text.
+		/// </summary>
+		private static int CompareVersions(string version, string other)
+		{
+			Version parsed, parsedOther;
+			if (Version.TryParse(version, out parsed) && Version.TryParse(other, out parsedOther))
+				return parsed.CompareTo(parsedOther);
+			return string.Compare(version, other);
 		}
 			
 		#endregion Login Methods

@@ -86,9 +86,9 @@ namespace AssemblyCSharp
 		}
 		public override bool FillPostForm (HttpEnabledConnection.PlatformRequest form,IPlatformConnection connection)
 		{
-			// Amount is always sent with two decimals, so 5 becomes "5.00" and 1.005 is rounded to
-			// two places.
-			string amount=string.Format("{0:0.00}",mAmount);
+			// Amount is always sent with two decimals and a point, whatever the device's culture, so 5
+			// becomes "5.00" and 1.005 is rounded to two places.
+			string amount=string.Format(System.Globalization.CultureInfo.InvariantCulture,"{0:0.00}",mAmount);
 			form.AddField("amount",amount);
 
 			// Any direction other than Put is sent as "call".

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace AssemblyCSharp
 {
     /// <summary>
-    /// Thread-safe FIFO over a synchronized Queue. The Count check and Dequeue are separate steps,
-    /// so two readers can both pass the check on the last item.
+    /// Thread-safe FIFO over a synchronized Queue. TryDequeue holds the queue's lock over the Count
+    /// check and Dequeue, so two readers cannot both take the last item.
     /// </summary>
     public class ConcurrentQueue<T>
     {
@@ -33,10 +33,13 @@ namespace AssemblyCSharp
         public bool TryDequeue(out T value)
         {
             value = default(T);
-            if (mWrapped.Count == 0)
-                return false;
-            value = (T)mWrapped.Dequeue();
-            return true;
+            lock (mWrapped.SyncRoot)
+            {
+                if (mWrapped.Count == 0)
+                    return false;
+                value = (T)mWrapped.Dequeue();
+                return true;
+            }
         }
     }
 }

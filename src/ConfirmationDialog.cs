@@ -198,19 +198,19 @@ namespace AssemblyCSharp
         }
 
         /// <summary>
-        /// Fills before setting mCancelMode; if the fill fails it goes into message-and-close, and
-        /// the lines below then bring the cancel layout back on top of the message.
+        /// Fills before setting mCancelMode; if the fill fails it stays in message-and-close.
         /// </summary>
         public void EnterCancelMode(AppTakePositionData data)
         {
-            this.FillFromData(data);
+            this.mAssetRow.Visible = true;
+            if (!this.FillFromData(data))
+                return;
             this.mCancelMode = true;
             this.mCountDownLayout.LoadingAnimation.Visible = false;
             this.mButtons.ApproveButton.Visible = true;
             this.mButtons.CancelButton.Visible = true;
             base.Caption.CloseButton.Visible = true;
             this.mHorizontalGrid.Visible = true;
-            this.mAssetRow.Visible = true;
             this.mCountDownLayout.MessageLabel.Visible = false;
             this.mCountDownEndded = false;
             // CancelTime is read as milliseconds; for example 5000 gives a five-second cancel
@@ -260,7 +260,7 @@ namespace AssemblyCSharp
             this.MessageAndClose(base.Game.NativeTerms.mobileApps.errorOperationFailed, 2f);
         }
 
-        private void FillFromData(AppTakePositionData data)
+        private bool FillFromData(AppTakePositionData data)
         {
             // Switches the desk's position panel to the first tab and the first selected game; any
             // failure here, such as no selected game, is ignored so the dialog still fills.
@@ -274,10 +274,11 @@ namespace AssemblyCSharp
             }
             GameLogicBase gameLogic = base.Game.Model.GetGameLogic(data.GameName);
             // A missing game logic, option or asset ends the flow with an error message that
-            // closes after two seconds.
+            // closes after two seconds, and the fill reports failure.
             if (((gameLogic == null) || (data.Option == null)) || (data.Asset == null))
             {
                 this.Error();
+                return false;
             }
             else
             {
@@ -306,7 +307,7 @@ namespace AssemblyCSharp
                     if (asset2 == null)
                     {
                         this.Error();
-                        return;
+                        return false;
                     }
                     this.mAssetStream = asset2;
                     this.FillAsset(asset, asset2, base.Game.Model.Time.UtcNow, (data.Direction == 0) ? "call" : "put");
@@ -315,6 +316,7 @@ namespace AssemblyCSharp
                 this.SetDataAmount(3);
                 this.FillApprovePoistion(gameLogic.PresentableDataFromTakePositionData(data));
             }
+            return true;
         }
 
         public void EnterDataMode(AppTakePositionData data)
@@ -323,7 +325,9 @@ namespace AssemblyCSharp
             // close button over fresh data.
             this.mIsProcessing = false;
             this.mRunCloseButtonTimer = false;
-            this.FillFromData(data);
+            this.mAssetRow.Visible = true;
+            if (!this.FillFromData(data))
+                return;
             this.mCountDownLayout.CountDown.StopCountDown();
             this.mCountDownLayout.CountDown.Visible = false;
             this.mCurrentPosition = null;
@@ -332,7 +336,6 @@ namespace AssemblyCSharp
             this.mButtons.CancelButton.Visible = true;
             base.Caption.CloseButton.Visible = true;
             this.mHorizontalGrid.Visible = true;
-            this.mAssetRow.Visible = true;
             this.mCountDownLayout.MessageLabel.Visible = false;
             this.mCountDownLayout.LoadingAnimation.Visible = false;
             this.mCancelMode = false;

@@ -580,7 +580,7 @@ namespace AssemblyCSharp
         /// Shows the first server message under postKey on the field, and also puts its row partner
         /// in error with no text so both align. With no error, the field returns to normal unless
         /// the partner is already in error. A field paired with itself always clears when its key
-        /// is absent.
+        /// is absent, and an empty error set clears every field.
         /// </summary>
         public void FillFieldError<T>(GUIFormInputError<T> field, string postKey, IDictionary<string, JsonData> dic, IErrorInput aligned) where T : GUIComponent
         {
@@ -594,7 +594,7 @@ namespace AssemblyCSharp
                 if (aligned != null && !aligned.IsError)
                     aligned.EnterErrorMode(string.Empty);
             }
-            else if (aligned == null || !aligned.IsError)
+            else if (aligned == null || aligned == field || !aligned.IsError || dic.Count == 0)
             {
                 field.EnterNormalMode();
             }
@@ -718,7 +718,7 @@ namespace AssemblyCSharp
                     if (request.Errors.ToString() == request.Message)
                     {
                         Game.Model.ShowNotification("error", request.Message);
-                       
+                        return;
                     }
                     
                 }

@@ -78,7 +78,7 @@ namespace AssemblyCSharp
         {
             GUIAssetListItem item = obj.Component as GUIAssetListItem;
             AppPlatformAssetData asset = item.AssetData;
-            obj.Value = false;
+            obj.Value = asset == null;
             if (asset == null)
             {
                 return;
@@ -422,7 +422,9 @@ namespace AssemblyCSharp
             {
                 foreach (AppPlatformAssetData asset in mAssets)
                 {
-                    AddType(asset.type);
+                    // An asset with no type adds no category; it shows under every one.
+                    if (asset.type != null)
+                        AddType(asset.type);
                 }
             }
 

@@ -9,11 +9,11 @@ namespace AssemblyCSharp
 		
 		protected override void OnGUI () {
 			GLRenderer.BeginGroup( Position );
-			// Width keeps the image proportional to the panel height, then the rect is centred, so
-			// wider images spill past the sides; the group clips them.
+			// Width keeps the image proportional to the panel height, then the rect is centred in the
+			// group's own coordinates, so wider images spill past the sides; the group clips them.
 			var width = GameCommon.GetWidthProportionalStrech( Position.height, Drawable );
 			Rect posRect = new Rect( 0, 0, width , Position.height );
-			posRect.center = Position.center;
+			posRect.center = new Vector2( Position.width / 2, Position.height / 2 );
 			Drawable.Draw ( posRect );
 			GLRenderer.EndGroup();
 		}

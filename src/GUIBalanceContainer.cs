@@ -55,9 +55,9 @@ namespace AssemblyCSharp
                 balanceValue = Game.Model.Balance;
             }
 
-            // The label is reformatted only when the value changes. A logged-out user sees zero
-            // formatted as currency.
-            if (balanceValue != this.mCurrentBalance)
+            // The label is reformatted only when the value changes, or while it is still empty. A
+            // logged-out user sees zero formatted as currency.
+            if (balanceValue != this.mCurrentBalance || mBalance.Text.Length == 0)
             {
                 mCurrentBalance = balanceValue;
                 if (mCurrentBalance == null)

@@ -155,7 +155,7 @@ namespace AssemblyCSharp
 					var key = field.Key;
 					var value = field.Value;
 					mLabels[i].mLabel.SetResourceText(key);
-					mLabels[i].InnerComponent.SetResourceText(value.ToString());
+					mLabels[i].InnerComponent.SetResourceText(value == null ? string.Empty : value.ToString());
 
 					mLabels[i].Visible = true;
 					i++;

@@ -45,9 +45,7 @@ namespace AssemblyCSharp
                 // FillStart to FillEnd, and the bottom from FillEnd to the bottom of the list
                 // panel.
                 Rect r = Position;
-                // FillStart is used as a height measured from Position.y, so the top piece lines
-                // up only when the popup starts at y zero.
-                r.height = this.FillStart;
+                r.yMax = this.FillStart;
                 this.mGradientStart.Position = r;
                 
                 r = Position;

@@ -21,14 +21,13 @@ namespace AssemblyCSharp
 
         private void TermsLoaded()
         {
-            // Each check uses the mobileApps term while the text is read from the downloadApp
-            // term, so the check and the text may refer to different keys.
-            if (Game.ResourceManager.HasTerm(Game.NativeTerms.mobileApps.errorNetworkError))
+            // Each check uses the term that its text is read from.
+            if (Game.ResourceManager.HasTerm(Game.NativeTerms.downloadApp.errorNetworkError))
             {
                 PlayerPrefs.SetString("errorNetworkError", Game.ResourceManager.GetStringResource(Game.NativeTerms.downloadApp.errorNetworkError).Data);
                 Caption.SetText(Game.ResourceManager.InternalGetStringResource(Game.NativeTerms.downloadApp.errorNetworkError));
             }
-            if (Game.ResourceManager.HasTerm(Game.NativeTerms.mobileApps.errorCheckInternetConnection))
+            if (Game.ResourceManager.HasTerm(Game.NativeTerms.downloadApp.errorCheckInternetConnection))
             {
                 PlayerPrefs.SetString("errorCheckInternetConnection", Game.ResourceManager.InternalGetStringResource(Game.NativeTerms.downloadApp.errorCheckInternetConnection));
                 mLayout.SetText(Game.ResourceManager.InternalGetStringResource(Game.NativeTerms.downloadApp.errorCheckInternetConnection));

@@ -154,6 +154,9 @@ namespace AssemblyCSharp
                 var requester = new AppGraphDataRequest(PlatfromName, asset, null, null, null);
                 var unpricedStream = Game.Model.GraphDataModel.RequestStreamingGraphData(requester);
 
+                // The stream of an earlier call is ended before it is replaced.
+                if (mUnpricedStream != null)
+                    mUnpricedStream.OnEnd();
                 mUnpricedStream = unpricedStream;
                 mUnpricedMark.TailDigits = tailDigits;
                 // The stream is started and its history applied before the mark is added, so the

@@ -12,7 +12,7 @@ namespace AssemblyCSharp
         public GUICountdownLayout(PrivotiaApplicationBase app, String name)
             : base(app, name, AppLayoutNames.Unity_CountDown_Layout)
         {
-            AddChild(MessageLabel = new GUILabel(Game, AppLayoutNames.Unity_Countdown, string.Empty, Game.Resources.ConfirmationDialogMassageFont));
+            AddChild(MessageLabel = new GUILabel(Game, AppLayoutNames.Unity_Label_Message, string.Empty, Game.Resources.ConfirmationDialogMassageFont));
             MessageLabel.WordWrap = true;
             AddChild(LoadingAnimation = new GUILoadingAnimation(Game, AppLayoutNames.Unity_Image_Loader, Game.Resources.SpriteSheetCommon.Unity_Loader_Round.Name));
             AddChild(CountDown = new GUICountdown(AppLayoutNames.Unity_Countdown, Game, Game.Resources.ConfirmationDialogCountDownFont));

@@ -564,7 +564,7 @@ namespace AssemblyCSharp
             {
                 mPhone.ClearError();
             }
-            if (dic.TryGetValue("birthday", out value))
+            if (Game.Model.Config.ShowNewAccountBirthday && dic.TryGetValue("birthday", out value))
             {
 
                 mBirthDay.SetError(StringFromJsonData(value));

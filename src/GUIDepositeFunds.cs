@@ -67,8 +67,9 @@ namespace AssemblyCSharp {
 			Game.Model.MyAccountModel.CreditCardDataRefresh += mFindCard.RefreshData;
 
 			// Card items are added only after the connection initializes, because the allowed
-			// deposit types come from config then; each initialization adds them again.
+			// deposit types come from config then; each initialization makes the list again.
 			Game.Model.Connection.OnInitialized += (object sender, EventArgs e) => {
+				mList.Clear(false);
 				if(Game.Config.HasDepositType("creditCard")) {
 					mList.AddItem(mCredit, false);
 					mList.AddItem(mFindCard, false);

@@ -16,10 +16,8 @@ namespace AssemblyCSharp
         public GUIDialogDescriptionLayout(PrivotiaApplicationBase app, String name) :
             base(app, name , AppLayoutNames.Unity_Layout_Popup_Description, (String)null)
         {
-            // The caption and description labels are never added as children, so the mode methods
-            // only change their visibility flags and texts.
-            mCaption = new GUILabel(app, AppLayoutNames.Unity_Label_Caption, String.Empty, app.Resources.DialogDescriptionLayoutCaptionFont);
-            mDecription = new GUILabel(app, AppLayoutNames.Unity_Label_Description, String.Empty, app.Resources.DialogDescriptionLayoutFont);
+            AddChild(mCaption = new GUILabel(app, AppLayoutNames.Unity_Label_Caption, String.Empty, app.Resources.DialogDescriptionLayoutCaptionFont));
+            AddChild(mDecription = new GUILabel(app, AppLayoutNames.Unity_Label_Description, String.Empty, app.Resources.DialogDescriptionLayoutFont));
             AddChild(mMessage = new GUILabel(app, AppLayoutNames.Unity_Label_Message, String.Empty, app.Resources.DialogDescriptionLayoutMassageFont));
             mMessage.WordWrap = true;
             AddChild(mLoadingAnimation = new GUILoadingAnimation(Game, AppLayoutNames.Unity_Image_ProgressBar, Game.Resources.SpriteSheetCommon.Unity_Loader_Round.Name));

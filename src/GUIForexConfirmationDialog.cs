@@ -214,9 +214,10 @@ namespace AssemblyCSharp
         /// </summary>
         public void EnterCancelMode(AppTakePositionData data)
         {
-            // FillFromData may call Error, which switches to message mode and starts closing.
-            // Everything after it still runs and sets cancel mode again.
-            this.FillFromData(data);
+            // FillFromData may call Error, which switches to message mode and starts closing; then
+            // the dialog stays so.
+            if (!this.FillFromData(data))
+                return;
             this.mCancelMode = true;
             this.mCountDownLayout.LoadingAnimation.Visible = false;
             this.mButtons.ApproveButton.Visible = true;
@@ -278,9 +279,10 @@ namespace AssemblyCSharp
         
         /// <summary>
         /// Loads the trade details and opens a live rate stream for the asset. A missing game
-        /// logic, option, asset or stream turns the dialog into a two-second error notice.
+        /// logic, option, asset or stream turns the dialog into a two-second error notice and
+        /// returns false.
         /// </summary>
-        private void FillFromData(AppTakePositionData data)
+        private bool FillFromData(AppTakePositionData data)
         {
             GameLogicBase logic = this.Game.Model.GetGameLogic(data.GameName);
             if (((logic == null) 
@@ -288,7 +290,7 @@ namespace AssemblyCSharp
                         || (data.Asset == null))))
             {
                 this.Error();
-                return;
+                return false;
             }
             AppPlatformAssetData asset = data.Asset;
             // Any direction other than Call is treated as a sell.
@@ -320,7 +322,7 @@ namespace AssemblyCSharp
             if ((assetStream == null))
             {
                 this.Error();
-                return;
+                return false;
             }
             // The previous stream is unsubscribed and ended before it is replaced, so handlers do
             // not pile up across repeated fills.
@@ -330,6 +332,7 @@ namespace AssemblyCSharp
             // The detail table shows four cells.
             this.SetDataAmount(4);
             this.FillApprovePoistion(logic.PresentableDataFromTakePositionData(data));
+            return true;
         }
         
         public void FillAssetData(System.Nullable<decimal> rate)
@@ -396,7 +399,8 @@ namespace AssemblyCSharp
         
         public void EnterDataMode(AppTakePositionData data)
         {
-            this.FillFromData(data);
+            if (!this.FillFromData(data))
+                return;
             this.mCountDownLayout.CountDown.StopCountDown();
             this.mCountDownLayout.CountDown.Visible = false;
             this.mCurrentPosition = null;
@@ -424,7 +428,7 @@ namespace AssemblyCSharp
             this.mCountDownLayout.CountDown.StopCountDown();
             this.mCountDownLayout.CountDown.Visible = false;
             this.mCountDownLayout.MessageLabel.Visible = true;
-            this.mCountDownLayout.MessageLabel.SetResourceText(this.Game.NativeTerms.mobileApps.processing);
+            this.mCountDownLayout.MessageLabel.SetResourceText(term);
             this.mCancelMode = false;
         }
         

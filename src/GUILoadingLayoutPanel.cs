@@ -25,8 +25,7 @@ namespace AssemblyCSharp
                                      bool vertStretch,
                                      bool includeBg) : base(app, name, layoutName, backgroundName, horizStretch, vertStretch)
         {
-            // The animation starts hidden; EnterLoadingMode only sets the animating flag and does
-            // not make it visible here.
+            // The animation starts hidden; EnterLoadingMode shows it and EnterDataMode hides it.
             mLoadingAnim = new GUILoadingAnimation(Game, "Fill", Game.Resources.SpriteSheetCommon.Unity_Loading_Round_small.Name);
             mLoadingAnim.Visible = false;
             mIncludeBackground = includeBg;
@@ -71,6 +70,7 @@ namespace AssemblyCSharp
         public void EnterLoadingMode(bool makeChildrenVisible)
         {
             mIsAnimating = true;
+            mLoadingAnim.Visible = true;
             if (makeChildrenVisible) {
                 // The argument is named makeChildrenVisible, but in loading mode a true value
                 // hides the children.

@@ -87,9 +87,10 @@ namespace AssemblyCSharp
             base.Update();
             if (mAdvanceTarget != null) {
                 // Lerp by deltaTime moves a fraction of the remaining gap each frame, so it slows
-                // near the target. Snapping within 0.01 ends the animation.
+                // near the target. Within 0.01 it snaps to the target and the animation ends.
                 mAmount = Mathf.Lerp(mAmount, mAdvanceTarget.Value, Time.deltaTime);
                 if (Math.Abs(mAmount - mAdvanceTarget.Value) < .01f) {
+                    mAmount = mAdvanceTarget.Value;
                     mAdvanceTarget = null;
                 }
             }

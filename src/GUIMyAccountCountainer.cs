@@ -64,8 +64,8 @@ namespace AssemblyCSharp {
 				}
 			} else if (e.Id == "withdrawal" && !Game.Config.HideWithdrawalOption) {
 				// Ids of hidden tabs are ignored even if raised, so config stays in force here
-				// too.
-				base.ItemSelected(e);
+				// too. Its page is the third whether or not the funds tab is shown.
+				base.ItemSelected(new MultiSelectItemSelectedEventArgs(e.Id, 2));
 			} else if(e.Id == "personalDetails") {
 				base.ItemSelected(e);
 			}

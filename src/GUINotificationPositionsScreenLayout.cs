@@ -32,19 +32,20 @@ namespace AssemblyCSharp
 		
 		private void RefreshOpenPositionsNotification ()
 		{
-			// When logged out, hides the badge and leaves the cached count, so it is not redrawn
-			// until the count changes.
+			// When logged out, hides the badge and forgets the cached count, so the first refresh
+			// after logging in sets it again.
 			if( !Game.Model.Connection.IsLoggedIn )
 			{
 				NotificationIcon.Visible = false;
 				NotificationCaption.Visible = false;
+				mOpenPositionsCount = -1;
 				return;
 			}
 			
 			// Capped at 99 to keep the badge text at two digits.
 			var count = Math.Min( Game.Model.CountOpenPositions(), 99 );
-			// Only touches visibility and text when the count changes; the cache starts at 0, so
-			// an initial count of zero keeps the badge as created.
+			// Only touches visibility and text when the count changes; the cache starts at -1, so
+			// the first refresh always sets them.
 			if( count != mOpenPositionsCount ) 
 			{
 				NotificationIcon.Visible = count > 0;
@@ -56,7 +57,7 @@ namespace AssemblyCSharp
 		}
 		
 		bool mHasOpenPositionsNotification = false;
-		int mOpenPositionsCount = 0;
+		int mOpenPositionsCount = -1;
 		float mLastTimeNotificationRefresh = 0;
 		float mTimeToRefreshNotification = 1f;
 		

@@ -24,6 +24,8 @@ namespace AssemblyCSharp
         
         public void Clear()
         {
+            // A reply to a request sent before the clear is dropped.
+            this.mRequest = null;
             this.mLayout.Clear();
         }
         

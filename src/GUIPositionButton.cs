@@ -51,6 +51,8 @@ namespace AssemblyCSharp
         /// </summary>
         private void RecalcAssetNameSize()
         {
+            // Measured at the normal font, whatever an earlier name left set.
+            AssetName.SetFontInfo(Game.Resources.CallPutAssetFont);
             Vector2 msg = AssetName.MessureText(AssetName.Text);
             if (AssetName.Position.width < msg.x || AssetName.Position.height < msg.y) {
                 GameFontInfo info = new GameFontInfo(Game.Resources.CallPutAssetFont);

@@ -87,11 +87,9 @@ namespace AssemblyCSharp
             mAll.Toogle(toogleState);
             Label.Selected = toogleState;
             if (toogleState) {
-                // The mapping looks inverted: toggled on uses drawableName and toggled off uses
-                // drawableNameSelected.
-                Image.DrawableName = mDrawableName;
-            } else {
                 Image.DrawableName = mDrawableNameSelected;
+            } else {
+                Image.DrawableName = mDrawableName;
             }
         }
         #endregion

@@ -81,8 +81,10 @@ namespace AssemblyCSharp
 		{
 		
 			// Hide old items at once so they never show beside a newly chosen feed, even when
-			// nothing is requested below.
+			// nothing is requested below; a reply to an earlier request is then dropped.
 			this.mNewsItems.Visible = false;
+			this.mCurrentRequest = null;
+			this.mLoading.Visible = false;
 			if (e.Item == null) {
 			
 				return;

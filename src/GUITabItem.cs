@@ -23,7 +23,7 @@ namespace AssemblyCSharp
         private bool mHasOpenPositionsNotification;
         private float mTimeToRefreshNotification = 1f;
         private float mLastTimeNotificationRefresh;
-        private int mOpenPositionsCount;
+        private int mOpenPositionsCount = -1;
         #endregion
 
         public GUITabItem(PrivotiaApplicationBase app, string name, bool isSide, string drawable, string clickDrawable,string textResource) : 
@@ -88,17 +88,17 @@ namespace AssemblyCSharp
         #region private  methods
         private void RefreshOpenPositionsNotification()
         {
-            // When logged out the badge is hidden but the cached count stays, so after logging in
-            // again the badge reappears only when the count differs from the cached one.
+            // When logged out the badge is hidden and the cached count is forgotten, so the first
+            // refresh after logging in sets the badge again.
             if (!Game.Model.Connection.IsLoggedIn) {
                 NotificationIcon.Visible = false;
                 NotificationCaption.Visible = false;
-
+                mOpenPositionsCount = -1;
                 return;
             }
             // The count is capped at 99 to fit the badge. Visibility and text change only when the
-            // count changes, and mOpenPositionsCount starts at 0, so a zero count keeps the badge
-            // created in SetOpenPositionNotification visible until the count changes.
+            // count changes; mOpenPositionsCount starts at -1, so the first refresh always sets
+            // them.
             int currentCount = Mathf.Min(Game.Model.CountOpenPositions(), 99);
             if (currentCount != mOpenPositionsCount) {
                 NotificationIcon.Visible = currentCount > 0;

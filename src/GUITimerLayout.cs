@@ -44,9 +44,11 @@ namespace AssemblyCSharp
         protected override void Update()
         {
             base.Update();
+            if (!isCounting)
+                return;
             TimeSpan timeSpan = DateTime.UtcNow - mStart;
-            // Clamped to 0..1. A zero total gives NaN or infinity before the clamp, and the bar
-            // keeps updating after StopCountdown.
+            // Clamped to 0..1. A zero total gives NaN or infinity before the clamp; the bar stops
+            // with StopCountdown.
             float amount = Mathf.Clamp((float)(timeSpan.TotalMilliseconds / mOf.TotalMilliseconds),0f,1f);
            
             mProgressBar.Amount = amount;

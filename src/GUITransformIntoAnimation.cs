@@ -49,9 +49,9 @@ namespace AssemblyCSharp
 			var pivotPoint = component.ScreenPosition.center;
 			scale.z = 1;
 
-			// Scale is applied about the origin, not the pivot, and the translation moves centre
-			// to centre.
-			Matrix4x4 transformMatrix = Matrix4x4.TRS( translatePos, Quaternion.identity, scale );
+			// Scale is applied about the pivot, and the translation moves centre to centre.
+			Matrix4x4 transformMatrix = Matrix4x4.TRS( pivotPoint + translatePos, Quaternion.identity, scale ) *
+				Matrix4x4.TRS( -pivotPoint, Quaternion.identity, new Vector3(1f,1f,1f) );
 			
 			component.Transform = transformMatrix;
 			

@@ -94,12 +94,11 @@ namespace AssemblyCSharp
 
             form.AddField("MODULE", "AssetLog");
             form.AddField("COMMAND", "view");
-            form.AddField("api_username", "account@example.com");
-            form.AddField("api_password", "API_PASSWORD");
+            form.AddField("api_username", ServerSettings.PriceHistoryUser);
+            form.AddField("api_password", ServerSettings.PriceHistoryPassword);
             form.AddField("FILTER[assetId]",assetId.ToString());
-            // The filter time is formatted with the current culture, unlike the invariant parse of
-            // the reply.
-            form.AddField("FILTER[lastUpdated]",time.ToString("yyyy-MM-dd HH:mm:ss"));
+            // The filter time is formatted invariantly, as the reply is parsed.
+            form.AddField("FILTER[lastUpdated]",time.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
             GameLogger.DebugLog("historical asset",time.ToString("yyyy-MM-dd HH:mm:ss"));
             WWW www = new WWW(ServerSettings.PriceHistoryUrl, form);
 

@@ -11,7 +11,7 @@ namespace AssemblyCSharp
     public abstract class GameStreamingAsset : GameAssetData
     {
         GameStreamingAssetManager mManager;
-        decimal mCurrentRate = 0;
+        decimal? mCurrentRate;
         decimal? mPrevRate;
         protected ICurrentRate mRateUpdated { get; private set; }
         bool mStarted;
@@ -39,8 +39,8 @@ namespace AssemblyCSharp
         }
 
         /// <summary>
-        /// Direction of the last tick: 1 up, -1 down, 0 flat or no tick yet. Before the first live
-        /// point mPrevRate is the initial 0.
+        /// Direction of the last tick: 1 up, -1 down, 0 flat or no tick yet. The first live point
+        /// leaves mPrevRate null.
         /// </summary>
         public int GetLastRateStatus()
         {
@@ -181,10 +181,13 @@ namespace AssemblyCSharp
 
         /// <summary>
         /// Delivers at most 11 queued points per call, because limit goes from 10 to -1. The rest
-        /// wait for the next frame.
+        /// wait for the next frame. Until the history is applied nothing is delivered, so
+        /// ApplyHistory raises the queued points after it.
         /// </summary>
         public override void Update()
         {
+            if (!mStarted)
+                return;
             int limit = 10;//hold 
             while (mAcummilted.Count> 0)
             {

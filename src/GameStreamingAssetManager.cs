@@ -314,6 +314,9 @@ namespace AssemblyCSharp
             if(url == null)
             { 
                 GameLogger.ErrorLog("Streamer Error");
+                // Retried like a socket error, with the next URL.
+                mLastAttemptTime = DateTime.UtcNow;
+                mCurrentAttempt = (mCurrentAttempt + 1) % mStreamerUrl.Length;
                 yield break;
             }
           
@@ -418,8 +421,8 @@ namespace AssemblyCSharp
         }
          
 		/// <summary>
-		/// Removes only the first match, either this asset or a dead reference. The track stays
-		/// even when it has no listeners left.
+		/// Removes this asset's entry and the dead references before it. The track stays even when
+		/// it has no listeners left.
 		/// </summary>
 		public void RemoveListener(GameStreamingAsset asset)
         {
@@ -429,7 +432,11 @@ namespace AssemblyCSharp
             int ind = -1;
             for (int i = 0; i < track.mListeners.Count; i++)
             {
-                if (!track.mListeners[i].IsAlive || object.ReferenceEquals(track.mListeners[i].Target, asset))
+                if (!track.mListeners[i].IsAlive)
+                {
+                    track.mListeners.RemoveAt(i--);
+                }
+                else if (object.ReferenceEquals(track.mListeners[i].Target, asset))
                 {
                     track.mListeners.RemoveAt(i);
                     break;

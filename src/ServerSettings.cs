@@ -5,9 +5,10 @@ using UnityEngine;
 namespace AssemblyCSharp
 {
 	/// <summary>
-	/// The addresses that point at servers: the platform API entry, the price history service and
-	/// the exception log. They are read once from the ServerSettings resource; a value missing there
-	/// keeps its default. Each can be set in code, which wins over the resource.
+	/// The addresses that point at servers: the platform API entry, the price history service (with
+	/// its account) and the exception log. They are read once from the ServerSettings resource; a
+	/// value missing there keeps its default. Each address can be set in code, which wins over the
+	/// resource.
 	/// </summary>
 	public static class ServerSettings
 	{
@@ -34,6 +35,19 @@ namespace AssemblyCSharp
 		{
 			get { return mPriceHistoryUrl ?? Read("PriceHistoryUrl", "https://api.history.example/Api"); }
 			set { mPriceHistoryUrl = value; }
+		}
+
+		/// <summary>
+		/// The account GameHistoryApi signs its requests with; empty when the resource has none.
+		/// </summary>
+		public static string PriceHistoryUser
+		{
+			get { return Read("PriceHistoryUser", string.Empty); }
+		}
+
+		public static string PriceHistoryPassword
+		{
+			get { return Read("PriceHistoryPassword", string.Empty); }
 		}
 
 		/// <summary>

@@ -37,8 +37,8 @@ public class StringRTLReverser {
                 rtlChar = fnStr[i] + "";
                 lnStr = rtlChar + lnStr;
             }
-            // A line is emitted only on '\r'. A lone '\n' stays inside the current line.
-            if ( fnStr[i] + "" == "\r" ) {
+            // A line is emitted at '\n', or at a '\r' that no '\n' follows, so "\r\n" ends one line.
+            if ( fnStr[i] == '\n' || ( fnStr[i] == '\r' && ( i + 1 == len || fnStr[i + 1] != '\n' ) ) ) {
                 outputStr += lnStr;
                 lnStr = string.Empty;
             }
