@@ -67,9 +67,8 @@ namespace AssemblyCSharp {
 			Game.Model.MyAccountModel.CreditCardDataRefresh += mFindCard.RefreshData;
 
 			// Card items are added only after the connection initializes, because the allowed
-			// deposit types come from config then; each initialization makes the list again.
+			// deposit types come from config then; each initialization adds them again.
 			Game.Model.Connection.OnInitialized += (object sender, EventArgs e) => {
-				mList.Clear(false);
 				if(Game.Config.HasDepositType("creditCard")) {
 					mList.AddItem(mCredit, false);
 					mList.AddItem(mFindCard, false);

@@ -313,6 +313,14 @@ namespace AssemblyCSharp.Tests
 			Assert.Contains("20.50", Notification(out ok));
 			Assert.True(ok);
 			Assert.True(BalanceBecomes(before - 20.5m));
+
+			// With the funds tab hidden by the settings, the withdrawal tab still opens its page.
+			((AppConfig)mApp.Config).Apply(JsonMapper.ToObject("{\"HideDepositOption\":true}"));
+			Screen.SideMenu.SelectAndInvoke("trade");
+			Screen.SideMenu.SelectAndInvoke(mApp.NativeTerms.downloadApp.MainScreenIconMyAccount);
+			Assert.Null(Screen.MyAccountContainer.MultiSelect.GetItem("funds"));
+			Click(Screen.MyAccountContainer.MultiSelect.GetItem("withdrawal"));
+			Assert.True(page.InheritedVisible && !Page(1).InheritedVisible);
 		}
 
 		[Fact]
@@ -349,6 +357,9 @@ namespace AssemblyCSharp.Tests
 			Frames();
 			Assert.Contains(labels, l => l.Visible && l.InnerComponent.Text == row.BankingHistoryItem.transactionId.ToString());
 			Assert.True(labels.Where(l => l.Visible).All(l => receipt.ScreenPosition.Contains(l.ScreenPosition.center)), "the receipt's labels are inside it");
+			// While a receipt loads, its loading animation shows.
+			receipt.EnterLoadingMode(true);
+			Assert.True(Part<GUILoadingAnimation>(receipt, "mLoadingAnim").Visible);
 		}
 
 		[Fact]
@@ -401,6 +412,12 @@ namespace AssemblyCSharp.Tests
 			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			try
 			{
+				// A 60-second stake is posted with a point too.
+				AppPlatfrom60SecRule rule = new AppPlatfrom60SecRule();
+				PlatformJsonParser.Parse("{\"id\":2,\"assetId\":1}", rule);
+				HttpEnabledConnection.PlatformRequest form = new HttpEnabledConnection.PlatformRequest();
+				new AppSixtySecTakePositionAction(null, rule, 12.5m, GamePositionDirection.Call, 30, mApp.Model.Connection).FillPostForm(form, mApp.Model.Connection);
+				Assert.Contains(form.Fields, f => f.Key == "amount" && f.Value == "12.50");
 				Part<GUIField>(find, "mAmountInput").Text = "1234.5";
 				Part<GUIFormInputErrorField>(add, "mAmount").DataInput.Text = "12.5";
 				AppDepositeRequestData deposit = find.CreateDepositeRequest();

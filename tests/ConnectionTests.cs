@@ -141,6 +141,14 @@ namespace AssemblyCSharp.Tests
 			// Logging out switches the balance feed off.
 			connection.Logout();
 			Assert.Null(streamer.Balance);
+
+			// A malformed address is passed over as a failed one is: the next is tried 5 s later.
+			GameStreamingAssetManager second = new GameStreamingAssetManager(CreateApp(), new[] { "http://[bad", connection.ApiBaseUrl + "/streamer" }, connection.Time);
+			int secondTime = 0;
+			second.TimeUpdated += () => secondTime++;
+			second.Start();
+			Assert.True(Pump(connection, () => { EngineHost.StepCoroutines(); second.Update(); return secondTime > 0; }, 15));
+			second.End();
 		}
 
 		[Fact]

@@ -194,6 +194,18 @@ namespace AssemblyCSharp.Tests
 				Assert.Contains(id, OpenIds(app, game));
 			}
 
+			// Data it cannot fill (no option or asset) leaves the error showing, without the
+			// buttons or the cancel countdown, whichever mode was asked for.
+			foreach (Action<AppTakePositionData> enter in new Action<AppTakePositionData>[] { dialog.EnterDataMode, dialog.EnterCancelMode })
+			{
+				dialog.Open();
+				enter(new AppTakePositionData("binary", null, null, 10M, GamePositionDirection.Call));
+				Assert.True(StartTests.RunFrames(app, () => Shows(Term(app, app.NativeTerms.mobileApps.errorOperationFailed)), 3));
+				Assert.DoesNotContain(GUI.Draws, d => d.Text != null && dialog.ScreenPosition.Contains(d.Rect.center)
+					&& (d.Text == Term(app, app.NativeTerms.mobileApps.approve) || d.Text.Contains("0:0")));
+				Assert.True(StartTests.RunFrames(app, () => !dialog.IsPopped, 5));
+			}
+
 			// A stake inside the option's limits but above the balance: the server's error shows.
 			long[] before = OpenIds(app, "binary");
 			Press(app, "binary", 1999M);
@@ -258,6 +270,14 @@ namespace AssemblyCSharp.Tests
 			Assert.True(StartTests.RunFrames(app, () => Row(app, id) != null && Tree(page).Contains(Row(app, id)), 5));
 			GUIOpenPositionContainer list = page.mInnerScreen.mOpenContainer;
 			Assert.True(StartTests.RunFrames(app, () => Shows(app.Model.FormatCurrency(list.GetEstimatedProfits())), 3));
+
+			// Signed out, the menu's badge goes; signed in again with the same positions, it comes back.
+			GUITabItem tab = (GUITabItem)app.MainScreen.SideMenu.GetItem(app.NativeTerms.downloadApp.MainScreenOpenPositions);
+			app.Model.Connection.Logout();
+			Assert.True(StartTests.RunFrames(app, () => !tab.NotificationCaption.Visible, 3));
+			app.Model.Connection.Login(new Dictionary<string, string> { { "email", "demo@example.com" }, { "password", "demo1234" } });
+			Assert.True(StartTests.RunFrames(app, () => app.Model.Connection.IsLoggedIn && tab.NotificationCaption.Visible
+				&& tab.NotificationCaption.Text == Math.Min(app.Model.CountOpenPositions(), 99).ToString(), 5));
 		}
 
 		[Fact]
@@ -296,6 +316,9 @@ namespace AssemblyCSharp.Tests
 			Assert.True(StartTests.RunFrames(app, () => !rollover.IsPopped, 5));
 			GUIDoubleUpDialog doubleUp = app.MainScreen.DoubleUpDialog;
 			ClickInRow(app, id, app.NativeTerms.mobileApps.doubleup, doubleUp);
+			// Its description panel shows the caption and the description.
+			Assert.True(StartTests.RunFrames(app, () => Shows(Term(app, app.NativeTerms.downloadApp.DoubleYourInvestment))
+				&& Shows(Term(app, app.NativeTerms.downloadApp.doubleupCOnfirmationPopupDescription)), 3));
 			ClickText(app, Term(app, app.NativeTerms.mobileApps.approve), doubleUp.ScreenPosition);
 			Assert.True(StartTests.RunFrames(app, () => OpenIds(app, "binary").Except(before).Any(), 5));
 			AppBinaryPlatformPosition doubled = app.Model.GetPositionsByGameId("binary").Cast<AppBinaryPlatformPosition>().First(p => !before.Contains(p.id.Value));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using AssemblyCSharp;
@@ -90,6 +91,10 @@ namespace AssemblyCSharp.Tests
 				// The list holds what the mode trades: every listed asset has an option of that game.
 				Assert.All(Shown(app), i => Assert.NotEmpty(game.OptionFilter.AssetAvailableOptions(i.AssetData.id.Value)));
 			}
+			// The positions panel's chosen tab shows its selected image, the others their own.
+			GUIMultiSelect tabs = app.MainScreen.Desk.PositionInfoContainer.Positions;
+			Assert.Equal(app.Resources.SpriteSheetCommon.Unity_Position_Tab_Active.Name, ((GUIRichButton)tabs.GetItem("open")).Image.DrawableName);
+			Assert.Equal(app.Resources.SpriteSheetCommon.Unity_Position_Tab.Name, ((GUIRichButton)tabs.GetItem("rates")).Image.DrawableName);
 		}
 
 		/// <summary>
@@ -220,6 +225,18 @@ namespace AssemblyCSharp.Tests
 			Assert.Contains(mServer.Host.Platform.History(asset.id.Value, last.Time.AddSeconds(-3)),
 				p => Math.Abs(p.Time - lastTime) <= 2 && p.Rate.ToString(digits) == last.Rate.ToString(digits));
 			Assert.Equal(graph.GraphView.Stream.CurrentRate, graph.GraphView.Marks[0].Rate);
+
+			// A live point that comes while the history loads waits for it, so points go out in time order.
+			GameStreamingAsset stream = app.Model.GraphDataModel.RequestStreamingGraphData(new AppGraphDataRequest("binary", asset, null, null, null));
+			List<DateTime> raised = new List<DateTime>();
+			stream.AssetUpdated += (sender, e) => raised.Add(e.UpdateTime);
+			stream.OnStart();
+			stream.AddPoint(last.Rate, app.Model.Time.UtcNow.AddSeconds(1));
+			stream.Update();
+			Assert.Empty(raised);
+			Assert.True(StartTests.RunFrames(app, () => raised.Count > 1, 5));
+			Assert.Equal(raised.OrderBy(t => t), raised);
+			stream.OnEnd();
 
 			// The timer shows only inside the option's no-position time. The desk trades the soonest
 			// option; if the clock is within 90 s of its no-position time (or past it), it could cross

@@ -451,6 +451,9 @@ namespace AssemblyCSharp.Tests
 			GUIScrollList list = desk.Children.OfType<GUIScrollList>().First();
 			Func<string[]> shown = () => list.Cast<GUIAssetListItem>().Where(i => !i.FilterData).Select(i => i.AssetData.name).ToArray();
 			Assert.True(Run(app, () => list.Count > 0));
+			// An asset without a type makes no category and stays under every one.
+			typeof(AppPlatformAssetData).GetProperty("type").SetValue(list.Cast<GUIAssetListItem>().Single(i => i.AssetData.name == "Gold").AssetData, null);
+			desk.RefreshAssets();
 			GUIField text = desk.Combobox.InnerItem.Selected;
 			Action<string> type = typed => { text.Text = string.Empty; text.Focus(); AccountJobsTests.Type(app, typed); };
 
