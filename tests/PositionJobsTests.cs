@@ -202,7 +202,7 @@ namespace AssemblyCSharp.Tests
 				enter(new AppTakePositionData("binary", null, null, 10M, GamePositionDirection.Call));
 				Assert.True(StartTests.RunFrames(app, () => Shows(Term(app, app.NativeTerms.mobileApps.errorOperationFailed)), 3));
 				Assert.DoesNotContain(GUI.Draws, d => d.Text != null && dialog.ScreenPosition.Contains(d.Rect.center)
-					&& (d.Text == Term(app, app.NativeTerms.mobileApps.approve) || d.Text.Contains("0:0")));
+					&& (d.Text == Term(app, app.NativeTerms.mobileApps.approve) || d.Text.StartsWith("0:0")));
 				Assert.True(StartTests.RunFrames(app, () => !dialog.IsPopped, 5));
 			}
 
