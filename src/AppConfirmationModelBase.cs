@@ -136,11 +136,11 @@ namespace AssemblyCSharp
                     Confirm();
                 }
             }
-            // The click report is sent even when no game logic was found. Direction 0 maps to
-            // "call", anything else to "put".
+            // The click report is sent even when no game logic was found. Call maps to "call",
+            // anything else to "put".
             if (productName != null && productName.Length > 0 && !MainModel.Config.AvoidPreClickPost)
             {
-                MainModel.Connection.SendClick(productName,(int) data.Direction == 0? "call" : "put", data.Asset.id.Value, data.Option.GetId()); 
+                MainModel.Connection.SendClick(productName, data.Direction == AppTakePositionDirection.Call ? "call" : "put", data.Asset.id.Value, data.Option.GetId()); 
             }
         }
 

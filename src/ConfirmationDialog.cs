@@ -303,7 +303,7 @@ namespace AssemblyCSharp
                 {
                     // A new trade shows live prices from a stream that this dialog owns until
                     // closeAssetStream ends it.
-                    GameStreamingAsset asset2 = base.Game.Model.GraphDataModel.RequestStreamingGraphData(new AppGraphDataRequest(gameLogic.GameName, data.Asset, data.Option, (string) null, (string) null));
+                    GameStreamingAsset asset2 = base.Game.Model.GraphDataModel.RequestStreamingGraphData(new AppGraphDataRequest(gameLogic.GameName, data.Asset, data.Option, null, null));
                     if (asset2 == null)
                     {
                         this.Error();

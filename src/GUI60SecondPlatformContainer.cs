@@ -151,7 +151,7 @@ namespace AssemblyCSharp
             if (asset.id.HasValue)
             {
                 var rules =
-                    m60SecGame.OptionFilter.AssetAvailableOptions((int)asset.id.Value).Cast<AppPlatfrom60SecRule>();
+                    m60SecGame.OptionFilter.AssetAvailableOptions(asset.id.Value).Cast<AppPlatfrom60SecRule>();
                 var rule = rules.FirstOrDefault();
                 mTopView.SetRule(rule);
                 SelectOption(0, rule);

@@ -80,7 +80,7 @@ namespace AssemblyCSharp
             {
                 mStreamingAssets[index].OnStart();
                 // The stream starts with no history.
-                mStreamingAssets[index].ApplyHistory((List<GraphPoint>)null );
+                mStreamingAssets[index].ApplyHistory(null);
             }
             OnStreamingAssetChanged(index);
         }

@@ -210,7 +210,7 @@ namespace AssemblyCSharp
                     {
                         yield return asset;
                     }
-                    else if (mCurrentGameLogic.FavoriteAssets.GetFavorite((int)asset.id.Value))
+                    else if (mCurrentGameLogic.FavoriteAssets.GetFavorite(asset.id.Value))
                     {
                         yield return asset;
                     }

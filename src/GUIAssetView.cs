@@ -31,7 +31,7 @@ namespace AssemblyCSharp
             }
             else
             {
-                mIcon.DrawableName = Game.Model.GetAssetDrawable((int)data.id.Value, 1);
+                mIcon.DrawableName = Game.Model.GetAssetDrawable(data.id.Value, 1);
                 mName.Text = data.name;
             }
         }

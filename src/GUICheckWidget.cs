@@ -33,7 +33,7 @@ namespace AssemblyCSharp
             // SetCheck and ClearError then throw on it.
             try
             {
-                AddChild(mIcon = new GUIImage(app, AppLayoutNames.Unity_Image_V, (String)null));
+                AddChild(mIcon = new GUIImage(app, AppLayoutNames.Unity_Image_V, null));
             }
             catch (Exception)
             {

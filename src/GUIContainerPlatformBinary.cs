@@ -169,7 +169,7 @@ namespace AssemblyCSharp
             {
                 // An option is dropped when the asset no longer offers it. An asset without an id
                 // leaves the list as it was.
-                var options = mBinaryGame.OptionFilter.AssetAvailableOptions((int)asset.id.Value).Cast<AppPlatformBinaryOption>();
+                var options = mBinaryGame.OptionFilter.AssetAvailableOptions(asset.id.Value).Cast<AppPlatformBinaryOption>();
                 if (mOption != null)
                     if (!options.Contains(mOption))
                         SelectOption(0, null);

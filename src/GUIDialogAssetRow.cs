@@ -53,7 +53,7 @@ namespace AssemblyCSharp
                 return;
             }
             mAssetInfo.SetItemValue(1, asset.name);
-            string dateTimeTemp = Game.Model.Time.FormatDateTime(now, (string)Game.Config.ConfirmationDialogTimeFormat);
+            string dateTimeTemp = Game.Model.Time.FormatDateTime(now, Game.Config.ConfirmationDialogTimeFormat);
             mAssetInfo.SetItemValue(2, " > " + rate.ToString() + " " + dateTimeTemp);
 
             // Only the exact string "call" gives the up arrow; any other value, null included,
@@ -99,7 +99,7 @@ namespace AssemblyCSharp
             rate.OnStart();
 
             mAssetInfo.SetItemValue(1, asset.name);
-            string dateTimeTemp = Game.Model.Time.FormatDateTime(now, (string)Game.Config.ConfirmationDialogTimeFormat);
+            string dateTimeTemp = Game.Model.Time.FormatDateTime(now, Game.Config.ConfirmationDialogTimeFormat);
             mAssetInfo.SetItemValue(2, " > " + rate.CurrentRate.ToString() + " " + dateTimeTemp);
 
             if (direction == "call")
@@ -120,7 +120,7 @@ namespace AssemblyCSharp
         /// </summary>
         private void assetUpdate(object sender, GameAssetData.AssetChangeEventArgs args)
         {
-            string dateTimeTemp = Game.Model.Time.FormatDateTime(mNow, (string)Game.Config.ConfirmationDialogTimeFormat);
+            string dateTimeTemp = Game.Model.Time.FormatDateTime(mNow, Game.Config.ConfirmationDialogTimeFormat);
             mAssetInfo.SetItemValue(2, " > " + args.Rate.ToString() + " " + dateTimeTemp);
         }
 

@@ -17,7 +17,7 @@ namespace AssemblyCSharp
         }
 
         public GUIDialogCaptionLayout(PrivotiaApplicationBase app, String name, String captionTerm)
-            : base(app, name, AppLayoutNames.Unity_Dialog_Caption, (String)null)
+            : base(app, name, AppLayoutNames.Unity_Dialog_Caption, null)
         {
             AddChild(mCaption = new GUILabel(app, AppLayoutNames.Unity_Label_Caption, string.Empty, app.Resources.DialogCaptionLayputFont));
             mCaption.SetResourceText(captionTerm);

@@ -14,7 +14,7 @@ namespace AssemblyCSharp
         
         private GUILoadingAnimation mLoadingAnimation;
         public GUIDialogDescriptionLayout(PrivotiaApplicationBase app, String name) :
-            base(app, name , AppLayoutNames.Unity_Layout_Popup_Description, (String)null)
+            base(app, name , AppLayoutNames.Unity_Layout_Popup_Description, null)
         {
             AddChild(mCaption = new GUILabel(app, AppLayoutNames.Unity_Label_Caption, String.Empty, app.Resources.DialogDescriptionLayoutCaptionFont));
             AddChild(mDecription = new GUILabel(app, AppLayoutNames.Unity_Label_Description, String.Empty, app.Resources.DialogDescriptionLayoutFont));

@@ -154,7 +154,7 @@ namespace AssemblyCSharp
                 {
                     // Assets without a tagged asset data entry leave assetId null, requesting all
                     // assets.
-                    assetId = (int)data.id.Value;
+                    assetId = data.id.Value;
                 }
             }
 

@@ -170,7 +170,7 @@ namespace AssemblyCSharp
 			{
 				AppPlatformAssetData value = valueItem.Tag as AppPlatformAssetData;
 				if(value != null)
-					infoId = (int)value.id.Value;
+					infoId = value.id.Value;
 				else
 					infoId = 0;
 			}

@@ -20,7 +20,7 @@ namespace AssemblyCSharp
         private GameFontInfo mComboFont;
 
         public GUIGridComboLayout(PrivotiaApplicationBase app, String name)
-            : base(app, name, AppLayoutNames.Unity_Layout_Rollover, (String)null)
+            : base(app, name, AppLayoutNames.Unity_Layout_Rollover, null)
         {
             DefaultMatcher = new GameProportionalStrechLayoutMatcher();           
             AddChild(mCaption = new GUILabel(app, AppLayoutNames.Unity_Label_Message, string.Empty, app.Resources.GridComboLayoutCaptionFont));
@@ -110,7 +110,7 @@ namespace AssemblyCSharp
 
             // mComboFont is null until SetFontInfo is called, so SetFontInfo should come before
             // this.
-            Combo.Items.SetItems(ListItemCreator.FromBinaryOptions(Game, ((System.Collections.IEnumerable)rollover.GetAvailableOptions(position)).Cast<AppPlatformBinaryOption>(), optionFormat, optionFormat, mComboFont), false);
+            Combo.Items.SetItems(ListItemCreator.FromBinaryOptions(Game, rollover.GetAvailableOptions(position).Cast<AppPlatformBinaryOption>(), optionFormat, optionFormat, mComboFont), false);
             Combo.Items.PopBack();
             Combo.RequestLayout();
 

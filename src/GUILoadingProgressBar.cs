@@ -114,7 +114,7 @@ namespace AssemblyCSharp
             for(int i = 0; i < mRects.Length;++i) {
                 // Example: Count 4 puts the cells at 0, 0.25, 0.5 and 0.75 of the width. Each
                 // cell's width is the background width, not width/Count.
-                mBgRects[i].x = Position.x + ((float)i / (float)Count) * Position.width;
+                mBgRects[i].x = Position.x + (i / (float)Count) * Position.width;
                 mBgRects[i].y = Position.y;
                 mBgRects[i].width = bgWidth;
                 mBgRects[i].height = bgHeight;
@@ -124,13 +124,13 @@ namespace AssemblyCSharp
                 mRects[i].Position.height = height;
                 mRects[i].Position.center = mBgRects[i].center;
                 if (mAddToAmount) {
-                    mRects[i].MinAmount = (float)i / (float)Count;
-                    mRects[i].MaxAmount = (float)(i + 1) / (float)Count;
+                    mRects[i].MinAmount = i / (float)Count;
+                    mRects[i].MaxAmount = (i + 1) / (float)Count;
                 } else {
                     // Without AdanceTo the ranges are mirrored, so the rightmost cell covers
                     // 0..1/Count and the bar fills from right to left.
-                    mRects[mRects.Length - i - 1].MinAmount = (float)i / (float)Count;
-                    mRects[mRects.Length - i - 1].MaxAmount = (float)(i + 1) / (float)Count;
+                    mRects[mRects.Length - i - 1].MinAmount = i / (float)Count;
+                    mRects[mRects.Length - i - 1].MaxAmount = (i + 1) / (float)Count;
                 }
             }
         }

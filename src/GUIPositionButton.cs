@@ -92,7 +92,7 @@ namespace AssemblyCSharp
             }
             AssetName.SetResourceText(asset.name);
             // The asset id is cast to int. Value throws if the id is null.
-            AssetIcon.DrawableName = Game.Model.GetAssetDrawable((int)asset.id.Value, 1);
+            AssetIcon.DrawableName = Game.Model.GetAssetDrawable(asset.id.Value, 1);
             RecalcAssetNameSize();
         }
         #endregion

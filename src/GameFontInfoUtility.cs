@@ -28,10 +28,10 @@ namespace AssemblyCSharp
 		public static UnityEngine.Color HexToColor(uint argb)
 		{
 			// Alpha is taken from the top byte, matching the order ColorToHex writes.
-			float a = (float)(byte)((argb & 0xff000000) >> 0x18) ;
-			float r = (float)(byte)((argb & 0x00ff0000) >> 0x10) ;
-			float g = (float)(byte)((argb & 0x0000ff00) >> 0x08) ;
-			float b = (float)(byte)((argb & 0x000000ff) >> 0x00) ;
+			float a = (byte)((argb & 0xff000000) >> 0x18);
+			float r = (byte)((argb & 0x00ff0000) >> 0x10);
+			float g = (byte)((argb & 0x0000ff00) >> 0x08);
+			float b = (byte)((argb & 0x000000ff) >> 0x00);
 			
 			return new UnityEngine.Color(r / 255.0f, g / 255.0f, b / 255.0f, a / 255.0f);
 		}
