@@ -11,7 +11,7 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
 	/// <summary>
-	/// The account jobs (issue 7) driven by use against the platform stand-in, then the rules they rest on.
+	/// The account jobs driven by use against the platform stand-in, then the rules they rest on.
 	/// </summary>
 	[Collection("platform")]
 	public class AccountJobsTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
 	/// <summary>
-	/// The banking jobs (issue 10) run from their controls on the screen against the platform
+	/// The banking jobs run from their controls on the screen against the platform
 	/// stand-in, then the rules they rest on.
 	/// </summary>
 	[Collection("platform")]

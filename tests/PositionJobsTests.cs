@@ -7,7 +7,7 @@ using Xunit;
 namespace AssemblyCSharp.Tests
 {
 	/// <summary>
-	/// Issue 9: taking positions and managing them, driven from the screen's controls as the player
+	/// Taking positions and managing them, driven from the screen's controls as the player
 	/// drives them, against the platform stand-in; then the rules these jobs rest on.
 	/// </summary>
 	[Collection("platform")]

@@ -10,7 +10,7 @@ using static AssemblyCSharp.Tests.AccountJobsTests;
 namespace AssemblyCSharp.Tests
 {
 	/// <summary>
-	/// The trading desk jobs (issue 8) driven by use against the platform stand-in: modes, the asset
+	/// The trading desk jobs driven by use against the platform stand-in: modes, the asset
 	/// list, asset and expiry, the amount, live rates and charts, the bottom bar and traders' choice.
 	/// </summary>
 	[Collection("platform")]
