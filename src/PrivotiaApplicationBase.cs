@@ -50,7 +50,7 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Step 2 of the start: what widget constructors read.
+		/// Builds what widget constructors read.
 		/// </summary>
 		public virtual void Awake()
 		{
@@ -63,7 +63,7 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Steps 3 to 6 of the start: connection, view/controller, model, screen; then the models
+		/// Builds the connection, view/controller, model and screen; then the models
 		/// and views are initialized, and the connection starts last.
 		/// </summary>
 		public virtual void Start()
