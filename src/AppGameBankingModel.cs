@@ -36,9 +36,7 @@ namespace AssemblyCSharp
 		/// </summary>
 		public void RequestBankingHistory(AppTransactionHistoryData data, Action<AppTransactionHistoryData> callback)
 		{
-			GetTransactionHistoryAction trsanaction = new GetTransactionHistoryAction(data, callback, MainModel.Connection);
-			
-			MainModel.Connection.TakeAction(trsanaction);
+			MainModel.Connection.TakeAction(new GetTransactionHistoryAction(data, callback, MainModel.Connection));
 		}
 		
 		/// <summary>
@@ -46,9 +44,7 @@ namespace AssemblyCSharp
 		/// </summary>
 		public void RequestRecipt(AppTransactionReciptData data, Action<AppTransactionReciptData> callback)
 		{
-			GetTransactionReciptAction transaction = new GetTransactionReciptAction(MainModel.App, data ,callback, MainModel.Connection);
-			
-			MainModel.Connection.TakeAction(transaction);
+			MainModel.Connection.TakeAction(new GetTransactionReciptAction(MainModel.App, data ,callback, MainModel.Connection));
 		}
 		
 		#endregion Public API

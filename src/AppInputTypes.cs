@@ -1,10 +1,9 @@
 namespace AssemblyCSharp
 {
 	/// <summary>
-	/// Input kinds a field validator checks its text as. Forms also pass the bare numbers (login
-	/// 18 and 7, forgot password 0 and 9, new card 1, 2, 5, 6, 10, 15, 16, 17), and ValidationObject
-	/// uses the same numbering. Numbers without a rule (Phone, and 6 personal id, 15 city,
-	/// 16 address, 17 postal code) only require non-empty text.
+	/// Input kinds a field validator checks its text as; ValidationObject uses the same numbering.
+	/// Numbers without a rule (Phone, and 6 personal id, 15 city, 16 address, 17 postal code) only
+	/// require non-empty text.
 	/// </summary>
 	public static class AppInputTypes
 	{

@@ -31,8 +31,7 @@ namespace AssemblyCSharp
 
         public void ValidateCaptcha(ICaptchaValidateEnabled request, Action<ICaptchaValidateEnabled> callback)
         {
-            ValidateCaptchaAction Action = new ValidateCaptchaAction(request, callback, MainModel.Connection);
-            MainModel.Connection.TakeAction(Action);
+            MainModel.Connection.TakeAction(new ValidateCaptchaAction(request, callback, MainModel.Connection));
         }
 
         /// <summary>
@@ -53,15 +52,13 @@ namespace AssemblyCSharp
                 }
                 return;
             }
-            CreateAccountAction Action = new CreateAccountAction(request, callback, MainModel.App, MainModel.Connection);
-            MainModel.Connection.TakeAction(Action);
+            MainModel.Connection.TakeAction(new CreateAccountAction(request, callback, MainModel.App, MainModel.Connection));
         }
 
 
         public void ForgotPassword(AppForgotPasswordRequest request, Action<AppForgotPasswordRequest> callback)
         {
-            ForgotPasswordAction action = new ForgotPasswordAction(request, callback, MainModel.Connection);
-            MainModel.Connection.TakeAction(action);
+            MainModel.Connection.TakeAction(new ForgotPasswordAction(request, callback, MainModel.Connection));
         }
 
         /// <summary>
@@ -139,10 +136,10 @@ namespace AssemblyCSharp
             {
                 OnLoggedIn(this, e);
             }
-            string RegulationData = MainModel.Connection.RegulationStatus;
+            string regulationStatus = MainModel.Connection.RegulationStatus;
             // A missing status, or anything other than "approve" or "none" in any letter case,
             // triggers the regulation notice.
-            if(RegulationData == null || (RegulationData.ToLower() != "approve" && RegulationData.ToLower() != "none"))
+            if(regulationStatus == null || (regulationStatus.ToLower() != "approve" && regulationStatus.ToLower() != "none"))
             {
                 // When non-regulated users are allowed, the notice is dismissible; otherwise it
                 // opens modally with no callback.

@@ -85,13 +85,13 @@ namespace AssemblyCSharp
 
 
             mFirstName = new GUIFormInputErrorField(app, string.Empty);
-            mFirstName.SetInputValidator(new GUIFieldInputValidator(app, mFirstName.DataInput, mFirstName.Error, 1));
+            mFirstName.SetInputValidator(new GUIFieldInputValidator(app, mFirstName.DataInput, mFirstName.Error, AppInputTypes.FirstName));
             mValidators.Add(mFirstName.InputValidator);
             mFirstName.Caption.SetResourceText(app.NativeTerms.mobileApps.firstName);
             mFirstName.DataInput.TextChanged += InputChanged;
 
             mLastName = new GUIFormInputErrorField(app, string.Empty);
-            mLastName.SetInputValidator(new GUIFieldInputValidator(app, mLastName.DataInput, mLastName.Error, 2));
+            mLastName.SetInputValidator(new GUIFieldInputValidator(app, mLastName.DataInput, mLastName.Error, AppInputTypes.LastName));
             mValidators.Add(mLastName.InputValidator);
             mLastName.Caption.SetResourceText(app.NativeTerms.mobileApps.lastName);
             mLastName.DataInput.TextChanged += InputChanged;
@@ -136,7 +136,7 @@ namespace AssemblyCSharp
             mZipCode.DataInput.TextChanged += InputChanged;
 
             mPhone = new GUIFormInputErrorField(app, string.Empty);
-            mPhone.SetInputValidator(new GUIFieldInputValidator(app, mPhone.DataInput, mPhone.Error, 5));
+            mPhone.SetInputValidator(new GUIFieldInputValidator(app, mPhone.DataInput, mPhone.Error, AppInputTypes.Phone));
             mValidators.Add(mPhone.InputValidator);
             mPhone.Caption.SetResourceText(app.NativeTerms.mobileApps.phoneNumberTitle);
             mPhone.DataInput.TextChanged += InputChanged;
@@ -146,7 +146,7 @@ namespace AssemblyCSharp
             // IsFormFull, SetFontInfo, Clear and FillErrors all check the same flag.
             if (app.Config.ShowNewAccountPersonalId)
             {
-                mId.SetInputValidator(new GUIFieldInputValidator(app, mId.DataInput, mId.Error, 6));
+                mId.SetInputValidator(new GUIFieldInputValidator(app, mId.DataInput, mId.Error, ValidationObject.Id));
                 mValidators.Add(mId.InputValidator);
                 mId.Caption.SetResourceText(app.NativeTerms.mobileApps.idNumber);
                 mId.DataInput.TextChanged += InputChanged;
@@ -157,7 +157,7 @@ namespace AssemblyCSharp
             }
                         
             mAmount = new GUIFormInputErrorField(app, string.Empty);
-            mAmount.SetInputValidator(new GUIFieldInputValidator(app, mAmount.DataInput, mAmount.Error, 10));
+            mAmount.SetInputValidator(new GUIFieldInputValidator(app, mAmount.DataInput, mAmount.Error, AppInputTypes.DepositNumInput));
             mValidators.Add(mAmount.InputValidator);
             mAmount.Caption.SetResourceText(app.NativeTerms.mobileApps.depositAmount);
             mAmount.DataInput.Numeric = true;
@@ -368,22 +368,22 @@ namespace AssemblyCSharp
         private int GetSelectedCard()
         {
 
-            var li = mCardType.DataInput.SelectedItem;
-            if (li == null)
+            var item = mCardType.DataInput.SelectedItem;
+            if (item == null)
                 return -1;
 
             // The cast throws if a tag is not a string; tags come from the creditCards setting
             // keys in initialized.
-            string tg = (string)li.Tag;
-            if (tg == null)
+            string tagText = (string)item.Tag;
+            if (tagText == null)
                 return -1;
 
-            int tag = 0;
+            int cardType;
 
-            if (!Int32.TryParse(tg, out tag))
+            if (!Int32.TryParse(tagText, out cardType))
                 return -1;
 
-            return tag;
+            return cardType;
 
         }
 
@@ -410,19 +410,19 @@ namespace AssemblyCSharp
         private string GetCountryCode()
         {
 
-            var li = mCountry.DataInput.SelectedItem;
-            if (li == null)
+            var item = mCountry.DataInput.SelectedItem;
+            if (item == null)
                 return null;
 
-            AppPlatformCountryObject c = li.Tag as AppPlatformCountryObject;
+            AppPlatformCountryObject country = item.Tag as AppPlatformCountryObject;
 
-            if (c == null)
+            if (country == null)
                 return null;
 
-            if (!c.id.HasValue)
+            if (!country.id.HasValue)
                 return null;
 
-            return c.id.Value.ToString();
+            return country.id.Value.ToString();
 
         }
 
@@ -439,39 +439,39 @@ namespace AssemblyCSharp
             if (mState.DataInput.SelectedIndex == -1)
                 return string.Empty;
 
-            AppPlatformStateItem st = mState.DataInput.SelectedTag as AppPlatformStateItem;
+            AppPlatformStateItem state = mState.DataInput.SelectedTag as AppPlatformStateItem;
 
-            if (st == null)
+            if (state == null)
                 return string.Empty;
 
-            return st.StateId.ToString();
+            return state.StateId.ToString();
 
         }
 
         /// <summary>
         /// Builds the request from raw field text. The ID field is not part of it, and an amount
-        /// that does not parse is sent as a null rate.
+        /// that does not parse is sent as a null amount.
         /// </summary>
         public AppAddCreditCardRequestData CreateRequest()
         {
 
 
 
-            int selcard = GetSelectedCard();
+            int cardType = GetSelectedCard();
 
-            decimal? rate = null;
+            decimal? depositAmount = null;
 
             decimal amount;
             if (Decimal.TryParse(mAmount.DataInput.Text, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out amount))
-                rate = amount;
+                depositAmount = amount;
 
-            AppAddCreditCardRequestData result = new AppAddCreditCardRequestData(
-                                                selcard,
+            return new AppAddCreditCardRequestData(
+                                                cardType,
                                                 this.mCardNumber.CardNumberInput.Text,
                                                 this.mCardNumber.CVVInput.Text,
                                                 mExpiration.GetExpirationMonth(),
                                                 mExpiration.GetExpirationYear(),
-                                                rate,
+                                                depositAmount,
                                                 GetCountryCode(),
                                                 GetStateCode(),
                                                 this.mFirstName.DataInput.Text,
@@ -482,8 +482,6 @@ namespace AssemblyCSharp
                                                 this.mPhone.DataInput.Text
                                                 
                                                 );
-
-            return result;
         }
 
         /// <summary>

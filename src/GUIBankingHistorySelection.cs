@@ -136,10 +136,10 @@ namespace AssemblyCSharp
         /// </summary>
         private void initialized(object sender, EventArgs e)
         {
-            List<GUIComponent> c = ListItemCreator.FromTransactionTypes(Game, Game.Model.BankingModel.TransactionTypes, Game.Resources.BankingHistorySelectionComboFont);
-            Transaction.Items.SetItems(c, true);
+            List<GUIComponent> items = ListItemCreator.FromTransactionTypes(Game, Game.Model.BankingModel.TransactionTypes, Game.Resources.BankingHistorySelectionComboFont);
+            Transaction.Items.SetItems(items, true);
             // An empty list leaves no type selected; otherwise the first type is preselected.
-            if (c.Count > 0)
+            if (items.Count > 0)
                 Transaction.SelectedIndex = 0;
         }
 

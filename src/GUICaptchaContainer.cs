@@ -86,9 +86,9 @@ namespace AssemblyCSharp
             Error.Text = string.Empty;
         }
 
-        public void SetError(string str)
+        public void SetError(string term)
         {
-            Error.SetResourceText(str);
+            Error.SetResourceText(term);
         }
 
         public void SetFontInfo(GameFontInfo inputFont, GameFontInfo errorFont)

@@ -47,12 +47,12 @@ namespace AssemblyCSharp
             // Offers 20 years starting with the current one; in 2025 that is 2025 to 2044.
             Years = new string[20];
 
-            int s, i;
-            s = DateTime.Now.Year;
+            int thisYear, i;
+            thisYear = DateTime.Now.Year;
 
             for (i = 0; i < Years.Length; i++)
             {
-                Years[i] = (s + i).ToString();
+                Years[i] = (thisYear + i).ToString();
             }
 
 

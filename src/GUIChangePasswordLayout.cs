@@ -18,7 +18,7 @@ namespace AssemblyCSharp
             // set near the end of the constructor.
             mList = new GUIListPanel(app, AppLayoutNames.Unity_Items);
             mList.AddChild(OldPassword = GUICheckField.CreatePassword(app, String.Empty));
-            OldPassword.SetInputValidator(new GUIFieldInputValidator(app, OldPassword.Field, OldPassword.Error, 7));
+            OldPassword.SetInputValidator(new GUIFieldInputValidator(app, OldPassword.Field, OldPassword.Error, AppInputTypes.PasswordInput));
             OldPassword.Field.EmptyText = app.NativeTerms.mobileApps.password;
             OldPassword.Field.BackgroundDrawableName = app.Resources.SpriteSheetCommon.Unity_Field_Regular.Name;
             OldPassword.InputValidator.SetDrawableNames(app.Resources.SpriteSheetCommon.Unity_Field_Regular.Name, app.Resources.SpriteSheetCommon.Unity_Field_Highlighted.Name);
@@ -26,7 +26,7 @@ namespace AssemblyCSharp
             OldPassword.Error.SetFontInfo(app.Resources.ChangePasswordDialogTextFieldErrorFont);
 
             mList.AddChild(NewPassword = GUICheckField.CreatePassword(app, String.Empty));
-            NewPassword.SetInputValidator(new GUIFieldInputValidator(app, NewPassword.Field, NewPassword.Error, 7));
+            NewPassword.SetInputValidator(new GUIFieldInputValidator(app, NewPassword.Field, NewPassword.Error, AppInputTypes.PasswordInput));
             NewPassword.Field.EmptyText = app.NativeTerms.mobileApps.newPassword;
             NewPassword.Field.BackgroundDrawableName = app.Resources.SpriteSheetCommon.Unity_Field_Regular.Name;
             NewPassword.InputValidator.SetDrawableNames(app.Resources.SpriteSheetCommon.Unity_Field_Regular.Name, app.Resources.SpriteSheetCommon.Unity_Field_Highlighted.Name);
@@ -36,9 +36,9 @@ namespace AssemblyCSharp
             NewPassword.Field.TextChanged += PasswordChanged;
 
             mList.AddChild(RepeatPassword = GUICheckField.CreatePassword(app, String.Empty));
-            // The repeat field is built with validator type 8, unlike the 7 of the other two; its
-            // valid set is filled from the new password text in PasswordChanged.
-            RepeatPassword.SetInputValidator(new GUIFieldInputValidator(app, RepeatPassword.Field, RepeatPassword.Error, 8));
+            // The repeat field is built with RepeatPasswordInput, unlike the PasswordInput of the
+            // other two; its valid set is filled from the new password text in PasswordChanged.
+            RepeatPassword.SetInputValidator(new GUIFieldInputValidator(app, RepeatPassword.Field, RepeatPassword.Error, AppInputTypes.RepeatPasswordInput));
             RepeatPassword.Field.EmptyText = app.NativeTerms.mobileApps.repeatNewPassword;
             RepeatPassword.Field.BackgroundDrawableName = app.Resources.SpriteSheetCommon.Unity_Field_Regular.Name;
             RepeatPassword.InputValidator.SetDrawableNames(app.Resources.SpriteSheetCommon.Unity_Field_Regular.Name, app.Resources.SpriteSheetCommon.Unity_Field_Highlighted.Name);
@@ -80,8 +80,7 @@ namespace AssemblyCSharp
 
         public AppChangePasswordRequestData CreateRequest()
         {
-            AppChangePasswordRequestData rq = new AppChangePasswordRequestData(OldPassword.Field.Text, NewPassword.Field.Text, RepeatPassword.Field.Text);
-            return rq;
+            return new AppChangePasswordRequestData(OldPassword.Field.Text, NewPassword.Field.Text, RepeatPassword.Field.Text);
         }
 
         public void Clear()

@@ -39,10 +39,10 @@ namespace AssemblyCSharp
             }
             if (Game.ResourceManager.HasTerm(Game.NativeTerms.mobileApps.reload))
             {
-                string tempTerm = Game.ResourceManager.InternalGetStringResource(Game.NativeTerms.mobileApps.reload);
+                string reloadText = Game.ResourceManager.InternalGetStringResource(Game.NativeTerms.mobileApps.reload);
                 // A blank reload text is neither stored nor shown, so the cached or default label
                 // stays.
-                if((tempTerm != null) && tempTerm.Trim().Length > 0)
+                if((reloadText != null) && reloadText.Trim().Length > 0)
                 {
                     PlayerPrefs.SetString("reload", Game.ResourceManager.InternalGetStringResource(Game.NativeTerms.mobileApps.reload));
                     mButtons.ApproveButton.SetText(Game.Resources.SimpleDialogBaseFont, TextAnchor.MiddleCenter, Game.ResourceManager.InternalGetStringResource(Game.NativeTerms.mobileApps.reload));
@@ -114,7 +114,6 @@ namespace AssemblyCSharp
             Caption.SetText(PlayerPrefs.GetString("errorNetworkError", "Network Error"));
             mLayout.FillNotification(null, string.Empty);
             mLayout.SetText(PlayerPrefs.GetString("errorCheckInternetConnection", "Click reload to try again. If the problem persists try to update to a newer version."));
-            string reloadTemp = PlayerPrefs.GetString("reload", "Reload");
             mButtons.ApproveButton.SetText(Game.Resources.SimpleDialogBaseFont, TextAnchor.MiddleCenter, PlayerPrefs.GetString("reload", "Reload"));
         }
     }

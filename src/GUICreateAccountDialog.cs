@@ -342,7 +342,7 @@ namespace AssemblyCSharp
             int countryCode = Game.Model.Config.ForcedCountryCode;
             string countryStr = string.Empty;
 
-            string currency = null;
+            string currency;
 
             string personalId = null;
             string gender = null;
@@ -595,9 +595,9 @@ namespace AssemblyCSharp
         private void SelectCountry(int countryCode)
         {
             int count = mCountry.Field.Items.Count;
-            for (int I = 0; I < count; I++)
+            for (int i = 0; i < count; i++)
             {
-                GUIComponent component = mCountry.Field.Items.GetItem(I);
+                GUIComponent component = mCountry.Field.Items.GetItem(i);
                 if (component != null)
                 {
                     AppPlatformCountryObject countryObject = component.Tag as AppPlatformCountryObject;
@@ -605,8 +605,8 @@ namespace AssemblyCSharp
                     {
                         if (countryObject.id == countryCode)
                         {
-                            mCountry.Field.SelectedIndex = I;
-                            int phonePrefix = 0;
+                            mCountry.Field.SelectedIndex = i;
+                            int phonePrefix;
                             if (int.TryParse(countryObject.prefix, out phonePrefix))
                             {
                                 mPhone.CountryPrefix.Text = phonePrefix.ToString();
@@ -693,7 +693,7 @@ namespace AssemblyCSharp
             AppPlatformCountryObject countryObject = e.Item.Tag as AppPlatformCountryObject;
             if (countryObject != null)
             {
-                int phonePrefix = 0;
+                int phonePrefix;
                 if (int.TryParse(countryObject.prefix, out phonePrefix))
                 {
                     mPhone.CountryPrefix.Text = phonePrefix.ToString();

@@ -12,7 +12,7 @@ namespace AssemblyCSharp {
 		/// a change of state.
 		/// </summary>
 		public event Action<bool> ToogleCVVHelp;
-		bool mCVV;
+		bool mHelpHovered;
 		public GUICreditCardInputValidator InputValidator;
 
 		public GUILabel  CardNumber {get;private set;}
@@ -95,11 +95,11 @@ namespace AssemblyCSharp {
 		/// the first message of each is used.
 		/// </summary>
 		public void FillError (System.Collections.Generic.IDictionary<string, LitJson.JsonData> errors) {
-			LitJson.JsonData loginErrors;
-			if(errors.TryGetValue("cardNum", out loginErrors)) {
-				MakeError((string)loginErrors[0]);
-			} else if(errors.TryGetValue("CVV2/PIN", out loginErrors)) {
-				MakeError((string)loginErrors[0]);
+			LitJson.JsonData cardErrors;
+			if(errors.TryGetValue("cardNum", out cardErrors)) {
+				MakeError((string)cardErrors[0]);
+			} else if(errors.TryGetValue("CVV2/PIN", out cardErrors)) {
+				MakeError((string)cardErrors[0]);
 			} else {
 				MakeNormal();
 			}
@@ -123,8 +123,8 @@ namespace AssemblyCSharp {
 			// Hover state is polled every frame, so the help event fires from Update rather than
 			// from input callbacks.
 			var current = Help.ScreenPosition.Contains(GUIComponent.MousePosition);
-			if(current != mCVV) {
-				mCVV = current;
+			if(current != mHelpHovered) {
+				mHelpHovered = current;
 				if(ToogleCVVHelp != null)
 					ToogleCVVHelp(current);
 			}

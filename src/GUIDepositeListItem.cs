@@ -28,10 +28,10 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// Sets the caption (a term key) and the icon drawable.
 		/// </summary>
-		public void FillItem(string caption, string value)
+		public void FillItem(string caption, string iconDrawable)
 		{
 			mCaption.SetResourceText(caption);
-			mIcon.DrawableName = value;
+			mIcon.DrawableName = iconDrawable;
 		}
 
 		public void SetOpen()

@@ -119,8 +119,8 @@ namespace AssemblyCSharp {
 		void ValidateForm() {
 			// Enabled only with a selected card and non-empty CVV and amount; the amount is parsed
 			// only on click.
-			bool red = mCreditInput.SelectedIndex!=-1 && mCVVInput.Text.Length>0 && mAmountInput.Text.Length>0;
-			Deposite.SetEnabled(red);
+			bool ready = mCreditInput.SelectedIndex!=-1 && mCVVInput.Text.Length>0 && mAmountInput.Text.Length>0;
+			Deposite.SetEnabled(ready);
 		}
 
 		public void SetFontInfo( GameFontInfo labelFont, GameFontInfo inputFont, GameFontInfo errorFont, GameFontInfo buttonDepositFont) {
@@ -167,10 +167,10 @@ namespace AssemblyCSharp {
 		void deleteClick () {
 
 			// Nothing happens if no card with a fund id is selected.
-			AppDeleteCreditCardRequestData r = CreateDeleteCardRequest();
-			if(r==null)
+			AppDeleteCreditCardRequestData request = CreateDeleteCardRequest();
+			if(request==null)
 				return;
-			mDeleteRequest = r;
+			mDeleteRequest = request;
 			mDeleteLoading.Visible = true;
 			// The delete button is hidden while the request runs so it cannot be sent twice.
 			Remove.Visible = false;
@@ -197,11 +197,11 @@ namespace AssemblyCSharp {
 		/// </summary>
 		void DoField (GUILabel label, string postKey, IDictionary<string,JsonData> dic) {
 			label.Text = string.Empty;
-			JsonData jd;
-			if(dic.TryGetValue(postKey, out jd)) {
+			JsonData messages;
+			if(dic.TryGetValue(postKey, out messages)) {
 				try {
 					// Any failure reading the first message is logged and the label stays empty.
-					label.SetResourceText((string)jd[0]);
+					label.SetResourceText((string)messages[0]);
 				} catch(Exception ec) {
 					GameLogger.ErrorLog(ec.Message);
 				}
@@ -224,10 +224,10 @@ namespace AssemblyCSharp {
 					return;
 				}
 				try {
-					IDictionary<string,JsonData> jdd = request.Errors.AsDictionary();
-					DoField(mCreditError, "fundId", jdd);
-					DoField(mCVVError, "CVV2/PIN", jdd);
-					DoField(mAmountError, "amount", jdd);
+					IDictionary<string,JsonData> errors = request.Errors.AsDictionary();
+					DoField(mCreditError, "fundId", errors);
+					DoField(mCVVError, "CVV2/PIN", errors);
+					DoField(mAmountError, "amount", errors);
 				} catch(Exception ec) {
 					GameLogger.ErrorLog(ec.Message);
 					Game.Model.ShowNotification("error", request.Message);
@@ -273,8 +273,7 @@ namespace AssemblyCSharp {
 			AppFundData fundData = mCreditInput.SelectedTag as AppFundData;
 			if(fundData == null || !fundData.fundId.HasValue)
 				return null;
-			AppDeleteCreditCardRequestData deleteRequest = new AppDeleteCreditCardRequestData(fundData.fundId.Value);
-			return deleteRequest;
+			return new AppDeleteCreditCardRequestData(fundData.fundId.Value);
 		}
 
 		public override void RefreshData () {

@@ -40,8 +40,7 @@ namespace AssemblyCSharp
             this.AddChild(this.mCaption = new GUILabel(this.Game, AppLayoutNames.Unity_Label_Caption, string.Empty, this.Game.Resources.ForgotPasswordDialogCaptionFont));
             this.mCaption.SetResourceText(this.Game.NativeTerms.mobileApps.forgotPassword);
             this.AddChild(this.mEmail = new GUICheckField(this.Game, AppLayoutNames.Unity_Field_popup));
-            // The trailing number selects the validator kind. It is passed through as it is.
-            this.mEmail.SetInputValidator(new GUIFieldInputValidator(this.Game, this.mEmail.Field, this.mEmail.Error, 0));
+            this.mEmail.SetInputValidator(new GUIFieldInputValidator(this.Game, this.mEmail.Field, this.mEmail.Error, AppInputTypes.Email));
             this.mValidators.Add(this.mEmail.InputValidator);
             this.AddChild(this.mSubmit = new GUIButton(this.Game, AppLayoutNames.Unity_Button_Submit, this.Game.Resources.SpriteSheetCommon.Unity_Btm_BTN_Deposit.Name));
             this.mEmail.Field.EmptyText = app.NativeTerms.mobileApps.email;
@@ -53,7 +52,7 @@ namespace AssemblyCSharp
             this.AddChild(this.mRememberPassword = new GUILabel(this.Game, AppLayoutNames.Unity_Label_Forgot_Password, string.Empty, this.Game.Resources.ForgotPasswordDialogRememberPasswordButtonFont));
             this.AddChild(this.mLoginHere = new GUIButton(this.Game, AppLayoutNames.Unity_Button_Signin, this.Game.Resources.SpriteSheetCommon.Unity_Btm_BTN_Deposit.Name));
             this.AddChild(this.mCaptcha = new GUICaptchaContainer(this.Game, AppLayoutNames.Unity_Capcha));
-            this.mCaptcha.SetInputValidator(new GUIFieldInputValidator(this.Game, this.mCaptcha.CaptchaInput, this.mCaptcha.Error, 9));
+            this.mCaptcha.SetInputValidator(new GUIFieldInputValidator(this.Game, this.mCaptcha.CaptchaInput, this.mCaptcha.Error, AppInputTypes.FigureInput));
             this.mValidators.Add(this.mCaptcha.InputValidator);
             this.mCaptcha.SetFontInfo(this.Game.Resources.ForgotPasswordDialogTextFieldFont, this.Game.Resources.ForgotPasswordDialogTextFieldErrorFont);
             this.mLoginHere.HorizontalStretch = true;
@@ -130,14 +129,14 @@ namespace AssemblyCSharp
         /// </summary>
         private string GetField(System.Collections.Generic.IDictionary<string, LitJson.JsonData> dic, string postKey)
         {
-            LitJson.JsonData jsonReplacementString;
-            if ((dic.TryGetValue(postKey, out jsonReplacementString) == false))
+            LitJson.JsonData messages;
+            if ((dic.TryGetValue(postKey, out messages) == false))
             {
                 return string.Empty;
             }
             try
             {
-                return jsonReplacementString[0].ToString();
+                return messages[0].ToString();
             }
             catch
             {

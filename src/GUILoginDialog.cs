@@ -37,7 +37,7 @@ namespace AssemblyCSharp
         /// Seconds left before the loading state reverts. Any value of 0 or below means no timer is
         /// running.
         /// </summary>
-        private float mCount = -1f;
+        private float mLoadingTimeLeft = -1f;
         
         private System.Collections.Generic.List<IInputValidator> mValidators;
         
@@ -63,14 +63,13 @@ namespace AssemblyCSharp
             this.mLogin.OnClick += new System.Action(this.LoginClick);
             this.mNewAccount.SetTextResources(this.Game.Resources.LoginDialogButtonFont, UnityEngine.TextAnchor.MiddleCenter, this.Game.NativeTerms.mobileApps.newAccount);
             this.mEmail = new GUICheckField(this.Game, string.Empty);
-            // The numbers 18 and 7 select validator kinds and are passed through as they are.
-            this.mEmail.SetInputValidator(new GUIFieldInputValidator(this.Game, this.mEmail.Field, this.mEmail.Error, 18));
+            this.mEmail.SetInputValidator(new GUIFieldInputValidator(this.Game, this.mEmail.Field, this.mEmail.Error, AppInputTypes.LoginInput));
             this.mValidators.Add(this.mEmail.InputValidator);
             this.mEmail.Field.EmptyText = this.Game.NativeTerms.downloadApp.customerId;
             this.mEmail.Field.SetFontInfo(this.Game.Resources.LoginDialogTextFieldFont);
             this.mEmail.Error.SetFontInfo(this.Game.Resources.LoginDialogTextFieldErrorFont);
             this.mPassword = new GUICheckField(this.Game, string.Empty);
-            this.mPassword.SetInputValidator(new GUIFieldInputValidator(this.Game, this.mPassword.Field, this.mPassword.Error, 7));
+            this.mPassword.SetInputValidator(new GUIFieldInputValidator(this.Game, this.mPassword.Field, this.mPassword.Error, AppInputTypes.PasswordInput));
             this.mValidators.Add(this.mPassword.InputValidator);
             this.mPassword.Field.EmptyText = this.Game.NativeTerms.mobileApps.password;
             this.mPassword.Field.SetFontInfo(this.Game.Resources.LoginDialogTextFieldFont);
@@ -161,14 +160,14 @@ namespace AssemblyCSharp
             base.Update();
             // If no reply arrives, the sign-in button comes back after the countdown so the user
             // is not stuck. A result that arrives later is not affected by this.
-            if ((this.mCount > 0))
+            if ((this.mLoadingTimeLeft > 0))
             {
-                this.mCount = (this.mCount - UnityEngine.Time.deltaTime);
-                if ((this.mCount <= 0))
+                this.mLoadingTimeLeft = (this.mLoadingTimeLeft - UnityEngine.Time.deltaTime);
+                if ((this.mLoadingTimeLeft <= 0))
                 {
                     this.mLoading.Visible = false;
                     this.mLogin.Visible = true;
-                    this.mCount = -1;
+                    this.mLoadingTimeLeft = -1;
                 }
             }
         }
@@ -211,7 +210,7 @@ namespace AssemblyCSharp
             this.mLoading.Visible = true;
             this.mLogin.Visible = false;
             // Fallback timeout of 20 seconds, counted down in Update.
-            this.mCount = 20;
+            this.mLoadingTimeLeft = 20;
             if ((this.Login != null))
             {
                 this.Login(dict);

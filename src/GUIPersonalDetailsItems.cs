@@ -78,8 +78,7 @@ namespace AssemblyCSharp
                 field.SetError(string.Empty);
                 return;
             }
-            var str = error.ToString();
-            field.SetError(str);
+            field.SetError(error.ToString());
         }
 
         void DoField(string postKey, GUIAlignedField field, System.Collections.Generic.IDictionary<string, JsonData> dic)
@@ -92,8 +91,7 @@ namespace AssemblyCSharp
             }
 
 
-            var str = error.ToString();
-            field.SetError(str);
+            field.SetError(error.ToString());
         }
         /// <summary>
         /// A field stays read-only while the form is locked, or while the config marks it read-only
@@ -147,9 +145,9 @@ namespace AssemblyCSharp
         /// Locked combos are drawn as plain left-aligned labels with no background and take no
         /// input. Unlocked combos are centered and selectable.
         /// </summary>
-        void ToogleCombo(GUIAlignedCombobox combo, bool val)
+        void ToogleCombo(GUIAlignedCombobox combo, bool locked)
         {
-            if (val)
+            if (locked)
             {
                 combo.InnerComponent.InnerItem.Selected.Alignment = TextAnchor.MiddleLeft;
                 combo.InnerComponent.InnerItem.Selected.SetFontInfo(Game.Resources.PersonalDetailsComboBoxFont);
@@ -176,16 +174,16 @@ namespace AssemblyCSharp
         /// </summary>
         public void FillFromCustomerData(AppPlatformCustomerData data)
         {
-            var confgi = data.data.customers[0];
+            var customer = data.data.customers[0];
 
 
-            mFirstName.InnerComponent.Text = confgi.FirstName;
-            mLastName.InnerComponent.Text = confgi.LastName;
+            mFirstName.InnerComponent.Text = customer.FirstName;
+            mLastName.InnerComponent.Text = customer.LastName;
             var countryName = string.Empty;
-            if(confgi.Country != null)
+            if(customer.Country != null)
             {
-                var id = -1;
-                if(int.TryParse(confgi.Country,out id))
+                int id;
+                if(int.TryParse(customer.Country,out id))
                 {
                     if(Game.Model.Connection.Countries != null)
                     {
@@ -209,9 +207,9 @@ namespace AssemblyCSharp
                 }
             }
             mCountry.InnerComponent.SelectText(countryName, false);
-            mCurrency.InnerComponent.SelectText(confgi.currency, false);
-            mEmail.InnerComponent.Text = confgi.email;
-            mPhone.InnerComponent.Text = confgi.Phone;
+            mCurrency.InnerComponent.SelectText(customer.currency, false);
+            mEmail.InnerComponent.Text = customer.email;
+            mPhone.InnerComponent.Text = customer.Phone;
         }
 
         /// <summary>

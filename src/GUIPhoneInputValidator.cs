@@ -42,46 +42,46 @@ namespace AssemblyCSharp
 		/// </summary>
 		public void InputChanged(object sender, EventArgs e)
 		{
-			string error1 = mApp.NativeTerms.mobileApps.missingFields;
+			string countryPrefixError = mApp.NativeTerms.mobileApps.missingFields;
 			if(mCountryPrefix.Text.Length > 0)
-				error1 = null;
-			string error2 = mApp.NativeTerms.mobileApps.missingFields;
+				countryPrefixError = null;
+			string prefixError = mApp.NativeTerms.mobileApps.missingFields;
 			if(mPrefix.Text.Length > 0)
-				error2 = null;
-			string error3 = mApp.NativeTerms.mobileApps.missingFields;
+				prefixError = null;
+			string numberError = mApp.NativeTerms.mobileApps.missingFields;
 			if(mNumber.Text.Length > 0)
-				error3 = null;
+				numberError = null;
 
-			if(error1 == null && error2 == null && error3 == null)
+			if(countryPrefixError == null && prefixError == null && numberError == null)
 			{
 				mError.Text = string.Empty;
 			}
 
-			if(error1 == null)
+			if(countryPrefixError == null)
 			{
 				mCountryPrefix.BackgroundDrawableName = mFieldDrawableNameNormal;
 			}
 			else
 			{
-				mError.SetResourceText(error1);
+				mError.SetResourceText(countryPrefixError);
 				mCountryPrefix.BackgroundDrawableName = mFieldDrawableNameError;
 			}
-			if(error2 == null)
+			if(prefixError == null)
 			{
 				mPrefix.BackgroundDrawableName = mFieldDrawableNameNormal;
 			}
 			else
 			{
-				mError.SetResourceText(error2);
+				mError.SetResourceText(prefixError);
 				mPrefix.BackgroundDrawableName = mFieldDrawableNameError;
 			}
-			if(error3 == null)
+			if(numberError == null)
 			{
 				mNumber.BackgroundDrawableName = mFieldDrawableNameNormal;
 			}
 			else
 			{
-				mError.SetResourceText(error3);
+				mError.SetResourceText(numberError);
 				mNumber.BackgroundDrawableName = mFieldDrawableNameError;
 			}
 		}

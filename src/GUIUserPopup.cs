@@ -102,11 +102,11 @@ namespace AssemblyCSharp
             
             // Credentials are passed through from the login panel; the lambda reads Login each
             // time it is called, so handlers added later are still reached.
-            mLoginDialog.Login += (obj) =>
+            mLoginDialog.Login += (credentials) =>
             {
                 if (this.Login != null)
                 {
-                    Login(obj); 
+                    Login(credentials); 
                 }
             };
             mLoginDialog.ForgotPassword += ForgotPasswordClick;
