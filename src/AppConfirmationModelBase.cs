@@ -181,7 +181,7 @@ namespace AssemblyCSharp
                 }
                 
                 // Seconds since Confirm stamped TakeTime, i.e. how long the server took to answer.
-                double TotalSomthing = (DateTime.UtcNow - data.TakeTime).TotalSeconds;
+                double answerSeconds = (DateTime.UtcNow - data.TakeTime).TotalSeconds;
                 // The cancel window is offered only when the game allows it, it is not disabled in
                 // config, and the answer came within PositionNoCancelTime. For example, a 3 s
                 // answer against a limit of 5 still shows the countdown.
@@ -190,7 +190,7 @@ namespace AssemblyCSharp
                 {
                     NeedToConfirm = false;
                 }
-                if (!NeedToConfirm || TotalSomthing > MainModel.Config.PositionNoCancelTime)
+                if (!NeedToConfirm || answerSeconds > MainModel.Config.PositionNoCancelTime)
                 {
                     if (OnPositionFinallyApproved != null)
                     {

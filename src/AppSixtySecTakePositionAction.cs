@@ -41,9 +41,6 @@ namespace AssemblyCSharp
 			if(p==null) return null;
 			if(!p.IsValid())
 			{
-				string game="60sec";
-				if(mGame!=null) game=mGame.GameName;
-				
 				// An invalid position is reported to the server but still returned, so callers
 				// must check IsValid themselves.
 				GameLogger.ReportToServer("position invalid",GameCommon.DumpObject(p),2,true);

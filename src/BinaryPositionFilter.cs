@@ -118,14 +118,9 @@ namespace AssemblyCSharp
 			// Any exception while reading the option's timestamps is logged and the position
 			// counts as not expired.
 			try {
-				bool flag = false;
 				// A negative start timestamp means no start bound, so only the end time is
 				// checked.
 				if (appPlatformBinaryOption.startDateTimestamp.Value < 0L)
-				{
-					flag = true;
-				}
-				if (flag)
 				{
 					if (this.mConnection.Time.UtcNow < GameCommon.UnixTimeStampToDateTime(appPlatformBinaryOption.endDateTimestamp.Value))
 					{

@@ -291,8 +291,8 @@ namespace AssemblyCSharp
                     ISimplePosition position = data.Position as ISimplePosition;
                     if (position != null)
                     {
-                        // Direction 0 is shown as "call" and any other value as "put".
-                        this.mAssetRow.FillFromAsset(asset, position.GetRate(), position.GetTakenTime(), (data.Direction == 0) ? "call" : "put");
+                        // Call is shown as "call" and any other value as "put".
+                        this.mAssetRow.FillFromAsset(asset, position.GetRate(), position.GetTakenTime(), (data.Direction == AppTakePositionDirection.Call) ? "call" : "put");
                     }
                     else
                     {
@@ -303,14 +303,14 @@ namespace AssemblyCSharp
                 {
                     // A new trade shows live prices from a stream that this dialog owns until
                     // closeAssetStream ends it.
-                    GameStreamingAsset asset2 = base.Game.Model.GraphDataModel.RequestStreamingGraphData(new AppGraphDataRequest(gameLogic.GameName, data.Asset, data.Option, null, null));
-                    if (asset2 == null)
+                    GameStreamingAsset stream = base.Game.Model.GraphDataModel.RequestStreamingGraphData(new AppGraphDataRequest(gameLogic.GameName, data.Asset, data.Option, null, null));
+                    if (stream == null)
                     {
                         this.Error();
                         return false;
                     }
-                    this.mAssetStream = asset2;
-                    this.FillAsset(asset, asset2, base.Game.Model.Time.UtcNow, (data.Direction == 0) ? "call" : "put");
+                    this.mAssetStream = stream;
+                    this.FillAsset(asset, stream, base.Game.Model.Time.UtcNow, (data.Direction == AppTakePositionDirection.Call) ? "call" : "put");
                 }
                 // The grid shows three cells for the presentable data.
                 this.SetDataAmount(3);

@@ -183,8 +183,7 @@ namespace AssemblyCSharp
 
             }
 
-            var strem = GetStreamingAsset(index);
-            mSideContainer.SetAsset(asset, strem, tailDigits, pipTailDigits);
+            mSideContainer.SetAsset(asset, GetStreamingAsset(index), tailDigits, pipTailDigits);
             GraphView.SetAsset(graphData);
         }
 

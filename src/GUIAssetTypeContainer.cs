@@ -74,11 +74,11 @@ namespace AssemblyCSharp
         /// The list hides an item when Value is true. Items without asset data are always hidden; a
         /// type filter takes precedence over the text filter.
         /// </summary>
-        private void Filter(GUIScrollList.FilterItemResult obj)
+        private void Filter(GUIScrollList.FilterItemResult result)
         {
-            GUIAssetListItem item = obj.Component as GUIAssetListItem;
+            GUIAssetListItem item = result.Component as GUIAssetListItem;
             AppPlatformAssetData asset = item.AssetData;
-            obj.Value = asset == null;
+            result.Value = asset == null;
             if (asset == null)
             {
                 return;
@@ -95,7 +95,7 @@ namespace AssemblyCSharp
                 {
                     if (!item.IsFavorite())
                     {
-                        obj.Value = true;
+                        result.Value = true;
                     }
                     return;
                 }
@@ -104,7 +104,7 @@ namespace AssemblyCSharp
                 // Assets with a null type stay visible under any type filter.
                 if (asset.type != null && asset.type.ToLower() != mTypeFilter)
                 {
-                    obj.Value = true;
+                    result.Value = true;
                 }
                 return;
             }
@@ -114,10 +114,9 @@ namespace AssemblyCSharp
                 
                 // Text filtering is a case-insensitive substring match on the name, since mFilter
                 // is already lowercased.
-                string str = asset.name.ToLower();
-                if (!str.Contains(mFilter))
+                if (!asset.name.ToLower().Contains(mFilter))
                 {
-                    obj.Value = true;
+                    result.Value = true;
                 }
             }
         }
@@ -276,12 +275,12 @@ namespace AssemblyCSharp
                 ((GUIAssetListItem)selected).SetBackground(true);
             }
             mLastSelectedAsset = selected;
-            string NoTradingString = "NoTrading";
+            string noTradingType = "NoTrading";
             // No selection while assets exist means the category filter emptied the list, which
             // the desk shows with a different caption than no trading at all.
             if (mAssets != null && mAssets.FirstOrDefault() != null && mLastSelectedAsset == null)
             {
-                NoTradingString = "CategoryEmpty";
+                noTradingType = "CategoryEmpty";
             }
             AssetSelectionModelItemData asset;
             if (selected != null)
@@ -290,7 +289,7 @@ namespace AssemblyCSharp
             }
             else
             {
-                asset = new AssetSelectionModelItemData(null, null, false, NoTradingString);
+                asset = new AssetSelectionModelItemData(null, null, false, noTradingType);
             }
             if (AssetSelected != null)
             {
@@ -313,8 +312,7 @@ namespace AssemblyCSharp
 
 
             AssetList.ScrollAmount = 0;
-            IEnumerable<AppPlatformAssetData> values = mAssets;
-            AssetList.SetItems(ListItemCreator.PopulateListWithAssetItems(Game, mCurrentGameLogic, values), true);
+            AssetList.SetItems(ListItemCreator.PopulateListWithAssetItems(Game, mCurrentGameLogic, mAssets), true);
             DoFilter();
 
             AutomaticSelectAsset();
@@ -338,14 +336,14 @@ namespace AssemblyCSharp
                 SelectAsset(AssetListGuiById(((GUIAssetListItem)mLastSelectedAsset).AssetData.id.Value));
                 return;
             }
-            GUIComponent find = null;
+            GUIComponent firstVisible = null;
             foreach(GUIComponent component in AssetList) {
                 if(!component.FilterData) {
-                    find = component;
+                    firstVisible = component;
                     break;
                 }
             }
-            SelectAsset(find);
+            SelectAsset(firstVisible);
         }
 
         private GUIComponent AssetListGuiById(long id)

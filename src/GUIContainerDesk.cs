@@ -65,15 +65,15 @@ namespace AssemblyCSharp
             Game.Model.AssetSelectionModel.AssetSelectionChanged += OnAssetSelect;
         }
 
-        private void OnAssetSelect(AssetSelectionModelItemData obj) {
-            if (obj == null) {
+        private void OnAssetSelect(AssetSelectionModelItemData selection) {
+            if (selection == null) {
                 return;
             }
 
             // An empty reason means a real asset was chosen; any other value hides the platform
             // and shows a caption.
-            NoTradingLayout.Visible = obj.NoTradingType != String.Empty;
-            if (obj.NoTradingType == String.Empty)
+            NoTradingLayout.Visible = selection.NoTradingType != String.Empty;
+            if (selection.NoTradingType == String.Empty)
             {
                 // The alpha checks stop the pop animation and TurnOn or ShutDown from being
                 // repeated while the panel is already shown or hidden.
@@ -92,11 +92,11 @@ namespace AssemblyCSharp
                 }
 
                 // These strings must match the ones set in GUIAssetTypeContainer.SelectAsset.
-                if (obj.NoTradingType == "NoTrading")
+                if (selection.NoTradingType == "NoTrading")
                 {
                     NoTradingLayout.SetCaption(Game.NativeTerms.downloadApp.NoTradingCaption);
                 }
-                else if (obj.NoTradingType == "CategoryEmpty")
+                else if (selection.NoTradingType == "CategoryEmpty")
                 {
                     NoTradingLayout.SetCaption(Game.NativeTerms.downloadApp.NoTradingCategoryCation);
                 }

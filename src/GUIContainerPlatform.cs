@@ -39,7 +39,7 @@ namespace AssemblyCSharp
             
         }
 
-        void selectedGameChange(object position, GameLogicBase game)
+        void selectedGameChange(object sender, GameLogicBase game)
         {
             GameLogger.DebugLog("PlatformSwitch " + game.GameName);
             SwitchPlatform(game.GameName);

@@ -188,14 +188,14 @@ namespace AssemblyCSharp
             if (requester == null)
                 return;
 
-            // The defaults are 5 whole digits and 0 pip digits when the asset does not say.
-            int wholeNumber = 5;
+            // The defaults are 5 tail digits and 0 pip digits when the asset does not say.
+            int tailDigits = 5;
             int pip = 0;
 
             if (asset != null)
             {
                 if (asset.tailDigits != null)
-                    wholeNumber = asset.tailDigits.Value;
+                    tailDigits = asset.tailDigits.Value;
                 if (asset.pipTailDigits != null)
                     pip = asset.pipTailDigits.Value;
 
@@ -203,7 +203,7 @@ namespace AssemblyCSharp
 
             GameStreamingAsset streamingAsset = GetStreamingAsset(index);
           
-            mSideContainer.SetAsset(asset, streamingAsset, wholeNumber,pip);
+            mSideContainer.SetAsset(asset, streamingAsset, tailDigits,pip);
             GraphView.SetAsset(requester);
 
         }

@@ -182,7 +182,7 @@ namespace AssemblyCSharp
 				};
         }
 
-        private void selectedGameChange(object position, GameLogicBase game)
+        private void selectedGameChange(object sender, GameLogicBase game)
         {
             this.SetGame(game.GameName);
             this.FillList();

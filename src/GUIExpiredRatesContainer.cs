@@ -160,22 +160,22 @@ namespace AssemblyCSharp
 			// Offset zero means a new query, so old rows are dropped before the request.
 			if(mCount == 0)
 				ClearList();
-			DateTime? d = mSelection.From.Selection;
-			if(!d.HasValue)
-				d = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, DateTime.UtcNow.Day);
-			int? infoId = null;
-			GUIComponent valueItem = mSelection.Asset.SelectedItem;
-			// No selected asset leaves infoId null; a selected item without asset data sends 0.
-			if(valueItem != null)
+			DateTime? from = mSelection.From.Selection;
+			if(!from.HasValue)
+				from = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, DateTime.UtcNow.Day);
+			int? assetId = null;
+			GUIComponent item = mSelection.Asset.SelectedItem;
+			// No selected asset leaves assetId null; a selected item without asset data sends 0.
+			if(item != null)
 			{
-				AppPlatformAssetData value = valueItem.Tag as AppPlatformAssetData;
-				if(value != null)
-					infoId = value.id.Value;
+				AppPlatformAssetData asset = item.Tag as AppPlatformAssetData;
+				if(asset != null)
+					assetId = asset.id.Value;
 				else
-					infoId = 0;
+					assetId = 0;
 			}
 			
-			mOperationHandle = Game.Model.GetExpiredRates(mCount, mTakeCount, d, infoId, RateResult);
+			mOperationHandle = Game.Model.GetExpiredRates(mCount, mTakeCount, from, assetId, RateResult);
 		}
 		
 		private void RateResult(ExpiredRatesEventArgs args)

@@ -256,14 +256,14 @@ namespace AssemblyCSharp
             // The asset stream is released right away, without waiting for the delayed close to
             // finish.
             this.PopBack(delay);
-            this.closeAssetStream();
+            this.ReleaseAssetStream();
         }
         
         /// <summary>
         /// This releases the stream but leaves AssetUpdated subscribed. CloseAssetStream also
         /// unsubscribes.
         /// </summary>
-        private void closeAssetStream()
+        private void ReleaseAssetStream()
         {
             if ((this.mAssetStream != null))
             {
@@ -447,7 +447,7 @@ namespace AssemblyCSharp
         public void Close()
         {
             this.PopBack();
-            this.closeAssetStream();
+            this.ReleaseAssetStream();
         }
     }
 }

@@ -96,17 +96,17 @@ namespace AssemblyCSharp
 
             String optionFormat = Game.Config.GetOptionFormat(mCurrentGame.GameName);
 
-            decimal? investmentInterface = rollover.GetRolloverAmount(position);
-            decimal? labelInterface = rollover.GetRolloverPayout(position);
+            decimal? investment = rollover.GetRolloverAmount(position);
+            decimal? payout = rollover.GetRolloverPayout(position);
 
-            if (investmentInterface == null || labelInterface == null)
+            if (investment == null || payout == null)
             {
                 return;
             }
             mInfo.ClearData();
             mInfo.FillData(new AppPresentableData[] {
-                 new AppPresentableData(Game.NativeTerms.downloadApp.rolloverConfirmationPopupInvestment, Game.Model.FormatCurrency((decimal)investmentInterface)),
-                 new AppPresentableData(Game.NativeTerms.downloadApp.rolloverConfirmationPopupPayout, Game.Model.FormatCurrency((decimal)labelInterface))});
+                 new AppPresentableData(Game.NativeTerms.downloadApp.rolloverConfirmationPopupInvestment, Game.Model.FormatCurrency((decimal)investment)),
+                 new AppPresentableData(Game.NativeTerms.downloadApp.rolloverConfirmationPopupPayout, Game.Model.FormatCurrency((decimal)payout))});
 
             // mComboFont is null until SetFontInfo is called, so SetFontInfo should come before
             // this.

@@ -96,7 +96,6 @@ namespace AssemblyCSharp
         {
             AddChild(mGameSelection = new GUIGameMultiSelect(app, AppLayoutNames.Unity_Multiselect_Platforms_expired));
             mGameSelection.Wrap = true;
-            var font = app.Resources.PositionInfoOptionsFont;
 
 
 

@@ -109,13 +109,13 @@ namespace AssemblyCSharp
             decimal result = 0M;
             foreach (GUIComponent current in this.mScrollListItems)
             {
-                GUIStreamingListItemBase sitem;
-                if ((sitem = (current as GUIStreamingListItemBase)) != null && !sitem.IsCollapsed && sitem.CurrentAsset != null && sitem.StreamPosition != null)
+                GUIStreamingListItemBase streamingItem;
+                if ((streamingItem = (current as GUIStreamingListItemBase)) != null && !streamingItem.IsCollapsed && streamingItem.CurrentAsset != null && streamingItem.StreamPosition != null)
                 {
-                    decimal? currentRate = sitem.CurrentAsset.CurrentRate;
+                    decimal? currentRate = streamingItem.CurrentAsset.CurrentRate;
                     if (currentRate.HasValue)
                     {
-                        result += logic.GetEstimatedProfit(sitem.StreamPosition, currentRate.Value);
+                        result += logic.GetEstimatedProfit(streamingItem.StreamPosition, currentRate.Value);
                     }
                 }
             }
@@ -128,15 +128,15 @@ namespace AssemblyCSharp
 
             foreach (var item in mScrollListItems)
             {
-                var seconds = item as GUISixtySecListItem;
-                if (seconds != null)
+                var sixtySecItem = item as GUISixtySecListItem;
+                if (sixtySecItem != null)
                 {
-                    var pos = seconds.PlatformPosition as App60SecPlatformPosition;
+                    var pos = sixtySecItem.PlatformPosition as App60SecPlatformPosition;
                     // Assumes every sixty-second list item wraps an App60SecPlatformPosition.
                     string posIdString = pos.PositionIdString;
                     if (mPositionStopWatchDic.ContainsKey(posIdString))
                     {
-                        seconds.Tick(mPositionStopWatchDic[posIdString]);
+                        sixtySecItem.Tick(mPositionStopWatchDic[posIdString]);
                     }
                 }
             }
@@ -155,24 +155,24 @@ namespace AssemblyCSharp
             {
                 mLastTimeTick = Time.realtimeSinceStartup;
                 var removers = new List<Action>();
-                var poss = new List<AppPlatformPositionBase>();
+                var positions = new List<AppPlatformPositionBase>();
 
-                poss.AddRange(Game.Model.GetPositionsByGameId("binary"));
-                poss.AddRange(Game.Model.GetPositionsByGameId("longTerm"));
-                poss.AddRange(Game.Model.GetPositionsByGameId("pairs"));
-                poss.AddRange(Game.Model.GetPositionsByGameId("sixtySeconds"));
+                positions.AddRange(Game.Model.GetPositionsByGameId("binary"));
+                positions.AddRange(Game.Model.GetPositionsByGameId("longTerm"));
+                positions.AddRange(Game.Model.GetPositionsByGameId("pairs"));
+                positions.AddRange(Game.Model.GetPositionsByGameId("sixtySeconds"));
 
-                foreach (var pos in poss)
+                foreach (var pos in positions)
                 {
                     if (pos is App60SecPlatformPosition)
                     {
-                        var sec = pos as App60SecPlatformPosition;
-                        var posId = sec.PositionIdString;
+                        var sixtySecPosition = pos as App60SecPlatformPosition;
+                        var posId = sixtySecPosition.PositionIdString;
                         if (!mPositionStopWatchDic.ContainsKey(posId))
                         {
                             // Starts the countdown at remaining seconds plus 3, capped at full
                             // duration; e.g. 57 s left of a 60 s position gives min(60, 60) = 60.
-                            mPositionStopWatchDic.Add(posId, Mathf.Min((int)(sec.endDate.Value - Game.Model.Time.UtcNow).TotalSeconds + 3, (int)(sec.endDate.Value - sec.startDate.Value).TotalSeconds));
+                            mPositionStopWatchDic.Add(posId, Mathf.Min((int)(sixtySecPosition.endDate.Value - Game.Model.Time.UtcNow).TotalSeconds + 3, (int)(sixtySecPosition.endDate.Value - sixtySecPosition.startDate.Value).TotalSeconds));
                         }
                     }
                 }
@@ -248,16 +248,15 @@ namespace AssemblyCSharp
                 return;
             }
             mNextUpdate = -1f;
-            Action<IEnumerable<AppPlatformPositionBase>> action = null;
             ClearList(false);
             IGameViewInfo viewInfo = ((PrivotiaApplication) Game).GetGameViewInfo(game);
             if (viewInfo != null)
             {
                 this.mCaptionContainer.ResetValues(viewInfo.Captions, viewInfo.CaptionLayout(0));
 
-                var pos = Game.Model.GetPositionsByGameId(game);
+                var positions = Game.Model.GetPositionsByGameId(game);
 
-                this.mScrollListItems.SetItems(viewInfo.CreateOpenPositionsList(0, Game, pos, mScrollListItems, mPositionTimeDic), false);
+                this.mScrollListItems.SetItems(viewInfo.CreateOpenPositionsList(0, Game, positions, mScrollListItems, mPositionTimeDic), false);
                 // Items start as main views; only a non-main container marks them as secondary.
                 if (!IsMain)
                 {

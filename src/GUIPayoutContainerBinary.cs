@@ -34,7 +34,7 @@ namespace AssemblyCSharp
             this.Percent.Alignment = TextAnchor.MiddleLeft;
             this.mPercentCaption.Alignment = TextAnchor.MiddleLeft;
 
-            ((PrivotiaApplication)app).TermsLoaded += () =>
+            app.TermsLoaded += () =>
             {
                 mPercentCaption.Text = app.ResourceManager.InternalGetStringResource(app.NativeTerms.mobileApps.potentialPayout) + " / " +
                                        app.ResourceManager.InternalGetStringResource(app.NativeTerms.mobileApps.protectedAmount);

@@ -134,7 +134,6 @@ namespace AssemblyCSharp
         /// </summary>
         public void SetMinOption()
         {
-            DateTime now = Game.Model.Time.UtcNow;
             mMinOption = null;
 
             foreach (AppPlatformBinaryOption option in mOptions)

@@ -14,12 +14,8 @@ namespace AssemblyCSharp
         public GUIPositionButton(PrivotiaApplicationBase app,string name,string layoutName,string background,string fillName) : 
             base(app, name, layoutName, background, false, false, fillName) {
                 tryAddChild(Text = new GUILabel(app,AppLayoutNames.Unity_Label_Text,string.Empty,app.Resources.PositionButtonFont));
-            GUILabel tempLabel;
-            tryAddChild(tempLabel = new GUILabel(app, AppLayoutNames.Unity_Caption, string.Empty, app.Resources.CallPutAssetFont));
-            AssetName = tempLabel;
-            GUIImage tempImage;
-            tryAddChild(tempImage = new GUIImage(app, AppLayoutNames.Unity_Image_Logo, null, true));
-            AssetIcon = tempImage;
+            tryAddChild(AssetName = new GUILabel(app, AppLayoutNames.Unity_Caption, string.Empty, app.Resources.CallPutAssetFont));
+            tryAddChild(AssetIcon = new GUIImage(app, AppLayoutNames.Unity_Image_Logo, null, true));
             Text.ToUpper = true;
             // The click button is added after the labels and images so it covers the whole panel.
             tryAddChild(All = new GUIButton(app,"Fill",null));
@@ -53,8 +49,8 @@ namespace AssemblyCSharp
         {
             // Measured at the normal font, whatever an earlier name left set.
             AssetName.SetFontInfo(Game.Resources.CallPutAssetFont);
-            Vector2 msg = AssetName.MessureText(AssetName.Text);
-            if (AssetName.Position.width < msg.x || AssetName.Position.height < msg.y) {
+            Vector2 textSize = AssetName.MessureText(AssetName.Text);
+            if (AssetName.Position.width < textSize.x || AssetName.Position.height < textSize.y) {
                 GameFontInfo info = new GameFontInfo(Game.Resources.CallPutAssetFont);
                 info.Size = (int)(info.Size * .75f);
                 AssetName.SetFontInfo(info);

@@ -74,12 +74,12 @@ namespace AssemblyCSharp
 		{
 			this.mCurrentPercent = call;
 
-			float percentPercent = call / 100;
-			float angle = 360 * percentPercent;
+			float callFraction = call / 100;
+			float angle = 360 * callFraction;
 			this.mCallChart.StartAngle = -90 -angle / 2;
-			this.mCallChart.BlendFactor = percentPercent;
+			this.mCallChart.BlendFactor = callFraction;
 			this.mPutChart.StartAngle = -90 +angle / 2;
-			this.mPutChart.BlendFactor = 1 - percentPercent;
+			this.mPutChart.BlendFactor = 1 - callFraction;
 			// Truncating call before subtracting keeps both labels summing to 100, e.g. 60.7 shows
 			// 39 and 60.
 			this.mPercentPut.Text = string.Format (this.Game.Config.PercentFormat, 100 - (int)call);
