@@ -549,10 +549,9 @@ namespace AssemblyCSharp
 			// The template is filled positionally with the API base URL, the session ID and the
 			// current UTC Unix timestamp.
 			string baseUrl = 	Connection.GetBaseUrl("Captcha");
-			string url = string.Format(baseUrl,Connection.ApiBaseUrl,
-			                           Connection.SessionID,
-			                           GameCommon.DateTimeToUnixTimeStamp(DateTime.UtcNow));
-			return url; 
+			return string.Format(baseUrl,Connection.ApiBaseUrl,
+			                     Connection.SessionID,
+			                     GameCommon.DateTimeToUnixTimeStamp(DateTime.UtcNow));
 		}
 
 

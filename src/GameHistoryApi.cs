@@ -38,7 +38,6 @@ namespace AssemblyCSharp
         /// </summary>
         private List<GraphPoint> DoXml(string xml)
         {
-            GraphPoint redPoint = new GraphPoint();
             List<GraphPoint> graphPoints = new List<GraphPoint>();
             try
             {
@@ -53,16 +52,16 @@ namespace AssemblyCSharp
                     // ignored.
                     if(node.LocalName.StartsWith("data"))
                     {
-                        redPoint = new GraphPoint();
-                        foreach(XmlNode ds in node.ChildNodes)
+                        GraphPoint point = new GraphPoint();
+                        foreach(XmlNode child in node.ChildNodes)
                         {
-                            if(ds.LocalName == "rate")
-                                redPoint.Rate = decimal.Parse(ds.InnerText, CultureInfo.InvariantCulture);
-                            if(ds.LocalName == "lastUpdated")
-                                redPoint.Time = DateTime.SpecifyKind(DateTime.ParseExact(ds.InnerText,"yyyy-MM-dd HH:mm:ss",CultureInfo.InvariantCulture),DateTimeKind.Utc);
+                            if(child.LocalName == "rate")
+                                point.Rate = decimal.Parse(child.InnerText, CultureInfo.InvariantCulture);
+                            if(child.LocalName == "lastUpdated")
+                                point.Time = DateTime.SpecifyKind(DateTime.ParseExact(child.InnerText,"yyyy-MM-dd HH:mm:ss",CultureInfo.InvariantCulture),DateTimeKind.Utc);
                         }
                         GameLogger.DebugLog("add");
-                        graphPoints.Add(redPoint);
+                        graphPoints.Add(point);
                     }
                 }
             }

@@ -82,7 +82,7 @@ namespace AssemblyCSharp
         {
             if(history != null)
             {
-                GraphPoint point = new GraphPoint();
+                GraphPoint point;
                 // Only the first queued point is taken here. The do/while after the loop drains
                 // the rest of the queue.
                 bool validPoint = mAcummilted.TryDequeue(out point);

@@ -61,11 +61,11 @@ namespace AssemblyCSharp
                 {
                     mLastUpdateTime = time;
                     mCurrentRate = rate;
-                    foreach (WeakReference wk in mListeners)
+                    foreach (WeakReference listener in mListeners)
                     {
-                        if (wk.IsAlive)
+                        if (listener.IsAlive)
                         {
-                            (wk.Target as GameStreamingAsset).AddPoint(rate, time);
+                            (listener.Target as GameStreamingAsset).AddPoint(rate, time);
                         }
                     }
 
@@ -88,11 +88,11 @@ namespace AssemblyCSharp
                     mHistory.TryDequeue(out nolonger);
                 }
 
-                foreach (WeakReference wk in mListeners)
+                foreach (WeakReference listener in mListeners)
                 {
-                    if (wk.IsAlive)
+                    if (listener.IsAlive)
                     {
-                        (wk.Target as GameStreamingAsset).AddPoint(point.Rate, point.Time);
+                        (listener.Target as GameStreamingAsset).AddPoint(point.Rate, point.Time);
                     }
                 }
             }
@@ -145,9 +145,9 @@ namespace AssemblyCSharp
                     }
                     mCaching--;
                     if (mCaching > 0 || mListeners.Count > 0)
-                        foreach (GraphPoint gpp in res)
+                        foreach (GraphPoint kept in res)
                         {
-                            mHistory.Enqueue(gpp);
+                            mHistory.Enqueue(kept);
                         }
                 }
                 return res;
@@ -275,7 +275,6 @@ namespace AssemblyCSharp
         {
             if (mLabelName == null)
                 return null;
-            GameStreamingAsset asset = null;
             GameAssetInfo info = new GameAssetInfo(assetId, asset_string, null, tagName);
             return new GameStreamAssetEntry(info, this);
              
@@ -429,7 +428,6 @@ namespace AssemblyCSharp
             AssetTrack track = null;
             if (!mAssetTracks.TryGetValue(asset.AssetId, out track))
                 return;
-            int ind = -1;
             for (int i = 0; i < track.mListeners.Count; i++)
             {
                 if (!track.mListeners[i].IsAlive)
@@ -458,72 +456,72 @@ namespace AssemblyCSharp
 			{
                 foreach (var arg in e.Message.Json.args)
                 {
-                    IDictionary<string, JsonData> j = ((JsonData)arg).AsDictionary();
-                    foreach (KeyValuePair<string, JsonData> kk in j)
+                    IDictionary<string, JsonData> feeds = ((JsonData)arg).AsDictionary();
+                    foreach (KeyValuePair<string, JsonData> feed in feeds)
                     {
-						if (mAssetTracks.ContainsKey(kk.Key))
+						if (mAssetTracks.ContainsKey(feed.Key))
                         {
-                            AssetTrack at = mAssetTracks[kk.Key];
-                            IDictionary<string, JsonData> a = kk.Value.AsDictionary();
-                            bool doUpdate = true;
+                            AssetTrack track = mAssetTracks[feed.Key];
+                            IDictionary<string, JsonData> payload = feed.Value.AsDictionary();
+                            bool useLastUpdated = true;
                             // Forex feeds skip the lastUpdated requirement and are stamped with
                             // the current platform time.
-                            if (kk.Key.ToLower().Contains("forex"))
-                                doUpdate = false;
-                            bool hasPRate = a.Keys.Contains("pricingRate");
+                            if (feed.Key.ToLower().Contains("forex"))
+                                useLastUpdated = false;
+                            bool hasPricingRate = payload.Keys.Contains("pricingRate");
                              
-							bool hasRate = a.Keys.Contains("rate");
+							bool hasRate = payload.Keys.Contains("rate");
                              
-							if (hasRate || hasPRate)
+							if (hasRate || hasPricingRate)
                             {
-                                if (!doUpdate || a.Keys.Contains("lastUpdated"))
+                                if (!useLastUpdated || payload.Keys.Contains("lastUpdated"))
                                 {
-                                    TimeMeasurement.StreamerMessaged(at.AssetString);
-                                    decimal rate = new decimal(0);
-                                    string pricingRate = "pricingRate";
-                                    if (!hasPRate)
+                                    TimeMeasurement.StreamerMessaged(track.AssetString);
+                                    decimal rate;
+                                    string rateKey = "pricingRate";
+                                    if (!hasPricingRate)
                                     {
                                         GameLogger.ErrorLog("take rate");
-                                        pricingRate = "rate";
+                                        rateKey = "rate";
                                     }
                                     
-                                    if (Decimal.TryParse((string)a[pricingRate], out rate))
+                                    if (Decimal.TryParse((string)payload[rateKey], out rate))
                                     {
-                                        DateTime ft = mTime.UtcNow;
-                                        if (doUpdate)
+                                        DateTime pointTime = mTime.UtcNow;
+                                        if (useLastUpdated)
                                         {
                                             // The feed gives only H:m:s, so the date comes from
                                             // platform UTC "now". Points just after midnight can
                                             // therefore get the wrong day.
-                                            DateTime dd = DateTime.SpecifyKind(DateTime.ParseExact((string)a["lastUpdated"], "H:m:s", null), DateTimeKind.Utc);
-                                            ft = new DateTime(ft.Year, ft.Month, ft.Day, dd.Hour, dd.Minute, dd.Second, DateTimeKind.Utc);
+                                            DateTime lastUpdated = DateTime.SpecifyKind(DateTime.ParseExact((string)payload["lastUpdated"], "H:m:s", null), DateTimeKind.Utc);
+                                            pointTime = new DateTime(pointTime.Year, pointTime.Month, pointTime.Day, lastUpdated.Hour, lastUpdated.Minute, lastUpdated.Second, DateTimeKind.Utc);
                                         }
                                      
 					 
 
                                         // Tracks with no listeners and no cache claims are
                                         // unsubscribed and dropped when their next update arrives.
-                                        if (!at.IsActive)
+                                        if (!track.IsActive)
                                         {
-                                            at.ResetRate();
-                                            RemoveAsset(at.AssetString);
-                                            mAssetTracks.Remove(at.AssetString);
+                                            track.ResetRate();
+                                            RemoveAsset(track.AssetString);
+                                            mAssetTracks.Remove(track.AssetString);
 
                                         }
                                         else
-                                            at.AddPoint(new GraphPoint(rate, ft), mHistoryMaxSize);
+                                            track.AddPoint(new GraphPoint(rate, pointTime), mHistoryMaxSize);
                                     }
                                 }
                             }
                         }
-                        else if (mCurrentBalanceString != null && kk.Key.ToLower() == mCurrentBalanceString.ToLower())
+                        else if (mCurrentBalanceString != null && feed.Key.ToLower() == mCurrentBalanceString.ToLower())
                         {
-                            IDictionary<string, JsonData> b = kk.Value.AsDictionary();
-                            if (b.Keys.Contains("balance"))
+                            IDictionary<string, JsonData> balancePayload = feed.Value.AsDictionary();
+                            if (balancePayload.Keys.Contains("balance"))
                             {
-                                TimeMeasurement.StreamerMessaged(kk.Key);
+                                TimeMeasurement.StreamerMessaged(feed.Key);
                                 decimal balance;
-                                if (Decimal.TryParse((string)b["balance"], out balance))
+                                if (Decimal.TryParse((string)balancePayload["balance"], out balance))
                                 {
                                     mBalance = balance;
                                 }
@@ -535,10 +533,10 @@ namespace AssemblyCSharp
                         }
                         else
                         {
-                            long timev;
-                            if (kk.Key.ToLower() == "time" && kk.Value.IsString && long.TryParse((string)kk.Value, out timev))
+                            long unixSeconds;
+                            if (feed.Key.ToLower() == "time" && feed.Value.IsString && long.TryParse((string)feed.Value, out unixSeconds))
                             {
-                                UnixTimeStamp = timev;
+                                UnixTimeStamp = unixSeconds;
                                 if (TimeUpdated != null)
                                     TimeUpdated();
                             }

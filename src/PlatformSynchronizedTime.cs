@@ -16,12 +16,12 @@ namespace AssemblyCSharp
 
 		public PlatformSynchronizedTime ()
 		{
-			var utn=DateTime.UtcNow;
-			var utn2=DateTime.UtcNow;
-			mItemStart=utn; 
+			var utcNow=DateTime.UtcNow;
+			var queryUtcTime=DateTime.UtcNow;
+			mItemStart=utcNow; 
 			mWatch=new Stopwatch();
 			mWatch.Start();
-			SetQuery(utn,utn2,TimeSpan.Zero,TimeSpan.Zero,"GMT");
+			SetQuery(utcNow,queryUtcTime,TimeSpan.Zero,TimeSpan.Zero,"GMT");
 		}
 
 		public void SetQuery(DateTime serverUtcTime,DateTime queryUtcTime,TimeSpan roundTrip)

@@ -26,10 +26,10 @@ namespace AssemblyCSharp
 		/// </summary>
 		protected void Post(Action<object> callback, Object state)
 		{
-			TaskInfo tf=new TaskInfo();
-			tf.callback=callback;
-			tf.State=state;
-			mToInvoke.Enqueue(tf);
+			TaskInfo task=new TaskInfo();
+			task.callback=callback;
+			task.State=state;
+			mToInvoke.Enqueue(task);
 		}
 		protected IThreadExecuter Executer {
 			get {
@@ -47,13 +47,13 @@ namespace AssemblyCSharp
 		public override void Update ()
 		{
 			int c=10;
-			TaskInfo tf=null;
-			while(c>=0 && mToInvoke.TryDequeue(out tf))
+			TaskInfo task=null;
+			while(c>=0 && mToInvoke.TryDequeue(out task))
 			{
 				c--;
-				if(tf.callback!=null)
+				if(task.callback!=null)
 				{
-					tf.callback(tf.State);
+					task.callback(task.State);
 				}
 			}
 		}
