@@ -46,9 +46,9 @@ namespace AssemblyCSharp
         public void ResetValues(IEnumerable<string> data, string layout)
         {
             mData = data;
-            for (int foo = 0; foo < mLabels.Count; ++foo)
+            for (int i = 0; i < mLabels.Count; ++i)
             {
-                RemoveChild(mLabels[foo]);
+                RemoveChild(mLabels[i]);
             }
             int index = 0;
             ChangeLayout(layout);
@@ -62,10 +62,10 @@ namespace AssemblyCSharp
                     try
                     {
                         string name = "Unity_Caption_" + (index + 1);
-                        GUILabel res = new GUILabel(Game, name, string.Empty, mFontInfo);
-                        AddChild(res);
-                        mLabels.Add(res);
-                        res.SetResourceText(element);
+                        GUILabel label = new GUILabel(Game, name, string.Empty, mFontInfo);
+                        AddChild(label);
+                        mLabels.Add(label);
+                        label.SetResourceText(element);
                     }
                     catch
                     {

@@ -239,8 +239,7 @@ namespace AssemblyCSharp
 		{
 			if (!mLabelMode)
 			{
-				string background = HasError && mErrorBackgroundDrawableName != null ? mErrorBackgroundDrawableName : mBackgroundDrawableName;
-				mFieldBackground.DrawableName = background;
+				mFieldBackground.DrawableName = HasError && mErrorBackgroundDrawableName != null ? mErrorBackgroundDrawableName : mBackgroundDrawableName;
 				mFieldBackground.Position = Position;
 				mFieldBackground.DoGUI();
 			}

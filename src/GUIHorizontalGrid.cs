@@ -36,8 +36,8 @@ namespace AssemblyCSharp
             mMatchers = new CellMatcher[mCount];
             for (int i = 0; i < mCount; i++)
             {
-                String item = itemPrefix + (i + 1);
-                AddChild(mItems[i] = new GUIGridItem(app, item,itemLayout));
+                String itemName = itemPrefix + (i + 1);
+                AddChild(mItems[i] = new GUIGridItem(app, itemName,itemLayout));
                 mItems[i].Data.WordWrap = wordWrap;
                 mMatchers[i] = new CellMatcher();
                 mMatchers[i].TotalCells = mCount;

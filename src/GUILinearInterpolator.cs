@@ -10,7 +10,7 @@ namespace AssemblyCSharp
         {
             // Not clamped; times past totalTime give values above 1, and totalTime 0 divides by
             // zero.
-            return (double)time / totalTime;
+            return time / totalTime;
         }
 		
         public override GUIInterpolatorBase Clone (float time)

@@ -152,9 +152,9 @@ namespace AssemblyCSharp
                     mEmpty.Draw(mRects[i].Position);
                     // Fraction of this segment that is filled. For example, Amount 0.3 in segment
                     // 0.25..0.5 gives 0.2, and the bottom 20% of the sprite is drawn.
-                    float ratio1 = (Amount - mRects[i].MinAmount) / (mRects[i].MaxAmount - mRects[i].MinAmount);
-                    Rect subSet = new Rect(0, 0, 1, ratio1);
-                    Rect subSetRect = new Rect(0, 1f - ratio1, 1, ratio1);
+                    float fillRatio = (Amount - mRects[i].MinAmount) / (mRects[i].MaxAmount - mRects[i].MinAmount);
+                    Rect subSet = new Rect(0, 0, 1, fillRatio);
+                    Rect subSetRect = new Rect(0, 1f - fillRatio, 1, fillRatio);
                     Rect draw = GameCommon.SubRect(mRects[i].Position, subSetRect);
                     mFill.DrawSubset(draw, subSet);
                 }

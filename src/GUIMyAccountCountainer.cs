@@ -79,12 +79,12 @@ namespace AssemblyCSharp {
 				new GameCustomAnchorMatcher(new Vector2(1f,1f)));
 			// Order must match the ids of the selection items: personal details, funds,
 			// withdrawal.
-			GUIComponent[] arr = new GUIComponent[]{new GUIPersonalDetailsContainer(Game), new GUIDepositeFunds(Game), new GUIWithdrawalContainer(Game)};
-			foreach (var item in arr) {
+			GUIComponent[] pages = new GUIComponent[]{new GUIPersonalDetailsContainer(Game), new GUIDepositeFunds(Game), new GUIWithdrawalContainer(Game)};
+			foreach (var item in pages) {
 				if(item != null)
 				item.OverrideMatcher = matcher;
 			}
-			return arr;
+			return pages;
 		}
 	}
 }

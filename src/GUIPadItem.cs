@@ -24,7 +24,6 @@ namespace AssemblyCSharp
         #region IScrollListHeight implementation
         public float GetHeight(float width)
         {
-            float defaultWidth = width;
             // Lays the pad out at its default aspect ratio to find the inner item's insets. Those
             // top and bottom margins are then added to the inner item's own height at its squeezed
             // width.

@@ -50,8 +50,7 @@ namespace AssemblyCSharp
 				return;
 			}
 			TrackRate();
-			string background = mDirection > 0 ? CurrencyBackgroundDrawableUp : mDirection < 0 ? CurrencyBackgroundDrawableDown : CurrencyBackgroundDrawableGrey;
-			mBackground.DrawableName = background;
+			mBackground.DrawableName = mDirection > 0 ? CurrencyBackgroundDrawableUp : mDirection < 0 ? CurrencyBackgroundDrawableDown : CurrencyBackgroundDrawableGrey;
 			mBackground.Mirror = MirrorBackground;
 			mBackground.Position = Position;
 			mBackground.DoGUI();

@@ -74,10 +74,9 @@ namespace AssemblyCSharp
         #region Public methods
         public float MeasureWidth(float height)
         {
-            float width = 0;
             // Width is the default box scaled to the given height plus the label's measured text
             // width.
-            width = GameCommon.GetWidthProportionalStrech(height, new Rect(0, 0, DefaultSizeX, DefaultSizeY));
+            float width = GameCommon.GetWidthProportionalStrech(height, new Rect(0, 0, DefaultSizeX, DefaultSizeY));
             width += Label.MessureText(Label.Text).x;
             return width;
         }

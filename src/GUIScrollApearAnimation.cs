@@ -35,7 +35,7 @@ namespace AssemblyCSharp
 		protected override void Apply ( GUIComponent component, float amount ) {
 			// Clamped to 0.001 so the scale matrix never collapses to zero, which would leave a
 			// singular transform; alpha starts at 0.001 too.
-			float quadraticAmount = Math.Max( amount, 0.001f );
+			float clampedAmount = Math.Max( amount, 0.001f );
 			var translateToCenter = GameCommon.InterpolateInRect( component.Position, mCenter );
 			
 			// Translate to the pivot, scale, translate back: matrices apply right to left, so the
@@ -45,13 +45,13 @@ namespace AssemblyCSharp
 			
 			Matrix4x4 transformMatrix;
 			if( mVertical )
-				transformMatrix = transformMatrix0 * Matrix4x4.Scale( new Vector3( 1f, quadraticAmount, 1f ) ) * transformMatrix1;
+				transformMatrix = transformMatrix0 * Matrix4x4.Scale( new Vector3( 1f, clampedAmount, 1f ) ) * transformMatrix1;
 			else
-				transformMatrix = transformMatrix0 * Matrix4x4.Scale( new Vector3( quadraticAmount, 1f, 1f ) ) * transformMatrix1;
+				transformMatrix = transformMatrix0 * Matrix4x4.Scale( new Vector3( clampedAmount, 1f, 1f ) ) * transformMatrix1;
 			
 			component.Transform = transformMatrix;
 			// Scale and alpha share one value; amount 0.5 gives half height and alpha 0.5.
-			component.Alpha = Math.Min(quadraticAmount, 1);
+			component.Alpha = Math.Min(clampedAmount, 1);
 		}
 	}
 }

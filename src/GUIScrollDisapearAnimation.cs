@@ -26,7 +26,7 @@ namespace AssemblyCSharp
 			// Inverted so amount 0 is full size and 1 is collapsed.
 			amount = 1f - amount;
 
-			float quadraticAmount = Math.Max( amount, 0.001f );
+			float clampedAmount = Math.Max( amount, 0.001f );
 			var translateToCenter = GameCommon.InterpolateInRect( component.Position, mCenter );
 			
 			Matrix4x4 transformMatrix0 = Matrix4x4.TRS( translateToCenter, Quaternion.identity, new Vector3(1f,1f,1f) );
@@ -34,15 +34,15 @@ namespace AssemblyCSharp
 			
 			Matrix4x4 transformMatrix;
 			if( mVertical )
-				transformMatrix = transformMatrix0 * Matrix4x4.Scale( new Vector3( 1f, quadraticAmount, 1f ) ) * transformMatrix1;
+				transformMatrix = transformMatrix0 * Matrix4x4.Scale( new Vector3( 1f, clampedAmount, 1f ) ) * transformMatrix1;
 			else
-				transformMatrix = transformMatrix0 * Matrix4x4.Scale( new Vector3( quadraticAmount, 1f, 1f ) ) * transformMatrix1;
+				transformMatrix = transformMatrix0 * Matrix4x4.Scale( new Vector3( clampedAmount, 1f, 1f ) ) * transformMatrix1;
 			
 			component.Transform = transformMatrix;
 			// Doubled so the panel stays near full alpha for the first half: with initial alpha 1,
 			// amount 0.25 gives 0.75 * 2 = 1.5, clamped to 1; visible fading starts past the
 			// midpoint.
-			component.Alpha = Math.Min(quadraticAmount * 2f * mInitialAlpha, 1);
+			component.Alpha = Math.Min(clampedAmount * 2f * mInitialAlpha, 1);
 
 		}
 		

@@ -34,12 +34,10 @@ namespace AssemblyCSharp
 			Matrix4x4 matrix0 = Matrix4x4.TRS( translatePos, Quaternion.identity, new Vector3(1f,1f,1f) );
 			Matrix4x4 matrix1 = Matrix4x4.TRS( -translatePos, Quaternion.identity, new Vector3(1f,1f,1f) );
 			
-			Matrix4x4 transformMatrix = 
+			comp.Transform = 
 					matrix0 *
 					Matrix4x4.Scale( new Vector3( scale, scale, 1f ) ) * 
 					matrix1;
-			
-			comp.Transform = transformMatrix;
 		}
 		
 		public override GUIComponentAnimation Clone (IGameInterpolator interp)

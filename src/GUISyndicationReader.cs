@@ -45,7 +45,7 @@ namespace AssemblyCSharp
 		{
 		
 			this.Game.Model.SyndicationReaderModel.RefreshSyndicationFeed += this.FillNewsItems;
-			this.Game.Model.LangaugeModel.LanguageSelected += (obj) => {
+			this.Game.Model.LangaugeModel.LanguageSelected += (language) => {
 				this.FillNewsItems ();
 			};
 		}

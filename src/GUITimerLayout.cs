@@ -49,9 +49,7 @@ namespace AssemblyCSharp
             TimeSpan timeSpan = DateTime.UtcNow - mStart;
             // Clamped to 0..1. A zero total gives NaN or infinity before the clamp; the bar stops
             // with StopCountdown.
-            float amount = Mathf.Clamp((float)(timeSpan.TotalMilliseconds / mOf.TotalMilliseconds),0f,1f);
-           
-            mProgressBar.Amount = amount;
+            mProgressBar.Amount = Mathf.Clamp((float)(timeSpan.TotalMilliseconds / mOf.TotalMilliseconds),0f,1f);
         }
         public void StopCountdown()
         {

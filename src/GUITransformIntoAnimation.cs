@@ -50,14 +50,11 @@ namespace AssemblyCSharp
 			scale.z = 1;
 
 			// Scale is applied about the pivot, and the translation moves centre to centre.
-			Matrix4x4 transformMatrix = Matrix4x4.TRS( pivotPoint + translatePos, Quaternion.identity, scale ) *
+			component.Transform = Matrix4x4.TRS( pivotPoint + translatePos, Quaternion.identity, scale ) *
 				Matrix4x4.TRS( -pivotPoint, Quaternion.identity, new Vector3(1f,1f,1f) );
 			
-			component.Transform = transformMatrix;
-			
 			// Alpha blends from this component's alpha to the target's alpha.
-			var alpha = Mathf.Lerp( mStartAlpha, mEndAlpha, amount );
-			component.Alpha = alpha;
+			component.Alpha = Mathf.Lerp( mStartAlpha, mEndAlpha, amount );
 		}
 		
 		public override GUIComponentAnimation Clone (IGameInterpolator interp)

@@ -46,11 +46,11 @@ namespace AssemblyCSharp
 			// Fields that fail to read or convert are skipped without stopping the export.
 			foreach (var field in fields) {
 				try {
-					object temp = field.GetValue(res);
+					object fieldValue = field.GetValue(res);
 					
 					
-					if(temp is GameFontInfo) {
-						var info = temp as GameFontInfo;
+					if(fieldValue is GameFontInfo) {
+						var info = fieldValue as GameFontInfo;
 						
 						JsonData value = new JsonData();
 						
@@ -83,13 +83,13 @@ namespace AssemblyCSharp
 			
 			foreach (var field in fields) {
 				try {
-					object temp = field.GetValue(res);
+					object fieldValue = field.GetValue(res);
 					
 					
 					// A field missing from the JSON or holding an unparsable value throws and is
 					// skipped, keeping its earlier values.
-					if(temp is GameFontInfo) {
-						var info = temp as GameFontInfo;
+					if(fieldValue is GameFontInfo) {
+						var info = fieldValue as GameFontInfo;
 						
 						info.FontName = json[field.Name]["FontName"].ToString();
 						info.Size = int.Parse(json[field.Name]["Size"].ToString());

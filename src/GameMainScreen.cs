@@ -139,23 +139,23 @@ namespace AssemblyCSharp
 
 			mSideMenuItems = allItems.ToArray();
 
-			List<GUIComponent> mComps = new List<GUIComponent>();
-			mComps.Add(Desk);
-			mComps.Add(PositionsContainer);
+			List<GUIComponent> pages = new List<GUIComponent>();
+			pages.Add(Desk);
+			pages.Add(PositionsContainer);
 			if (Game.Model.Config.HasAssetIndex)
 			{
-				mComps.Add(AssetIndexContainer);
+				pages.Add(AssetIndexContainer);
             }
 
 			if (Game.Model.Config.ShowBankingHistory)
 			{
-				mComps.Add(BankingHistory);
+				pages.Add(BankingHistory);
 			}
-			mComps.Add(MyAccountContainer);
+			pages.Add(MyAccountContainer);
 			// Placeholder for the Exit item so indexes keep matching; Exit never shows a page.
-			mComps.Add(null);
+			pages.Add(null);
 
-			mSideMenuComponents = mComps.ToArray();
+			mSideMenuComponents = pages.ToArray();
         }
 
 		/// <summary>
@@ -565,10 +565,10 @@ namespace AssemblyCSharp
 				// Clearing the selection and setting mRestart makes the following trade selection
 				// run Enter even if the desk was already current.
 				mSelectedComponent = null;
-				foreach (var i in mAllComponents)
+				foreach (var component in mAllComponents)
 				{
-					if (i != null)
-						i.Visible = false;	
+					if (component != null)
+						component.Visible = false;	
 				}
 
 				mRestart = true;
